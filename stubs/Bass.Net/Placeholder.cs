@@ -1,0 +1,1 @@
+namespace Un4seen.Bass { public static class Placeholder { } }
