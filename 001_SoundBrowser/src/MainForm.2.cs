@@ -33,6 +33,7 @@ namespace SoundBrowser {
         public preferenceData prefData = new preferenceData();  // 環境設定用データ
 
         private string _tempFilename = "";
+        private string _updateUrl = "http://updates.example/sbversion.txt";  // 最新バージョン情報の取得先 (設定 updateUrl)
         
         public MainForm() {
             InitializeComponent();
@@ -44,7 +45,7 @@ namespace SoundBrowser {
             // the download finishes without an error.
             _tempFilename = Path.GetTempFileName();
 
-            Uri uri = new Uri("http://updates.example/sbversion.txt");
+            Uri uri = new Uri(_updateUrl);
 
             // The client and its completion handler are created only once, so repeated checks do
             // not attach the handler again.

@@ -7,17 +7,8 @@ using System.Xml;
 
 
 using UtilityLibrary;
-using UtilityLibrary.VLCPlayer;
-using UtilityLibrary.AudioInfo;
-using UtilityLibrary.CommonDialogUtility;
-using UtilityLibrary.LinkTreeView;
-using UtilityLibrary.WavePanel;
-using UtilityLibrary.DataGridRootImage;
-using UtilityLibrary.SplashForm;
-using UtilityLibrary.Database;
-using UtilityLibrary.AUDIOCLIENTInfo;
-using UtilityLibrary.Preference;
-using UtilityLibrary.EditableComboBox;
+using static UtilityLibrary.AudioInfo;
+using static UtilityLibrary.LinkTreeView;
 
 namespace SoundBrowser
 {
@@ -1170,6 +1161,12 @@ namespace SoundBrowser
                                 if (childElement != null)
                                 {
                                     prefData.checkNewVersion = bool.Parse(childElement.InnerText);
+                                }
+
+                                childElement = child["updateUrl"];
+                                if (childElement != null)
+                                {
+                                    _updateUrl = childElement.InnerText;
                                 }
 
                                 childElement = child["nochainplay"];

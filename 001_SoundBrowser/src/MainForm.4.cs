@@ -38,8 +38,8 @@ namespace SoundBrowser
             {
                 // The non-short-circuit | is harmless here because both operands are plain
                 // comparisons. For a single file, both repeat modes replay it.
-                if (_playMode == PlayListView.PlayMode.Repeat_One |
-                    _playMode == PlayListView.PlayMode.Repeat_All)
+                if (_playMode == PlayListView.PlayMode.pmLoop |
+                    _playMode == PlayListView.PlayMode.pmLoopRandom)
                 {
                     // An empty path is passed to replay the current file. Returning early keeps
                     // the timer running and leaves the tray text unchanged.

@@ -41,7 +41,7 @@ namespace SoundBrowser
                     // literally; the same applies wherever a file name goes into StatusLabel.
                     StatusLabel.Text = e.DisplayName.Replace("&", "&&") + "   種類: " + e.TypeName +
                         "   更新日時: " + e.Date.ToLocalTime() + "   サイズ: " +
-                        MyUtil.ConvertSize(e.FileSize, MyUtil.SiseStyle.ByteAuto) + " ( " +
+                        MyUtil.ConvertSize(e.FileSize, MyUtil.SiseStyle.ssAuto) + " ( " +
                         e.FileSize.ToString("###,###,###,###,###,##0") + " バイト )";
                 }
                 else
@@ -62,7 +62,7 @@ namespace SoundBrowser
                 {
                     StatusLabel.Text = SelCount.ToString() + " 個のオブジェクトを選択(" + SelCount.ToString() + "/" +
                         mlist.Items.Count + ")   合計サイズ： " +
-                        MyUtil.ConvertSize(TotalSize, MyUtil.SiseStyle.ByteAuto) + " ( " +
+                        MyUtil.ConvertSize(TotalSize, MyUtil.SiseStyle.ssAuto) + " ( " +
                         TotalSize.ToString("###,###,###,###,###,##0") + " バイト )";
                 }
                 else
@@ -89,7 +89,7 @@ namespace SoundBrowser
             {
                 StatusLabel.Text = Path.GetFileName(e.FileName).Replace("&", "&&") + "   種類: " +
                     e.FormatName + "   更新日時: " + e.Date.ToLocalTime() + "   サイズ: " +
-                    MyUtil.ConvertSize(e.FileSize, MyUtil.SiseStyle.ByteAuto);
+                    MyUtil.ConvertSize(e.FileSize, MyUtil.SiseStyle.ssAuto);
             }
             else
             {
@@ -326,7 +326,7 @@ namespace SoundBrowser
             UtilityLibrary.AudioInfo.AudioFileInfo afi = new AudioInfo.AudioFileInfo();
             // If the tag and format info cannot be read, the file is not played and false is
             // returned.
-            if (AudioInfo.GetAudioInfo(FileName, ref afi))
+            if (AudioInfo.GetAudioInfo(FileName, out afi))
             {
                 // Labels, seek range and timer change only after the engine accepts the file, so a
                 // failed play leaves the previous display in place.
@@ -511,7 +511,7 @@ namespace SoundBrowser
         {
             // Seeking is ignored while stopped, and the bar keeps its value then. Otherwise the
             // bar may move and the engine jumps.
-            if (BE.BassStatus != BassEngine.BASS_ERR.BASS_ACTIVE_STOPPED)
+            if (BE.BassStatus != (int)Un4seen.Bass.BASSActive.BASS_ACTIVE_STOPPED)
             {
                 EnableValueChange = true;
                 // This reverses the ×100 scaling of the seek bar, e.g. 21537 → 215.37.

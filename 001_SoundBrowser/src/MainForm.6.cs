@@ -13,62 +13,6 @@ namespace SoundBrowser {
 
         //-------------------------------------------------------------------------------
         #region メンバー変数
-        private System.Windows.Forms.Timer playTimer;
-        private System.Windows.Forms.Panel SubPanel;
-        private System.Windows.Forms.Panel viewPlaylistPanel;
-        private System.Windows.Forms.Panel viewLinkPanel;
-        private UtilityLibrary.StripSeekBar stripSeekBar;
-        private System.Windows.Forms.ToolStripLabel timeLabel;
-        private UtilityLibrary.LinkTreeView linkTree;
-        private System.Windows.Forms.ContextMenuStrip changeListPop;
-        private UtilityLibrary.LinkTreeView playlistTree;
-        private System.Windows.Forms.ToolStripMenuItem mnViewTimeCol;
-        private System.Windows.Forms.ToolStripMenuItem mnViewArtistCol;
-        private System.Windows.Forms.ToolStripMenuItem mnViewAlbumCol;
-        private System.Windows.Forms.ToolStripMenuItem mnViewYearCol;
-        private System.Windows.Forms.ToolStripMenuItem mnViewCommentCol;
-        private System.Windows.Forms.ToolStripMenuItem mnViewBitCol;
-        private System.Windows.Forms.ToolStripMenuItem mnViewRateCol;
-        private System.Windows.Forms.ToolStripMenuItem mnViewChannelCol;
-        private System.Windows.Forms.ToolStripMenuItem mnViewSizeCol;
-        private System.Windows.Forms.ToolStripMenuItem mnViewDateCol;
-        private System.Windows.Forms.ToolStripMenuItem mnViewAllCol;
-        private System.Windows.Forms.ToolStripMenuItem mnViewPathCol;
-        private System.Windows.Forms.ToolStripMenuItem mnNoChainPlay;
-        private System.Windows.Forms.ToolStripMenuItem mnAudioRandom;
-        private System.Windows.Forms.ToolStripMenuItem mnAudioLoop;
-        private System.Windows.Forms.ToolStripMenuItem mnAudioLoop2;
-        private System.Windows.Forms.ToolStripMenuItem mnAudioRandom2;
-        private System.Windows.Forms.ToolStripMenuItem mnViewTimeCol2;
-        private System.Windows.Forms.ToolStripMenuItem mnViewArtistCol2;
-        private System.Windows.Forms.ToolStripMenuItem mnViewAlbumCol2;
-        private System.Windows.Forms.ToolStripMenuItem mnViewYearCol2;
-        private System.Windows.Forms.ToolStripMenuItem mnViewCommentCol2;
-        private System.Windows.Forms.ToolStripMenuItem mnViewBitCol2;
-        private System.Windows.Forms.ToolStripMenuItem mnViewRateCol2;
-        private System.Windows.Forms.ToolStripMenuItem mnViewChannelCol2;
-        private System.Windows.Forms.ToolStripMenuItem mnViewSizeCol2;
-        private System.Windows.Forms.ToolStripMenuItem mnViewDateCol2;
-        private System.Windows.Forms.ToolStripMenuItem mnViewPathCol2;
-        private System.Windows.Forms.ToolStripMenuItem mnViewAllCol2;
-        private System.Windows.Forms.ToolStripStatusLabel messageLabel;
-        private UtilityLibrary.CustomTabControl browserTabControl;
-        private UtilityLibrary.CustomTabControl playlistTabControl;
-        private System.Windows.Forms.ToolStripMenuItem mnNotifyLoop;
-        private System.Windows.Forms.ToolStripMenuItem mnNotifyRandom;
-        private PlayListView _chainPLV;
-        private PlayListView.PlayMode _playMode;
-        public BassEngine BE;
-        public InputForm _inputForm;
-        private CompareForm _compareForm;
-        private SearchForm _searchForm;
-        private ProgressForm _progressForm;
-        private AboutForm _aboutForm;
-        private ConvertForm _convertForm;
-        private DatabaseForm _databaseForm;
-        private List<PlayListView> _plvList;
-        public List<DatabaseInfo> _databaseList;
-        public preferenceData prefData;
         #endregion
 
         //-------------------------------------------------------------------------------
@@ -443,7 +387,7 @@ namespace SoundBrowser {
                     }
                 } else {
                     //chain playを止めて最後まで再生
-                    if (_playMode == PlayListView.PlayMode.Loop || _playMode == PlayListView.PlayMode.LoopRandom) {
+                    if (_playMode == PlayListView.PlayMode.pmLoop || _playMode == PlayListView.PlayMode.pmLoopRandom) {
                         BE.CurrentTime = 0;
                     } else {
                         playTimer.Enabled = false;
@@ -458,7 +402,7 @@ namespace SoundBrowser {
                 }
             } else {
                 //playlist外
-                if (_playMode == PlayListView.PlayMode.Loop || _playMode == PlayListView.PlayMode.LoopRandom) {
+                if (_playMode == PlayListView.PlayMode.pmLoop || _playMode == PlayListView.PlayMode.pmLoopRandom) {
                     BE.CurrentTime = 0;
                 } else {
                     playTimer.Enabled = false;
@@ -527,13 +471,13 @@ namespace SoundBrowser {
             }
             //Modeを設定
             if (mnAudioLoop.Checked && mnAudioRandom.Checked) {
-                this._playMode = PlayListView.PlayMode.LoopRandom;
+                this._playMode = PlayListView.PlayMode.pmLoopRandom;
             } else if (mnAudioLoop.Checked && mnAudioRandom.Checked == false) {
-                this._playMode = PlayListView.PlayMode.Loop;
+                this._playMode = PlayListView.PlayMode.pmLoop;
             } else if (mnAudioLoop.Checked == false && mnAudioRandom.Checked) {
-                this._playMode = PlayListView.PlayMode.Random;
+                this._playMode = PlayListView.PlayMode.pmRandom;
             } else {
-                this._playMode = PlayListView.PlayMode.Normal;
+                this._playMode = PlayListView.PlayMode.pmNormal;
             }
         }
 

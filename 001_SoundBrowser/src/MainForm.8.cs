@@ -60,13 +60,13 @@ namespace SoundBrowser {
           // One handler serves both the menu-bar items and the header-popup items (the "2"
           // copies); the sender decides the sort key.
           if ((sender == mnSortName) || (sender == mnSortName2)) {
-            fil.ActiveList.SetSortType(FileListComparer.SortKey.sName);
+            fil.ActiveList.SetSortType(FileListComparer.SortKey.fileName);
           } else if ((sender == mnSortSize) || (sender == mnSortSize2)) {
-            fil.ActiveList.SetSortType(FileListComparer.SortKey.sSize);
+            fil.ActiveList.SetSortType(FileListComparer.SortKey.fileSize);
           } else if (((sender == mnSortType) || (sender == mnSortType2))) {
-            fil.ActiveList.SetSortType(FileListComparer.SortKey.sType);
+            fil.ActiveList.SetSortType(FileListComparer.SortKey.fileType);
           } else if ((sender == mnSortDate) || ((sender == mnSortDate2))) {
-            fil.ActiveList.SetSortType(FileListComparer.SortKey.sDate);
+            fil.ActiveList.SetSortType(FileListComparer.SortKey.fileDate);
           }
         }
       }
@@ -85,13 +85,13 @@ namespace SoundBrowser {
       if (browserTabControl.SelectedTab.Controls[0].GetType().ToString() == "UtilityLibrary.Filer") {
         Filer fil = (Filer)browserTabControl.SelectedTab.Controls[0];
         if (fil.ActiveList != null) {
-          if ((fil.ActiveList.SortType == FileListComparer.SortKey.sName)) {
+          if ((fil.ActiveList.SortType == FileListComparer.SortKey.fileName)) {
             mnSortName.Checked = true;
-          } else if ((fil.ActiveList.SortType == FileListComparer.SortKey.sSize)) {
+          } else if ((fil.ActiveList.SortType == FileListComparer.SortKey.fileSize)) {
             mnSortSize.Checked = true;
-          } else if ((fil.ActiveList.SortType == FileListComparer.SortKey.sType)) {
+          } else if ((fil.ActiveList.SortType == FileListComparer.SortKey.fileType)) {
             mnSortType.Checked = true;
-          } else if ((fil.ActiveList.SortType == FileListComparer.SortKey.sDate)) {
+          } else if ((fil.ActiveList.SortType == FileListComparer.SortKey.fileDate)) {
             mnSortDate.Checked = true;
           }
         }
@@ -109,13 +109,13 @@ namespace SoundBrowser {
       // cast throws InvalidCastException.
       Filer fil = (Filer)browserTabControl.SelectedTab.Controls[0];
       if (fil.ActiveList != null) {
-        if ((fil.ActiveList.SortType == FileListComparer.SortKey.sName)) {
+        if ((fil.ActiveList.SortType == FileListComparer.SortKey.fileName)) {
           mnSortName2.Checked = true;
-        } else if ((fil.ActiveList.SortType == FileListComparer.SortKey.sSize)) {
+        } else if ((fil.ActiveList.SortType == FileListComparer.SortKey.fileSize)) {
           mnSortSize2.Checked = true;
-        } else if ((fil.ActiveList.SortType == FileListComparer.SortKey.sType)) {
+        } else if ((fil.ActiveList.SortType == FileListComparer.SortKey.fileType)) {
           mnSortType2.Checked = true;
-        } else if ((fil.ActiveList.SortType == FileListComparer.SortKey.sDate)) {
+        } else if ((fil.ActiveList.SortType == FileListComparer.SortKey.fileDate)) {
           mnSortDate2.Checked = true;
         }
       }

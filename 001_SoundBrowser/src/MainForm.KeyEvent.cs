@@ -92,7 +92,7 @@ namespace SoundBrowser
                         mnAudioRandom.Checked = false;
                         mnAudioLoop2.Checked = false;
                         mnAudioRandom2.Checked = false;
-                        _playMode = PlayListView.PlayMode.Single;
+                        _playMode = PlayListView.PlayMode.pmNormal;
                     }
                     else if (mnAudioLoop.Checked && (mnAudioRandom.Checked == false))
                     {
@@ -100,7 +100,7 @@ namespace SoundBrowser
                         mnAudioRandom.Checked = true;
                         mnAudioLoop2.Checked = false;
                         mnAudioRandom2.Checked = true;
-                        _playMode = PlayListView.PlayMode.RandomSingle;
+                        _playMode = PlayListView.PlayMode.pmRandom;
                     }
                     else if ((mnAudioLoop.Checked == false) && mnAudioRandom.Checked)
                     {
@@ -108,7 +108,7 @@ namespace SoundBrowser
                         mnAudioRandom.Checked = true;
                         mnAudioLoop2.Checked = true;
                         mnAudioRandom2.Checked = true;
-                        _playMode = PlayListView.PlayMode.RepeatAll;
+                        _playMode = PlayListView.PlayMode.pmLoopRandom;
                     }
                     else
                     {
@@ -116,7 +116,7 @@ namespace SoundBrowser
                         mnAudioRandom.Checked = false;
                         mnAudioLoop2.Checked = true;
                         mnAudioRandom2.Checked = false;
-                        _playMode = PlayListView.PlayMode.RepeatSingle;
+                        _playMode = PlayListView.PlayMode.pmLoop;
                     }
                     break;
 

@@ -241,6 +241,7 @@ namespace SoundBrowser
                 xtw.WriteElementString("playlistVisible", viewPlaylistPanel.Visible.ToString());
                 xtw.WriteElementString("nochainplay", mnNoChainPlay.Checked.ToString());
                 xtw.WriteElementString("checkNewVersion", prefData.checkNewVersion.ToString());
+                xtw.WriteElementString("updateUrl", _updateUrl);
                 xtw.WriteElementString("showTaskIcon", prefData.showTaskIcon.ToString());
                 xtw.WriteElementString("showTaskbarMode", prefData.showTaskbarMode.ToString());
                 // The maximized flag is written as upper-case "TRUE" or "FALSE". Every other

@@ -183,7 +183,7 @@ namespace SoundBrowser
 			//プレイリストを保存
 			SoundBrowser.ViewModels.PlaylistManager.Save();
 
-			if( SoundBrowser.ViewModels.LibraryViewModel.LibraryStatus != SoundBrowser.ViewModels.LibraryViewModel.LibraryStatusEnum.Normal ) {
+			if( SoundBrowser.ViewModels.LibraryViewModel.LibraryStatus != SoundBrowser.ViewModels.LibraryViewModel.LibraryStatuses.Idle ) {
 				SoundBrowser.ViewModels.LibraryViewModel.Cancel();
 			}
 
@@ -872,6 +872,9 @@ namespace SoundBrowser
 
 		private void Command_FileMultiRename( object sender, ExecutedRoutedEventArgs e )
 		{
+			if( this.browserTabControl.HasFocus ) {
+				this.browserTabControl.MultiRename();
+			}
 		}
 
 		/// <summary>
@@ -1719,13 +1722,13 @@ namespace SoundBrowser
 
 		/// <summary>
 		/// Updates the status bar from a list's selection. Favorites entries whose LinkType is not
-		/// Path are shown as no selection. One file shows its size, type and date; one folder
+		/// File are shown as no selection. One file shows its size, type and date; one folder
 		/// leaves out the size. A multiple selection shows the count out of all items, plus the
 		/// total size when it holds no folder.
 		/// </summary>
 		private void CustomListView_SelectStatusChanged( object sender, System.Collections.IList items )
 		{
-			if( items == null || items.Count == 0 || ( sender == this.linkListView && this.linkListView.SelectedModel.LinkType != SoundBrowser.Models.LinkItemTypeEnum.Path ) ) {
+			if( items == null || items.Count == 0 || ( sender == this.linkListView && this.linkListView.SelectedModel.LinkType != LinkListView.LinkFileDataModel.LinkTypes.File ) ) {
 				this.statusNameText.Text = " ";
 				this.statusSizeText.Visibility = System.Windows.Visibility.Collapsed;
 				this.statusTypeText.Visibility = System.Windows.Visibility.Collapsed;

@@ -273,7 +273,7 @@ namespace SoundBrowser
 
 			// The \\?\ prefix lets FindFirstFile accept paths longer than MAX_PATH, and \* lists
 			// every entry.
-			hFile = ShellAPI.FindFirstFile(@"\\?\" + directory + @"\*", ref wfd);
+			hFile = ShellAPI.FindFirstFile(@"\\?\" + directory + @"\*", out wfd);
 			if (hFile != INVALID_HANDLE_VALUE)
 			{
 				try
@@ -300,7 +300,7 @@ namespace SoundBrowser
 								}
 							}
 						}
-					} while (ShellAPI.FindNextFile(hFile, ref wfd));
+					} while (ShellAPI.FindNextFile(hFile, out wfd));
 					// AddFiles is called once per folder, and only after its listing completes.
 					DataToPlaylist(files);
 				}
@@ -328,7 +328,7 @@ namespace SoundBrowser
                 foreach (string file in files)
                 {
                     AudioInfo.AudioFileInfo audioFileInfo = new AudioInfo.AudioFileInfo();
-                    if (AudioInfo.GetAudioInfo(file, ref audioFileInfo))
+                    if (AudioInfo.GetAudioInfo(file, out audioFileInfo))
                     {
                         tagInfo.Length = 0;
                         tagInfo.AppendLine(System.IO.Path.GetFileName(audioFileInfo.FileName));
@@ -375,7 +375,7 @@ namespace SoundBrowser
                     if (check1)
                     {
                         AudioInfo.AudioFileInfo audioFileInfo = new AudioInfo.AudioFileInfo();
-                        if (AudioInfo.GetAudioInfo(files[i], ref audioFileInfo))
+                        if (AudioInfo.GetAudioInfo(files[i], out audioFileInfo))
                         {
                             resultAudioFiles.Add(audioFileInfo);
                         }

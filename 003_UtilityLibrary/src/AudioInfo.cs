@@ -216,8 +216,8 @@ namespace UtilityLibrary
 
                 // The list is cleared only after playlist is found. A parse error past this point
                 // leaves the entries read so far in the list.
-                audioFileList.Clear();
                 XmlNode setting = root.FirstChild;
+                audioFileList.Clear();
                 for (; setting != null; setting = setting.NextSibling)
                 {
                     AudioFileInfo afi = new AudioFileInfo();
@@ -1500,7 +1500,7 @@ namespace UtilityLibrary
         /// <summary>
         /// m4aファイル内の指定タグを検索する
         /// </summary>
-        static bool SeachM4aTag(ref FileStream fs,string tag,int limitSize,ref int BoxSize){
+        public static bool SeachM4aTag(ref FileStream fs,string tag,int limitSize,ref int BoxSize){
             // Scans sibling boxes from the current position. On success, the stream stands just
             // past the found box's 8-byte header and BoxSize holds its size.
             byte[] ByteArrayTemp4 = new byte[4];

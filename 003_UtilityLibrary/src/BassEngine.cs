@@ -31,8 +31,8 @@ namespace UtilityLibrary
 		/// function pointer to it.
 		/// </summary>
 		private SYNCPROC _sync;
-		private int _mdxHandle = 0;
-		private int _adxHandle = 0;
+		private static int _mdxHandle = 0;
+		private static int _adxHandle = 0;
 		private string _audioExt = "";
 		private Visuals _vis = new Visuals();
 		private System.Drawing.Bitmap _bmp = new System.Drawing.Bitmap(40, 44);
@@ -48,7 +48,7 @@ namespace UtilityLibrary
 		public BassEngine(IntPtr wHandle)
 		{
 			// Registration must run before any other BASS call.
-			BassNet.Registration("audio.user@mail.example", "YOUR-REGISTRATION-KEY");
+			Register();
 
 			//サウンドカードを初期化する
 			Bass.BASS_Init(-1, 44100, BASSInit.BASS_DEVICE_LATENCY, wHandle.ToInt32(), null);
@@ -58,11 +58,24 @@ namespace UtilityLibrary
 			_sync = new SYNCPROC(EndPosition);
 
 			//オーディオファイルの拡張子フィルターを作る
-			_audioExt = "*.wav;*.aif;*.aiff;*.mp3;*.m4a;*.cda;*.ogg;*.wma;";
+			_audioExt = AudioExtensions;
 			// Runs after the base filter is set, because it appends the plugin extensions to it.
 			LoadWinampPlugin();
 
 			_streamHandle = 0;
+		}
+
+		/// <summary>
+		/// The formats GetStreamHandle opens without a plugin, as a filter string.
+		/// </summary>
+		public const string AudioExtensions = "*.wav;*.aif;*.aiff;*.mp3;*.m4a;*.cda;*.ogg;*.wma;";
+
+		/// <summary>
+		/// Bass.Net registration, shared with WpfLibrary's BassEngine.
+		/// </summary>
+		public static void Register()
+		{
+			BassNet.Registration("audio.user@mail.example", "YOUR-REGISTRATION-KEY");
 		}
 
 		public string Filename
@@ -256,7 +269,7 @@ namespace UtilityLibrary
 		/// Returns 0 when the file is missing or no decoder accepts it. Callers treat 0 as failure.
 		/// .mdx and .adx also return 0 when their plugin did not load.
 		/// </summary>
-		private int GetStreamHandle(string filename, BASSStream flags)
+		public static int GetStreamHandle(string filename, BASSStream flags)
 		{
 			int streamHandle = 0;
 			if (!System.IO.File.Exists(filename))
@@ -435,7 +448,7 @@ namespace UtilityLibrary
 		/// </summary>
 		/// <param name="streamhandle"></param>
 		/// <returns></returns>
-		public float GetDuration(int streamhandle)
+		public static float GetDuration(int streamhandle)
 		{
 			if (streamhandle != 0)
 			{
@@ -454,7 +467,7 @@ namespace UtilityLibrary
 		/// </summary>
 		/// <param name="streamhandle"></param>
 		/// <returns></returns>
-		public float GetCurrentTime(int streamhandle)
+		public static float GetCurrentTime(int streamhandle)
 		{
 			if (streamhandle != 0)
 			{
@@ -520,19 +533,7 @@ namespace UtilityLibrary
 			}
 
 			//出力WAVファイルの存在をチェック
-			string outfile = System.IO.Path.Combine(outputDirectory, System.IO.Path.ChangeExtension(System.IO.Path.GetFileName(fileName), null));
-			if (System.IO.File.Exists(outfile + ".wav"))
-			{
-				int i = 1;
-				string filename = outfile + "[" + i.ToString() + "]";
-				while (System.IO.File.Exists(filename + ".wav"))
-				{
-					i++;
-					filename = outfile + "[" + i.ToString() + "]";
-				}
-				outfile = filename;
-			}
-			outfile += ".wav";
+			string outfile = GetOutputFilename(fileName, outputDirectory, ".wav");
 
 			// 262144 bytes is 256 KiB read per pass, which is 65536 float samples.
 			int MaxBufferSize = 262144;
@@ -594,6 +595,27 @@ namespace UtilityLibrary
 				EncodeEnd(this);
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// Output file for fileName in outputDirectory with extension, numbered "name[1]", "name[2]"...
+		/// when the plain name is taken, so no existing file is overwritten.
+		/// </summary>
+		public static string GetOutputFilename(string fileName, string outputDirectory, string extension)
+		{
+			string outfile = System.IO.Path.Combine(outputDirectory, System.IO.Path.ChangeExtension(System.IO.Path.GetFileName(fileName), null));
+			if (System.IO.File.Exists(outfile + extension))
+			{
+				int i = 1;
+				string filename = outfile + "[" + i.ToString() + "]";
+				while (System.IO.File.Exists(filename + extension))
+				{
+					i++;
+					filename = outfile + "[" + i.ToString() + "]";
+				}
+				outfile = filename;
+			}
+			return outfile + extension;
 		}
 
 		/// <summary>

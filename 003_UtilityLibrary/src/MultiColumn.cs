@@ -97,11 +97,11 @@ namespace UtilityLibrary {
             this._backgroundColor = Color.White;
             this._backgroundColorNetDrive = Color.Pink;
             this._backgroundColorStripe = Color.FromArgb(0xff, 0xff, 0xe1);
-            this.InitializeComponent();
             this._columnCount = 3;
             this._pList = new List<Panel>();
             this._flvList = new List<FileListView>();
             this._tsList = new List<ToolStrip>();
+            this.InitializeComponent();
             this._activeList = null;
             base.Leave += new EventHandler(this.MultiColumn_Leave);
             this.CreateMultiColumn(false, false);
@@ -136,7 +136,6 @@ namespace UtilityLibrary {
             this._backgroundColor = Color.White;
             this._backgroundColorNetDrive = Color.Pink;
             this._backgroundColorStripe = Color.FromArgb(0xff, 0xff, 0xe1);
-            this.InitializeComponent();
             this._columnCount = ColumnCnt;
             // Column count is clamped to 3..10, the same range ChangeColumnCount accepts. With
             // fewer than 2 columns the ChildList wiring in CreateMultiColumn would index past the
@@ -150,6 +149,7 @@ namespace UtilityLibrary {
             this._pList = new List<Panel>();
             this._flvList = new List<FileListView>();
             this._tsList = new List<ToolStrip>();
+            this.InitializeComponent();
             this._activeList = null;
             base.Leave += new EventHandler(this.MultiColumn_Leave);
             this.CreateMultiColumn(showHidden, showAudioOnly);

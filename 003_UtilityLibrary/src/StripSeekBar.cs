@@ -23,6 +23,13 @@ namespace UtilityLibrary
             return sb;
         }
 
+        // With AutoSize off the strip lays the bar out at the size it was given (Mono's ToolStrip
+        // asks the preferred size, which for the hosted panel is empty).
+        public override System.Drawing.Size GetPreferredSize(System.Drawing.Size constrainingSize)
+        {
+            return this.Size;
+        }
+
         public SeekBar Bar
         {
             get

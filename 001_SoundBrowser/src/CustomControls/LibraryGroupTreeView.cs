@@ -32,6 +32,14 @@ namespace SoundBrowser.CustomControls
         /// group.
         /// </summary>
         public event LibraryGroupChangedHandler LibraryGroupUncheckAll;
+        /// <summary>
+        /// Raised with the selected group (or null) when a group is to be added (Insert), removed
+        /// (Delete) or renamed (F2) from the tree, the same edits GroupEditWindow offers; the
+        /// handlers ask for the name and edit the library's groups.
+        /// </summary>
+        public event LibraryGroupChangedHandler LibraryGroupAdd;
+        public event LibraryGroupChangedHandler LibraryGroupRemove;
+        public event LibraryGroupChangedHandler LibraryGroupRename;
 
         /// <summary>
         /// 選択ライブラリグループモデルの取得
@@ -144,6 +152,7 @@ namespace SoundBrowser.CustomControls
             PreviewGotKeyboardFocus += new KeyboardFocusChangedEventHandler(LibraryGroupTreeView_PreviewGotKeyboardFocus);
             LostFocus += new RoutedEventHandler(LibraryGroupTreeView_LostFocus);
             IsKeyboardFocusWithinChanged += new DependencyPropertyChangedEventHandler(LibraryGroupTreeView_IsKeyboardFocusWithinChanged);
+            KeyDown += new KeyEventHandler(LibraryGroupTreeView_KeyDown);
 
             // ポップアップメニュー
             MenuItem uncheck = new MenuItem();
@@ -170,6 +179,7 @@ namespace SoundBrowser.CustomControls
             PreviewGotKeyboardFocus -= LibraryGroupTreeView_PreviewGotKeyboardFocus;
             LostFocus -= LibraryGroupTreeView_LostFocus;
             IsKeyboardFocusWithinChanged -= LibraryGroupTreeView_IsKeyboardFocusWithinChanged;
+            KeyDown -= LibraryGroupTreeView_KeyDown;
         }
 
         /// <summary>
@@ -389,6 +399,20 @@ namespace SoundBrowser.CustomControls
             GroupEditWindow _edit = new GroupEditWindow();
             // Modal against the main window, so the tree stays blocked while groups are edited.
             _edit.ShowDialog(App.Current.MainWindow);
+        }
+
+        private void LibraryGroupTreeView_KeyDown(object sender, KeyEventArgs e)
+        {
+            LibraryGroupChangedHandler handler = null;
+            if (e.Key == Key.Insert) handler = LibraryGroupAdd;
+            else if (e.Key == Key.Delete) handler = LibraryGroupRemove;
+            else if (e.Key == Key.F2) handler = LibraryGroupRename;
+            if (handler != null)
+            {
+                // Handled, so the main window's Delete and Rename commands do not also run.
+                e.Handled = true;
+                handler(SelectedGroup);
+            }
         }
 
         private void LibraryGroupTreeView_PreviewGotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)

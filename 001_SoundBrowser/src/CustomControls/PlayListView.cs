@@ -14,7 +14,6 @@ using SoundBrowser.Converters;
 using System.IO;
 using System.ComponentModel;
 using Microsoft.Win32;
-using WpfLibrary.Interfaces;
 using System.Xml.Linq;
 using System.Windows.Input;
 using System.Windows.Documents;

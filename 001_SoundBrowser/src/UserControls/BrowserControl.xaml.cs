@@ -887,6 +887,20 @@ namespace SoundBrowser.UserControls
 			}
 		}
 
+		/// <summary>
+		/// Opens the multi rename window on the active file list; a library list is not renamed.
+		/// </summary>
+		public void MultiRename()
+		{
+			FileListView list = GetActiveList() as FileListView;
+
+			if( list != null )
+			{
+				new MultiRenameWindow().ShowDialog( App.Current.MainWindow, list );
+				list.Focus();
+			}
+		}
+
 		public void ShowProperty()
 		{
 			IBrowser browser = GetActiveList();

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using WpfLibrary.CustomControls.CustomListView;
+using static WpfLibrary.CustomControls.CustomListView;
 using System.Collections;
 using System.Windows.Controls;
 using System.Windows.Input;

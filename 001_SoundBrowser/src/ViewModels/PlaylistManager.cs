@@ -529,7 +529,7 @@ namespace SoundBrowser.ViewModels
 					{
 						// The view is updated before the data loads. Only the first matching name
 						// is returned.
-						playlist.UpdateView();
+						playlist.UpdateLayout();
 						GetData(playlist);
 					}
 					return playlist;

@@ -26,6 +26,7 @@ using IDataObject = System.Windows.IDataObject;
 using IInputElement = System.Windows.IInputElement;
 using ListViewItem = System.Windows.Controls.ListViewItem;
 using SelectionChangedEventArgs = System.Windows.Controls.SelectionChangedEventArgs;
+using SizeConverter = WpfLibrary.Converters.SizeConverter;
 
 namespace WpfLibrary.CustomControls
 {
@@ -281,7 +282,7 @@ namespace WpfLibrary.CustomControls
                 FrameworkElementFactory _factory = new FrameworkElementFactory(typeof(TextBlock));
 
                 Binding _binding = new Binding("IsEdited");
-                _binding.Converter = new RenameIsEditedConverter();
+                _binding.Converter = new IsEditedConverter();
                 _factory.SetBinding(TextBlock.TextProperty, _binding);
 
                 _binding = new Binding("Model");

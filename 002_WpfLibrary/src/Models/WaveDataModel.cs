@@ -248,15 +248,10 @@ namespace WpfLibrary.Models
 
             /// <summary>
             /// Maps a colour into a 256-entry index with 3 bits of red, 3 of green and 2 of blue.
-            /// For example (31,157,21) gives R=0, G=4, B=0, so index 16.
             /// </summary>
             private static byte GetColorIndex(Color color)
             {
-                int R = color.R / 36;
-                int G = color.G / 36;
-                int B = color.B / 85;
-
-                return (byte)(R * 32 + G * 4 + B);
+                return Utility.GetColorIndex256(color);
             }
         }
 
@@ -285,6 +280,11 @@ namespace WpfLibrary.Models
         public string Filename
         {
             get { return (_info != null ? _info.Filename : string.Empty); }
+        }
+
+        public long SampleCount
+        {
+            get { return (_info != null ? _info.SampleCount : 0); }
         }
 
         public int StreamHandle

@@ -2,9 +2,9 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using System.Windows.Media.Imaging;
-using WpfLibrary.CustomControls.LinkListView;
+using static SoundBrowser.CustomControls.LinkListView;
 
-namespace WpfLibrary.Converters
+namespace SoundBrowser.Converters
 {
     /// <summary>
     /// Picks the icon for a file-list row: the shared playlist image when the item refers to a

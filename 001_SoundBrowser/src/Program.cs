@@ -1,0 +1,16 @@
+using System;
+using System.Windows.Forms;
+
+namespace SoundBrowser {
+    static class Program {
+        /// <summary>
+        /// アプリケーションのメイン エントリ ポイント
+        /// </summary>
+        [STAThread]
+        static void Main() {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new MainForm());
+        }
+    }
+}

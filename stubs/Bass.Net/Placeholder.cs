@@ -1,1 +1,0 @@
-namespace Un4seen.Bass { public static class Placeholder { } }
