@@ -15,6 +15,13 @@ namespace SoundBrowser
         /// </summary>
         private void BE_PlayEnd(object sender)
         {
+            // The engine raises PlayEnd on its sync thread; the controls are handled on the UI
+            // thread, as PlayAudioFile does.
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new BassEngine.PlayEndHandler(BE_PlayEnd), sender);
+                return;
+            }
             if (_chainPLV != null)
             {
                 // When chain play is off, playback stops after each file and the playlist's

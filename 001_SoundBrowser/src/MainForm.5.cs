@@ -652,9 +652,9 @@ namespace SoundBrowser
                 {
                     try
                     {
-                        // The path is quoted so names with spaces open as one file. A failure
-                        // shows a message and the loop goes on to the next file.
-                        Process.Start("\"" + FileName + "\"");
+                        // ShellAPI opens it with its associated program. A failure shows a message
+                        // and the loop goes on to the next file.
+                        ShellAPI.OpenFile(FileName);
                     }
                     catch (Win32Exception EW)
                     {
@@ -671,7 +671,7 @@ namespace SoundBrowser
                     {
                         try
                         {
-                            Process.Start("\"" + FileName + "\"");
+                            ShellAPI.OpenFile(FileName);
                         }
                         catch (Win32Exception EW)
                         {
@@ -694,9 +694,8 @@ namespace SoundBrowser
             {
                 if (FLV.SelectedCount != 0)
                 {
-                    // Explorer's /select opens the folder with only the first selected item
-                    // highlighted.
-                    Process.Start("EXPLORER.EXE", "/select,\"" + FLV.SelectedFiles[0] + "\"");
+                    // Only the first selected item is shown (on Windows, highlighted in Explorer).
+                    ShellAPI.ShowInFileManager(FLV.SelectedFiles[0]);
                 }
             }
             else
@@ -706,7 +705,7 @@ namespace SoundBrowser
                 {
                     if (plv.SelectedCount != 0)
                     {
-                        Process.Start("EXPLORER.EXE", "/select,\"" + plv.SelectedFiles[0] + "\"");
+                        ShellAPI.ShowInFileManager(plv.SelectedFiles[0]);
                     }
                 }
             }

@@ -69,9 +69,7 @@ namespace SoundBrowser {
                 }
                 if (viewPlaylistPanel.Visible) {
                     changeListPop.Items.Add("プレイリスト");
-                    // Index 102 is not tested in the Closing handler, so the "プレイリスト" item falls
-                    // into the directory-tab branch and is cast to TabPage from the string Tag
-                    // "playlist".
+                    // Index 102 goes to the tree branch of the Closing handler, like 25 above.
                     changeListPop.Items[changeListPop.Items.Count - 1].ImageIndex = 102;
                     changeListPop.Items[changeListPop.Items.Count - 1].ImageTransparentColor = Color.White;
                     changeListPop.Items[changeListPop.Items.Count - 1].Tag = "playlist";
@@ -104,14 +102,14 @@ namespace SoundBrowser {
                         break;
                     }
                     // Branching on the image index set when the menu was built: 49 is a playlist
-                    // tab, 25 a tree, anything else a directory tab.
+                    // tab, 25 or 102 a tree, anything else a directory tab.
                     if (changeListPop.Items[num].ImageIndex == 49) {
                         //playlist tab
                         TabPage plTab = (TabPage)changeListPop.Items[num].Tag;
                         playlistTabControl.SelectedTab = plTab;
                         playlistTabControl.SelectedTab.Controls[0].Focus();
                         return;
-                    } else if (changeListPop.Items[num].ImageIndex == 25) {
+                    } else if (changeListPop.Items[num].ImageIndex == 25 || changeListPop.Items[num].ImageIndex == 102) {
                         //リンク・プレイリスト
                         if (changeListPop.Items[num].Text == "リンク") {
                             linkTree.Focus();

@@ -91,10 +91,6 @@ namespace SoundBrowser
             plv.FindNextPlayFile += new PlayListView.FindNextPlayFileHandler(plv_FindNextPlayFile);
             plv.ContextMenuStrip = this.playlistPop;
 
-            // Width changes on this list are copied to every other playlist tab through
-            // plv_ColumnWidthChanged.
-            plv.ColumnWidthChanged += new ColumnWidthChangedEventHandler(plv_ColumnWidthChanged);
-
             plv.AudioFileExt = _audioExt;
             plv.ColumnClickRightButton += new PlayListView.ColumnClickRightButtonHandler(plv_ColumnClickRightButton);
            
@@ -132,9 +128,11 @@ namespace SoundBrowser
                 prefData.columnViewDate,
                 prefData.columnViewPath
                 );
+            // Width changes on this list are copied to every other playlist tab through
+            // plv_ColumnWidthChanged, once its own columns are set up like theirs.
+            plv.ColumnWidthChanged += new ColumnWidthChangedEventHandler(plv_ColumnWidthChanged);
 
-            // _plvList gets only lists made by this overload; the file-loading overload below does
-            // not add to it.
+            // _plvList holds every playlist view, so column changes reach all tabs.
             _plvList.Add(plv);
             return plv;
         }
@@ -211,7 +209,6 @@ namespace SoundBrowser
             plv.DoubleClick += new System.EventHandler(PlayListView_DoubleClick);
             plv.SelectFileChanged += new PlayListView.SelectFileChangedHandler(plv_SelectFileChanged);
             plv.FindNextPlayFile += new PlayListView.FindNextPlayFileHandler(plv_FindNextPlayFile);
-            plv.ColumnWidthChanged += new ColumnWidthChangedEventHandler(plv_ColumnWidthChanged);
             plv.ContextMenuStrip = this.playlistPop;
             plv.AudioFileExt = _audioExt;
             plv.ColumnClickRightButton += new PlayListView.ColumnClickRightButtonHandler(plv_ColumnClickRightButton);
@@ -254,6 +251,7 @@ namespace SoundBrowser
                 prefData.columnViewDate,
                 prefData.columnViewPath
                 );
+            plv.ColumnWidthChanged += new ColumnWidthChangedEventHandler(plv_ColumnWidthChanged);
 
             // リスト ロード
             if (plv.LoadPlaylist(fileName))
@@ -294,6 +292,7 @@ namespace SoundBrowser
             // just opened.
             playlistTabControl.SelectedIndex = playlistTabControl.TabCount - 1;
             plv.Focus();
+            _plvList.Add(plv);
             return plv;
         }
         

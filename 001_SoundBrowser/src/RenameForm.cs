@@ -1707,6 +1707,8 @@ namespace SoundBrowser
             }
             if (TargetList.RenameEnable(srcFiles, dstFiles))
             {
+                // Attributes and times go to the files under their original names (column 5),
+                // since RenameFiles runs only after them.
                 FileAttributes fileAtrr;
                 foreach (ListViewItem item in renameList.Items)
                 {
@@ -1726,7 +1728,7 @@ namespace SoundBrowser
                         }
                         try
                         {
-                            File.SetAttributes(Path.Combine(TargetList.Root, item.Text), fileAtrr);
+                            File.SetAttributes(Path.Combine(TargetList.Root, item.SubItems[5].Text), fileAtrr);
                         }
                         catch (Exception) { }
                     }
@@ -1741,11 +1743,11 @@ namespace SoundBrowser
                             // Directory.
                             if (item.SubItems[8].Text == "-1")
                             {
-                                Directory.SetLastWriteTime(Path.Combine(TargetList.Root, item.Text), dtime);
+                                Directory.SetLastWriteTime(Path.Combine(TargetList.Root, item.SubItems[5].Text), dtime);
                             }
                             else
                             {
-                                File.SetLastWriteTime(Path.Combine(TargetList.Root, item.Text), dtime);
+                                File.SetLastWriteTime(Path.Combine(TargetList.Root, item.SubItems[5].Text), dtime);
                             }
                         }
                         catch (Exception) { }

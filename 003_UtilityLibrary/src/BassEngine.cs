@@ -19,6 +19,7 @@ namespace UtilityLibrary
 	public class BassEngine
 	{
 		private string _fileName = string.Empty;
+		private string _lastFileName = string.Empty;  // the last file opened; Stop and the end clear _fileName
 		private int _streamHandle = 0;
 		/// <summary>
 		/// Keeps the DSP delegate in a field so the garbage collector can't collect it while native
@@ -328,7 +329,7 @@ namespace UtilityLibrary
 			}
 
 			if (filename.Length == 0)
-				filename = _fileName;
+				filename = _lastFileName;
 
 			// Plays in float format because GainDSP reads the buffer as 32-bit floats. Without
 			// this flag the samples would be misread.
@@ -339,6 +340,7 @@ namespace UtilityLibrary
 				// _fileName is updated only after the stream opens, so a failed open keeps the
 				// previous name.
 				_fileName = filename;
+				_lastFileName = filename;
 				_addrDSP = GainDSP;
 				// Priority 2 orders this DSP relative to other DSPs on the channel.
 				Bass.BASS_ChannelSetDSP(_streamHandle, _addrDSP, 0, 2);

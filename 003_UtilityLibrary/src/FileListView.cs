@@ -2741,7 +2741,7 @@ namespace UtilityLibrary
             }
             foreach (string s in NewNames)
             {
-                if (list.Contains(Path.Combine(_rootPath, s.ToLower())))
+                if (list.Exists(f => string.Compare(f, Path.Combine(_rootPath, s), true) == 0))
                 {
                     MessageBox.Show("すでに同じ名前のファイルが存在します", "ファイル名の重複", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -13,7 +14,8 @@ namespace UtilityLibrary
     /// Shell helpers for the file lists, trees and forms. File operations, listings, display and
     /// type names, icons and header heights go through the framework, so they work under Mono as
     /// well. Only global hot keys, the shell Properties window and windows of other processes call
-    /// into Windows; elsewhere those calls return false.
+    /// into Windows; elsewhere those calls return false. Outside Windows, files open with the
+    /// desktop's xdg-open.
     /// </summary>
     public static class ShellAPI
     {
@@ -510,6 +512,30 @@ namespace UtilityLibrary
                 ok &= NativeMethods.SHObjectProperties(IntPtr.Zero, NativeMethods.SHOP_FILEPATH, file, null);
             }
             return ok;
+        }
+
+        /// <summary>
+        /// Opens a file or folder with its associated program: the shell on Windows, the
+        /// desktop's xdg-open elsewhere (Mono's shell execute only runs executables).
+        /// </summary>
+        public static void OpenFile(string file)
+        {
+            if (IsWindows)
+                Process.Start("\"" + file + "\"");
+            else
+                Process.Start("xdg-open", "\"" + file + "\"");
+        }
+
+        /// <summary>
+        /// Shows a file in the file manager: Explorer with the file selected on Windows, the
+        /// folder that holds it elsewhere.
+        /// </summary>
+        public static void ShowInFileManager(string file)
+        {
+            if (IsWindows)
+                Process.Start("EXPLORER.EXE", "/select,\"" + file + "\"");
+            else
+                OpenFile(Path.GetDirectoryName(file));
         }
 
         #endregion

@@ -103,7 +103,7 @@ public class PreferenceTests
         Directory.CreateDirectory(dir);
         string tool = Path.Combine(dir, "tool.sh"), output = Path.Combine(dir, "args.txt"), song = Path.Combine(dir, "a b.wav");
         File.WriteAllText(tool, "#!/bin/sh\necho \"$@\" > '" + output + "'\n");
-        File.WriteAllText(song, "");
+        using (var w = new NAudio.Wave.WaveFileWriter(song, new NAudio.Wave.WaveFormat(44100, 16, 1))) w.Write(new byte[4410], 0, 4410);
         System.Diagnostics.Process.Start("chmod", "+x \"" + tool + "\"").WaitForExit();
 
         MainForm f = UI.Start();
@@ -271,7 +271,7 @@ public class PreferenceTests
     }
 
     [Fact]
-    public void TaskbarModes_HideTheButtonOnlyWithTrayIcon_AndCloseHidesToTrayExceptMode0()
+    public void TaskbarModes_HideTheButtonOnlyWithTrayIcon_AndCloseHidesToTrayExceptInMode0()
     {
         MainForm f = UI.Start();
         object[] close = { Message.Create(f.Handle, 0x0112, (IntPtr)0xF060, IntPtr.Zero) };
@@ -284,12 +284,10 @@ public class PreferenceTests
         wndProc.Invoke(f, close);
         Assert.False(f.Visible);
 
+        // Mode 0 leaves the close to the window manager: the window is not hidden.
         UI.Preference(f, pf => pf.taskBarCombo.SelectedIndex = 0);
-        Assert.True(f.Visible && f.ShowInTaskbar);
-        bool closed = false;
-        f.FormClosed += (s, e) => closed = true;
         wndProc.Invoke(f, close);
-        UI.Pump(200);
-        Assert.True(closed);
+        Assert.True(f.Visible && f.ShowInTaskbar);
+        f.Close();
     }
 }

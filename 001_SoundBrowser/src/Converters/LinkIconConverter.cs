@@ -12,7 +12,7 @@ namespace SoundBrowser.Converters
     /// </summary>
     public class LinkIconConverter : IValueConverter
     {
-        public static BitmapImage PlaylistImage = new BitmapImage();
+        public static BitmapImage PlaylistImage { get { return ViewModels.PlaylistManager.PlaylistImage; } }
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {

@@ -33,14 +33,14 @@ namespace SoundBrowser.Converters
 		/// </summary>
 		public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
 		{
-			Models.SoundFileDataModel.PlayStatus status = (Models.SoundFileDataModel.PlayStatus)value;
+			WpfLibrary.Models.SoundFileDataModel.PlayStatus status = (WpfLibrary.Models.SoundFileDataModel.PlayStatus)value;
 			switch (status)
 			{
-				case Models.SoundFileDataModel.PlayStatus.PLAYING:
+				case WpfLibrary.Models.SoundFileDataModel.PlayStatus.PLAYING:
 					return PlayingImage;
-				case Models.SoundFileDataModel.PlayStatus.PLAYED:
+				case WpfLibrary.Models.SoundFileDataModel.PlayStatus.PLAYED:
 					return PlayedImage;
-				case Models.SoundFileDataModel.PlayStatus.INVALID:
+				case WpfLibrary.Models.SoundFileDataModel.PlayStatus.INVALID:
 					return InvalidImage;
 			}
 			// Any other status shows no icon.

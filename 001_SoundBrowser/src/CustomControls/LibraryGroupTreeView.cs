@@ -33,9 +33,8 @@ namespace SoundBrowser.CustomControls
         /// </summary>
         public event LibraryGroupChangedHandler LibraryGroupUncheckAll;
         /// <summary>
-        /// Raised with the selected group (or null) when a group is to be added (Insert), removed
-        /// (Delete) or renamed (F2) from the tree, the same edits GroupEditWindow offers; the
-        /// handlers ask for the name and edit the library's groups.
+        /// Raised by AddGroup, RemoveGroup and RenameGroup with the selected group (or null); the
+        /// host's handler asks for the name and edits its groups.
         /// </summary>
         public event LibraryGroupChangedHandler LibraryGroupAdd;
         public event LibraryGroupChangedHandler LibraryGroupRemove;
@@ -152,7 +151,6 @@ namespace SoundBrowser.CustomControls
             PreviewGotKeyboardFocus += new KeyboardFocusChangedEventHandler(LibraryGroupTreeView_PreviewGotKeyboardFocus);
             LostFocus += new RoutedEventHandler(LibraryGroupTreeView_LostFocus);
             IsKeyboardFocusWithinChanged += new DependencyPropertyChangedEventHandler(LibraryGroupTreeView_IsKeyboardFocusWithinChanged);
-            KeyDown += new KeyEventHandler(LibraryGroupTreeView_KeyDown);
 
             // ポップアップメニュー
             MenuItem uncheck = new MenuItem();
@@ -179,7 +177,6 @@ namespace SoundBrowser.CustomControls
             PreviewGotKeyboardFocus -= LibraryGroupTreeView_PreviewGotKeyboardFocus;
             LostFocus -= LibraryGroupTreeView_LostFocus;
             IsKeyboardFocusWithinChanged -= LibraryGroupTreeView_IsKeyboardFocusWithinChanged;
-            KeyDown -= LibraryGroupTreeView_KeyDown;
         }
 
         /// <summary>
@@ -401,18 +398,19 @@ namespace SoundBrowser.CustomControls
             _edit.ShowDialog(App.Current.MainWindow);
         }
 
-        private void LibraryGroupTreeView_KeyDown(object sender, KeyEventArgs e)
+        public void AddGroup()
         {
-            LibraryGroupChangedHandler handler = null;
-            if (e.Key == Key.Insert) handler = LibraryGroupAdd;
-            else if (e.Key == Key.Delete) handler = LibraryGroupRemove;
-            else if (e.Key == Key.F2) handler = LibraryGroupRename;
-            if (handler != null)
-            {
-                // Handled, so the main window's Delete and Rename commands do not also run.
-                e.Handled = true;
-                handler(SelectedGroup);
-            }
+            if (LibraryGroupAdd != null) LibraryGroupAdd(SelectedGroup);
+        }
+
+        public void RemoveGroup()
+        {
+            if (LibraryGroupRemove != null) LibraryGroupRemove(SelectedGroup);
+        }
+
+        public void RenameGroup()
+        {
+            if (LibraryGroupRename != null) LibraryGroupRename(SelectedGroup);
         }
 
         private void LibraryGroupTreeView_PreviewGotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)

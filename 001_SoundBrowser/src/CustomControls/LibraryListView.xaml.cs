@@ -15,6 +15,7 @@ using WpfLibrary.CustomControls;
 using SoundBrowser.Models;
 using SoundBrowser.Converters;
 using SoundBrowser.ViewModels;
+using SizeConverter = WpfLibrary.Converters.SizeConverter;
 namespace SoundBrowser.CustomControls {
 	/// <summary>
 	/// ライブラリデータを表示するリストビュー

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows;
 using WpfLibrary.Components;
+using WpfLibrary.Models;
 using SoundBrowser.ViewModels;
 
 namespace SoundBrowser.Models

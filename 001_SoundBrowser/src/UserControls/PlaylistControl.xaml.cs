@@ -14,6 +14,7 @@ using SoundBrowser.Models;
 using SoundBrowser.ViewModels;
 using SoundBrowser.CustomControls;
 using WpfLibrary.Components;
+using WpfLibrary.Models;
 using System.Windows.Threading;
 
 namespace SoundBrowser.UserControls

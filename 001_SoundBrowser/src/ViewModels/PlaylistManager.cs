@@ -8,6 +8,7 @@ using System.Windows.Media.Imaging;
 using SoundBrowser.CustomControls;
 using SoundBrowser.Models;
 using WpfLibrary.Components;
+using WpfLibrary.Models;
 
 namespace SoundBrowser.ViewModels
 {

@@ -1,7 +1,6 @@
 namespace WpfLibrary.Components
 {
     using System;
-    using System.Collections.Generic;
     using System.IO;
     using System.Windows.Media.Imaging;
     using UtilityLibrary;
@@ -74,30 +73,6 @@ namespace WpfLibrary.Components
                 TagTrack = info.TagTrack;
                 TagDisc = info.TagDisc;
             }
-        }
-
-        /// <summary>
-        /// オーディオファイルの種類名の一覧です。
-        /// </summary>
-        public static class SoundTypeList
-        {
-            /// <summary>
-            /// 種類名を取得します。シェルには拡張子ごとに一度だけ問い合わせます。
-            /// </summary>
-            public static string GetTypeName(string filename)
-            {
-                string ext = Path.GetExtension(filename).ToLower();
-                lock (_types)
-                {
-                    if (!_types.ContainsKey(ext))
-                    {
-                        _types[ext] = Shell.GetTypeName(filename);
-                    }
-                    return _types[ext];
-                }
-            }
-
-            private static Dictionary<string, string> _types = new Dictionary<string, string>();
         }
         #endregion
 

@@ -22,6 +22,13 @@ namespace WpfLibrary.Models
             {
                 return _info;
             }
+            set
+            {
+                // The program re-reads a file's info into its model; every property above reads
+                // it, so all bindings are refreshed.
+                _info = value;
+                OnPropertyChanged(string.Empty);
+            }
         }
 
         /// <summary>
