@@ -541,6 +541,9 @@ namespace SoundBrowser
 			mnPlaylistPlayPlaylist.InputGestureText = "*";
 			mnPlaylistStop.InputGestureText = "0";
 
+			// linkMenu sits in linkListView's resources, which WPF creates on first lookup; the
+			// lookup fills linkMenu and its mn* fields.
+			this.linkListView.FindResource( "linkMenu" );
 			this.mnLinkOpen.Command = cmdFileOpen;
 			this.mnLinkBrowse.Command = cmdViewBrowseSelectedFile;
 			this.mnLinkRename.Command = cmdFileRename;

@@ -97,6 +97,8 @@ namespace AvalonDock
 				window.Owner = owner;
 				window.Left = owner.Left + 40;
 				window.Top = owner.Top + 40;
+				// The owner's commands (menus, gestures) act on a floated content too.
+				window.CommandBindings.AddRange( owner.CommandBindings );
 			}
 			this.State = dockableWindow ? DockableContentState.DockableWindow : DockableContentState.FloatingWindow;
 			window.Show();

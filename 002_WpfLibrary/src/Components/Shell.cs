@@ -101,7 +101,9 @@ namespace WpfLibrary.Components
         /// </summary>
         public static string GetDisplayName(string path)
         {
-            return ShellAPI.GetDisplayName(path, Path.GetFileName(path.TrimEnd('\\', '/')));
+            // A drive with no media has no name of its own: its root stands in.
+            string name = Path.GetFileName(path.TrimEnd('\\', '/'));
+            return ShellAPI.GetDisplayName(path, name == string.Empty ? path : name);
         }
 
         /// <summary>
