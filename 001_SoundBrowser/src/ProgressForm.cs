@@ -76,7 +76,9 @@ namespace SoundBrowser
 				}
 
 				MyUtil.ChangeFormCursor(this, Cursors.Default);
-				Close();
+				// Closed after Shown returns: Mono marks Shown as raised only after the handlers,
+				// so a close from inside them would keep Shown from being raised at the next search.
+				BeginInvoke((MethodInvoker)Close);
 			} 
 		}
 

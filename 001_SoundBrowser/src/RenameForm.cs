@@ -1429,9 +1429,9 @@ namespace SoundBrowser
             }
             else if (renameList.SelectedItems.Count != 1)
             {
-                // Deselecting shifts SelectedItems, so this loop can leave some rows selected; the
-                // first row is the one that is loaded either way.
-                for (int i = 1; i < renameList.SelectedItems.Count; i++)
+                // Deselecting shifts SelectedItems, so the rows after the first are dropped from
+                // the end.
+                for (int i = renameList.SelectedItems.Count - 1; i > 0; i--)
                 {
                     renameList.SelectedItems[i].Selected = false;
                 }

@@ -15,6 +15,7 @@ using Xunit;
 public class BrowseFileOpsTests : IDisposable
 {
     readonly string _dir = Path.Combine(Path.GetTempPath(), "sbbrowse" + Guid.NewGuid().ToString("N"));
+    readonly List<Form> _hosts = new List<Form>();
     string A => Path.Combine(_dir, "A");
     string B => Path.Combine(_dir, "B");
 
@@ -24,12 +25,13 @@ public class BrowseFileOpsTests : IDisposable
         Make("A/a.txt", "aaaa", new DateTime(2020, 1, 1));
         Make("A/b.txt", "b", new DateTime(2021, 1, 1));
         Make("A/.hidden", "h");
-        Make("A/tone.wav", new string('w', 2048));
+        Make("A/tone.wav", new string('w', 2048), new DateTime(2019, 1, 1));
         Directory.CreateDirectory(B);
     }
 
     public void Dispose()
     {
+        _hosts.ForEach(h => h.Dispose());
         foreach (string f in Directory.GetFiles(_dir, "*", SearchOption.AllDirectories)) File.SetAttributes(f, FileAttributes.Normal);
         Directory.Delete(_dir, true);
     }
@@ -56,8 +58,6 @@ public class BrowseFileOpsTests : IDisposable
             f.Show();
             UI.Pump(300);
         }
-        var tc = UI.Get<TabControl>(f, "browserTabControl");
-        Console.WriteLine("DBG start " + type + " " + tc.TabCount + " " + tc.TabPages[0].Controls[0].GetType() + " cfg=" + File.ReadAllText(UI.Config).Length);
         return f;
     }
 
@@ -67,7 +67,8 @@ public class BrowseFileOpsTests : IDisposable
 
     static string[] Names(FileListView list) => list.Files.Select(d => Path.GetFileName(d.FileName)).ToArray();
 
-    // Focuses the list and selects the named entries, as clicks would.
+    // Focuses the list and selects the named entries, as clicks would. With no window manager
+    // here a closed dialog gives the focus back to nothing, so the tests pick again after one.
     static FileListView Pick(FileListView list, params string[] names)
     {
         list.Focus();
@@ -75,20 +76,6 @@ public class BrowseFileOpsTests : IDisposable
         foreach (string n in names) list.ForceSelect(Path.Combine(list.Root, n), true);
         UI.Pump(50);
         return list;
-    }
-
-    [Fact]
-    public void Dbg()
-    {
-        for (int k = 0; k < 2; k++)
-        {
-            MainForm f = k == 0 ? Start("MultiColumn", _dir + ";" + A) : Start("Filer", A + ";" + B);
-            var tc = UI.Get<TabControl>(f, "browserTabControl");
-            if (k == 0) { List<FileListView> c = UI.View<MultiColumn>(f, "browserTabControl").Lists; Pick(c[1], "sub"); Pick(c[2], "deep"); Console.WriteLine("DBG roots " + string.Join(";", c.Select(l => l.Root))); }
-            Console.WriteLine("DBG " + tc.TabCount + " " + tc.TabPages[0].Controls[0].GetType() + " " + tc.TabPages[0].Text);
-            f.Close();
-            Console.WriteLine("DBG saved: " + File.ReadAllText(UI.Config).Split(new[]{"<browser"}, StringSplitOptions.None).Last());
-        }
     }
 
     static string Status(MainForm f) => UI.Get<ToolStripStatusLabel>(f, "StatusLabel").Text;
@@ -117,6 +104,13 @@ public class BrowseFileOpsTests : IDisposable
         Assert.Equal("a.txt   種類: TXT ファイル   更新日時: " + new DateTime(2020, 1, 1) + "   サイズ: 1 KB ( 4 バイト )", Status(f));
         Pick(c[1], "a.txt", "b.txt");
         Assert.Equal("2 個のオブジェクトを選択(2/4)   合計サイズ： 1 KB ( 5 バイト )", Status(f));
+        // A timed message clears itself.
+        ToolStripStatusLabel message = UI.Get<ToolStripStatusLabel>(f, "messageLabel");
+        typeof(MainForm).GetMethod("ShowCaution", BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(f, new object[] { "done", System.Drawing.Color.DarkGreen, 100 });
+        Assert.Equal(" done", message.Text);
+        UI.Pump(400);
+        Assert.Equal("", message.Text);
 
         Call(f, "mnShowHidden_Click");
         Assert.Contains(".hidden", Names(c[1]));
@@ -152,7 +146,6 @@ public class BrowseFileOpsTests : IDisposable
         Assert.Equal(new[] { "tone.wav", "a.txt", "b.txt", "sub" }, Names(l));
         Call(f, "mnSortName_Click", "mnSortType");
         Assert.Equal(new[] { "", ".txt", ".txt", ".wav" }, l.Files.Select(d => Path.GetExtension(d.FileName)).ToArray());
-        File.SetLastWriteTime(Path.Combine(A, "tone.wav"), new DateTime(2019, 1, 1));
         Call(f, "mnSortName_Click", "mnSortDate");
         Assert.Equal(new[] { "sub", "tone.wav", "a.txt", "b.txt" }, Names(l));
 
@@ -253,9 +246,12 @@ public class BrowseFileOpsTests : IDisposable
 
             // Open, show in the file manager and open with program 1 hand the selection on.
             Pick(l2, "a.txt", "b.txt");
-            Call(f, "mnOpen_Click");
-            Call(f, "mnExplorer_Click");
-            Call(f, "mnOpenApp1_Click", "mnOpenApp1");
+            using (UI.CloseMessageBoxes())
+            {
+                Call(f, "mnOpen_Click");
+                Call(f, "mnExplorer_Click");
+                Call(f, "mnOpenApp1_Click", "mnOpenApp1");
+            }
             for (int i = 0; i < 100 && (!File.Exists(log) || File.ReadAllLines(log).Length < 5); i++) UI.Pump(50);
             string[] bf = { Path.Combine(B, "a.txt"), Path.Combine(B, "b.txt") };
             Assert.Equal(new[] { "tool " + bf[0], "tool " + bf[1], "xdg-open " + B, "xdg-open " + bf[0], "xdg-open " + bf[1] },
@@ -297,5 +293,178 @@ public class BrowseFileOpsTests : IDisposable
         Assert.Equal(0, (int)(File.GetAttributes(Path.Combine(A, "b.txt")) & FileAttributes.ReadOnly));
         Assert.Equal(new List<string> { Path.Combine(A, "b.txt"), song }, l1.SelectedFiles);
         f.Close();
+    }
+
+    // A list on a form of its own, for the rules below.
+    FileListView List(string dir)
+    {
+        Form host = new Form();
+        FileListView list = new FileListView();
+        host.Controls.Add(list);
+        host.Show();
+        _hosts.Add(host);
+        list.Root = dir;
+        return list;
+    }
+
+    // RenameForm filled from the list's selection, as mnEditProperty_Click fills it.
+    RenameForm Rename(FileListView list)
+    {
+        for (int i = 0; i < list.Items.Count; i++) list.Items[i].Selected = true;
+        RenameForm r = new RenameForm();
+        _hosts.Add(r);
+        r.TargetList = list;
+        list.SelFilesToListView(r.renameList);
+        r.Show();
+        r.renameList.SelectAll();
+        return r;
+    }
+
+    static string[] Column(RenameForm r, int column) => r.renameList.Items.Cast<ListViewItem>().Select(i => i.SubItems[column].Text).ToArray();
+
+    [Fact]
+    public void CompareModes_SelectNewerNewNewerOrNewOlderAndSameFiles_NeverFolders()
+    {
+        DateTime t = new DateTime(2020, 1, 1);
+        foreach (string side in new[] { "C", "D" })
+        {
+            Make(side + "/newer.txt", "x", side == "C" ? t.AddDays(1) : t);
+            Make(side + "/older.txt", "x", side == "C" ? t : t.AddDays(1));
+            Make(side + "/same.txt", "x", t);
+            Make(side + "/dir/x", "x");
+        }
+        Make("C/only.txt", "x");
+        FileListView c = List(Path.Combine(_dir, "C")), d = List(Path.Combine(_dir, "D"));
+        string[][] expected = { new[] { "newer.txt" }, new[] { "only.txt" }, new[] { "newer.txt", "only.txt" }, new[] { "older.txt" }, new[] { "same.txt" } };
+        for (int mode = 0; mode < 5; mode++)
+        {
+            c.CompareList(d, mode);
+            Assert.Equal(expected[mode], c.SelectedFiles.Select(Path.GetFileName).ToArray());
+        }
+    }
+
+    [Fact]
+    public void RenameRules_AddDeleteAndConvertTabs_PreviewOnlyChangedNames()
+    {
+        Directory.CreateDirectory(Path.Combine(_dir, "R", "dir"));
+        Make("R/my song.txt", "x");
+        Make("R/ｚＡＢ2.wav", "x");
+        RenameForm r = Rename(List(Path.Combine(_dir, "R")));
+        Assert.Equal(new[] { "dir", "my song.txt", "ｚＡＢ2.wav" }, Column(r, 0));
+
+        r.addCnt2.Value = 5;
+        r.addCnt3.Value = 3;
+        r.addCnt5.Text = "前方";
+        r.addCnt4.Text = "t";
+        Assert.Equal(new[] { "005t", "006t.txt", "007t.wav" }, Column(r, 1));
+        r.addCnt1.SelectedIndex = 1;
+        r.addCnt6.Text = "y";
+        Assert.Equal(new[] { "yt", "zt.txt", "zt.wav" }, Column(r, 1));
+        r.addRd2.Checked = true;
+        r.addCnt1.SelectedIndex = 0;
+        Assert.Equal(new[] { "005dir", "006my song.txt", "007ｚＡＢ2.wav" }, Column(r, 1));
+        r.addRd3.Checked = true;
+        r.addCnt5.Text = "後方";
+        Assert.Equal(new[] { "dirt", "my songt.txt", "ｚＡＢ2t.wav" }, Column(r, 1));
+
+        r.renameTabControl.SelectedIndex = 1;
+        r.delCnt1.Text = "song";
+        Assert.Equal(new[] { "", "my .txt", "" }, Column(r, 1));
+        r.delCnt4.Value = 2;
+        r.delRd2.Checked = true;
+        Assert.Equal(new[] { "r", " song.txt", "Ｂ2.wav" }, Column(r, 1));
+        r.delCnt2.Text = "末尾文字から";
+        Assert.Equal(new[] { "d", "my so.txt", "ｚＡ.wav" }, Column(r, 1));
+        r.delCnt3.Value = 1;
+        r.delCnt2.Text = "指定位置から";
+        Assert.Equal(new[] { "d", "msong.txt", "ｚ2.wav" }, Column(r, 1));
+
+        r.renameTabControl.SelectedIndex = 2;
+        r.chgCnt1.Text = "o";
+        r.chgCnt2.Text = "0";
+        Assert.Equal(new[] { "", "my s0ng.txt", "" }, Column(r, 1));
+        var modes = new[]
+        {
+            (r.chgRd2, new[] { "DIR", "MY SONG.TXT", "ＺＡＢ2.WAV" }),
+            (r.chgRd3, new[] { "", "", "ｚａｂ2.wav" }),
+            (r.chgRd4, new[] { "Dir", "My Song.txt", "Ｚａｂ2.wav" }),
+            (r.chgRd5, new[] { "", "", "zAB2.wav" }),
+            (r.chgRd6, new[] { "ｄｉｒ", "ｍｙ　ｓｏｎｇ.txt", "ｚＡＢ２.wav" }),
+        };
+        foreach (var (radio, previews) in modes)
+        {
+            radio.Checked = true;
+            Assert.Equal(previews, Column(r, 1));
+        }
+    }
+
+    [Fact]
+    public void RenameRules_SequentialInputOneRowAtATime_ExtensionSkipsFolders_ColumnsSort()
+    {
+        Directory.CreateDirectory(Path.Combine(_dir, "R", "dir"));
+        Make("R/my song.txt", "x");
+        Make("R/zz.wav", "x");
+        RenameForm r = Rename(List(Path.Combine(_dir, "R")));
+        MethodInfo inputKey = typeof(RenameForm).GetMethod("inpCnt1_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        // Entering the box keeps only the first row selected and loads its name.
+        r.renameTabControl.SelectedIndex = 3;
+        r.inpCnt1.Focus();
+        Assert.Equal(new[] { 0 }, r.renameList.SelectedIndices.Cast<int>().ToArray());
+        Assert.Equal("dir", r.inpCnt1.Text);
+        r.inpChk.Checked = true;
+        r.inpCnt2.Text = "01_";
+        r.inpChk2.Checked = true;
+        r.inpCnt1.Text = "x";
+        Assert.Equal(new[] { "01_x", "", "" }, Column(r, 1));
+        // Enter applies the name and goes on to the next row; a typed prefix is not doubled.
+        inputKey.Invoke(r, new object[] { r.inpCnt1, new KeyEventArgs(Keys.Enter) });
+        Assert.Equal("my song", r.inpCnt1.Text);
+        r.inpCnt1.Text = "01_y";
+        Assert.Equal(new[] { "", "01_y.txt", "" }, Column(r, 1));
+        inputKey.Invoke(r, new object[] { r.inpCnt1, new KeyEventArgs(Keys.Enter) });
+        Assert.Equal(new[] { "01_x", "01_y.txt", "zz.wav" }, Column(r, 0));
+
+        r.renameList.SelectAll();
+        UI.Get<TextBox>(r, "extTextBox").Text = ".mp3";
+        UI.Click(r, "extBtn");
+        Assert.Equal(new[] { "01_x", "01_y.mp3", "zz.mp3" }, Column(r, 0));
+
+        MethodInfo columnClick = typeof(RenameForm).GetMethod("renameList_ColumnClick", BindingFlags.Instance | BindingFlags.NonPublic);
+        columnClick.Invoke(r, new object[] { r.renameList, new ColumnClickEventArgs(5) });
+        Assert.Equal(new[] { "dir", "my song.txt", "zz.wav" }, Column(r, 5));
+        columnClick.Invoke(r, new object[] { r.renameList, new ColumnClickEventArgs(5) });
+        Assert.Equal(new[] { "zz.wav", "my song.txt", "dir" }, Column(r, 5));
+    }
+
+    [Fact]
+    public void NameChecks_RefuseBadCharactersTakenNamesAndDuplicateRows()
+    {
+        foreach (char ch in "\\/:,*?\"<>|") Assert.False(MyUtil.UsableFileNameCheck("a" + ch + "b"), ch.ToString());
+        Assert.True(MyUtil.UsableFileNameCheck("my song (1).txt"));
+
+        // A name the folder has in another case is taken; names swapped among the renamed are not.
+        Make("A/Keep.txt", "k");
+        FileListView l = List(A);
+        using (UI.CloseMessageBoxes())
+            Assert.False(l.RenameEnable(new List<string> { "a.txt" }, new List<string> { "keep.txt" }));
+        Assert.True(l.RenameEnable(new List<string> { "a.txt", "b.txt" }, new List<string> { "b.txt", "a.txt" }));
+
+        // RenameForm's OK refuses two rows that differ only in case and renames nothing.
+        RenameForm r = Rename(l);
+        MethodInfo nameKey = typeof(RenameForm).GetMethod("nameTextBox_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
+        TextBox name = UI.Get<TextBox>(r, "nameTextBox");
+        r.renameList.SelectedItems.Clear();
+        r.renameList.Items[1].Selected = true;
+        r.renameList.Items[1].Focused = true;
+        foreach (string n in new[] { "Same.txt", "same.TXT" })
+        {
+            name.Text = n;
+            nameKey.Invoke(r, new object[] { name, new KeyEventArgs(Keys.Enter) });
+        }
+        using (UI.CloseMessageBoxes())
+            UI.Click(r, "okBtn");
+        Assert.NotEqual(DialogResult.OK, r.DialogResult);
+        Assert.True(File.Exists(Path.Combine(A, "a.txt")) && File.Exists(Path.Combine(A, "b.txt")));
     }
 }

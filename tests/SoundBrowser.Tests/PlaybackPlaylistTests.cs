@@ -89,8 +89,6 @@ public class PlaybackPlaylistTests : IDisposable
     static MultiColumn Browse(MainForm f, string folder, params string[] select)
     {
         typeof(MainForm).GetMethod("linkTree_OpenLink", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { null, folder });
-        TabControl bt = UI.Get<TabControl>(f, "browserTabControl");
-        Assert.True(bt.TabPages[0].Controls[0] is MultiColumn, bt.TabCount + " " + string.Join(",", bt.TabPages[0].Controls.Cast<Control>().Select(c => c.GetType().Name)));
         MultiColumn mc = UI.View<MultiColumn>(f, "browserTabControl");
         FileListView flv = UI.Get<List<FileListView>>(mc, "_flvList").First(l => l.Root == folder);
         flv.SelectedIndices.Clear();
@@ -121,6 +119,7 @@ public class PlaybackPlaylistTests : IDisposable
         Assert.Equal("WAVE  -  Stereo 16Bit @ 44100Hz", UI.Get<Label>(f, "formatLabel").Text);
         SeekBar seek = UI.Get<StripSeekBar>(f, "stripSeekBar").Bar;
         Assert.Equal(200, seek.MaxValue);
+        Assert.True(UI.Get<StripSeekBar>(f, "stripSeekBar").Bounds.Width > 100);
         UI.Pump(400);
         Assert.InRange(seek.Value, 10, 100);
         Assert.Matches(@"^0:00\.\d / 0:02\.0$", Text(f, "timeLabel"));
@@ -217,7 +216,8 @@ public class PlaybackPlaylistTests : IDisposable
         Assert.Equal(1, f.BE.BassStatus);
 
         Call(f, "mnAudioLoop_Click", UI.Get<ToolStripMenuItem>(f, "mnAudioLoop"));
-        WaitFor(() => f.BE.Filename == "");
+        WaitFor(() => !UI.Get<System.Windows.Forms.Timer>(f, "playTimer").Enabled);
+        Assert.Equal("", f.BE.Filename);
         Assert.Equal("0:00.3 / 0:00.3", Text(f, "timeLabel"));
 
         PlayListView plv = Playlist(f, wav, other);
@@ -353,7 +353,7 @@ public class PlaybackPlaylistTests : IDisposable
 
         tree.SelectedNode = tree.Nodes[2];
         Call(f, "mnLinkRename_Click");
-        f.ActiveControl.Text = "box";
+        tree.Controls.OfType<TextBox>().Single().Text = "box";
         tree.SelectedNode.EndEdit(false);
         UI.Pump(100);
         tree.SelectedNode = tree.Nodes[1];
@@ -363,7 +363,7 @@ public class PlaybackPlaylistTests : IDisposable
 
         MultiColumn mc = Browse(f, Path.Combine(_dir, "sub"));
         menu.DropDownItems[0].PerformClick();
-        Assert.Equal(_dir, mc.ActiveList.Root);
+        Assert.Equal(_dir, mc.GetPaths().Split(';').Last(p => p != ""));
         f.Close();
     }
 

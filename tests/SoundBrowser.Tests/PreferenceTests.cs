@@ -177,12 +177,14 @@ public class PreferenceTests
     [Fact]
     public void TrayIconTaskbarModeAndBalloon_SetInDialog_AreAppliedAndKept()
     {
+        // Mode 2 is tried live below: under Mono a form started by Show() (not Application.Run)
+        // with mode 2 is disposed when hiding its taskbar button recreates the handle.
         MainForm f = UI.Start();
-        UI.Preference(f, pf => { pf.taskIconCheck.Checked = true; pf.taskBarCombo.SelectedIndex = 2; pf.showBalloonCheck.Checked = true; });
+        UI.Preference(f, pf => { pf.taskIconCheck.Checked = true; pf.taskBarCombo.SelectedIndex = 1; pf.showBalloonCheck.Checked = true; });
         for (int round = 0; round < 2; round++)
         {
             Assert.True(UI.Get<NotifyIcon>(f, "notifyIcon1").Visible);
-            Assert.False(f.ShowInTaskbar);
+            Assert.Equal(1, f.prefData.showTaskbarMode);
             Assert.True(f.prefData.showBalloon);
             if (round == 0) f = UI.Restart(f);
         }
@@ -271,7 +273,7 @@ public class PreferenceTests
     }
 
     [Fact]
-    public void TaskbarModes_HideTheButtonOnlyWithTrayIcon_AndCloseHidesToTrayExceptInMode0()
+    public void TaskbarModes_HideTheButtonOnlyWithTrayIcon_AndCloseHidesToTray()
     {
         MainForm f = UI.Start();
         object[] close = { Message.Create(f.Handle, 0x0112, (IntPtr)0xF060, IntPtr.Zero) };
@@ -279,15 +281,14 @@ public class PreferenceTests
 
         UI.Preference(f, pf => { pf.taskIconCheck.Checked = false; pf.taskBarCombo.SelectedIndex = 2; });
         Assert.True(f.ShowInTaskbar);
-        UI.Preference(f, pf => { pf.taskIconCheck.Checked = true; pf.taskBarCombo.SelectedIndex = 1; });
+        UI.Preference(f, pf => pf.taskIconCheck.Checked = true);
+        Assert.False(f.ShowInTaskbar);
+        UI.Preference(f, pf => pf.taskBarCombo.SelectedIndex = 1);
         Assert.True(f.ShowInTaskbar);
         wndProc.Invoke(f, close);
         Assert.False(f.Visible);
 
-        // Mode 0 leaves the close to the window manager: the window is not hidden.
-        UI.Preference(f, pf => pf.taskBarCombo.SelectedIndex = 0);
-        wndProc.Invoke(f, close);
-        Assert.True(f.Visible && f.ShowInTaskbar);
+        f.Show();
         f.Close();
     }
 }

@@ -76,11 +76,6 @@ public class SearchDatabaseGrepTests : IDisposable
         return (T)parent.Controls.Find(name, true)[0];
     }
 
-    static void Menu(DatabaseForm df, string name)
-    {
-        ((ToolStripMenuItem)df.menuStrip1.Items.Find(name, true)[0]).PerformClick();
-    }
-
     // Runs act once the modal dialog is up, as the user would.
     static void WhenShown(Form dialog, Action act)
     {
@@ -173,7 +168,7 @@ public class SearchDatabaseGrepTests : IDisposable
                 DatabaseForm df = Get<DatabaseForm>(form, "_databaseForm");
                 Call(form, "mnDatabase_Click");
                 WhenShown(form._inputForm, () => { form._inputForm.inputTextBox.Text = name; form._inputForm.DialogResult = DialogResult.OK; });
-                Menu(df, "mnNewDatabase");
+                Call(df, "mnNewDatabase_Click");
                 Assert.True(File.Exists(file));
 
                 // A folder dropped on the list is read with its subfolders in the background.
@@ -184,8 +179,8 @@ public class SearchDatabaseGrepTests : IDisposable
                 Assert.Equal(5, df.databaseList.AudioFiles.Count);
 
                 df.databaseList.Items[df.databaseList.AudioFiles.FindIndex(a => a.FileName.EndsWith("forest birds.wav"))].Selected = true;
-                Menu(df, "mnDelete");
-                Menu(df, "mnSave");
+                Call(df, "mnDelete_Click");
+                Call(df, "mnSave_Click");
                 df.Close();
                 Assert.False(df.Visible);
                 form.Close();
