@@ -578,7 +578,6 @@ namespace SoundBrowser {
 			// 
 			// mnGrep
 			// 
-			this.mnGrep.Enabled = false;
 			this.mnGrep.Name = "mnGrep";
 			this.mnGrep.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.G)));
 			this.mnGrep.Size = new System.Drawing.Size(249, 22);
