@@ -118,6 +118,8 @@ namespace SoundBrowser {
         /// フォーム起動時の初期化
         /// </summary>
         private void Form1_Load(object sender, EventArgs e) {
+            // Mono raises Load again when SetTaskIcon's ShowInTaskbar recreates the handle; .NET does not.
+            if (BE != null) return;
             // The engine is created first because the audio extension list, the volume gain and
             // the play end and stop handlers all depend on it.
             BE = new BassEngine(this.Handle);
