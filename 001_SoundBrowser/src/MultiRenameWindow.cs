@@ -130,42 +130,21 @@ namespace SoundBrowser {
 
 			// Each file goes to a temporary name first, so names swapped between rows do not
 			// collide. Whatever reached a temporary name is then given its new name, even when a
-			// later file could not be moved; the first error is shown.
-			string error = null;
+			// later file could not be moved; Shell.RenameFile shows each error.
 			var temps = new List<string>();
-			try {
-				foreach (var model in edited) {
-					string temp = model.Filename + "." + System.Guid.NewGuid().ToString("N");
-					Move(model.Filename, temp);
-					temps.Add(temp);
+			foreach (var model in edited) {
+				string temp = model.Filename + "." + System.Guid.NewGuid().ToString("N");
+				if (!Shell.RenameFile(model.Filename, temp)) {
+					break;
 				}
-			}
-			catch (System.Exception ex) {
-				error = ex.Message;
+				temps.Add(temp);
 			}
 			for (int i = 0; i < temps.Count; i++) {
-				try {
-					Move(temps[i], Path.Combine(Path.GetDirectoryName(edited[i].Filename), edited[i].CurrentName));
-				}
-				catch (System.Exception ex) {
-					error = error ?? ex.Message;
-				}
-			}
-			if (error != null) {
-				MessageBox.Show(this, error, "Multi Rename", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+				Shell.RenameFile(temps[i], Path.Combine(Path.GetDirectoryName(edited[i].Filename), edited[i].CurrentName));
 			}
 
 			_target.Update();
 			DialogResult = true;
-		}
-
-		private static void Move(string source, string destination) {
-			if (Directory.Exists(source)) {
-				Directory.Move(source, destination);
-			}
-			else {
-				File.Move(source, destination);
-			}
 		}
 
 		private void ShowRenameError(string message, params RenameListView.RenameModel[] models) {

@@ -2,7 +2,6 @@
 // makes. There is no sound device here: files are really decoded (Channel.cs) and "playing" is a
 // clock that runs the decoded stream in real time. Written from the callers; not Un4seen's code.
 using System;
-using System.Collections.Generic;
 
 namespace Un4seen.Bass
 {
@@ -71,10 +70,11 @@ namespace Un4seen.Bass
 			return c != null && c.Pause();
 		}
 
+		/// <summary>DSPs run in the order they are set; the priority is not used (the callers set one per channel).</summary>
 		public static int BASS_ChannelSetDSP(int handle, DSPPROC proc, int user, int priority)
 		{
 			Channel c = Channel.Get(handle);
-			return c == null || proc == null ? 0 : c.AddDsp(proc, user, priority);
+			return c == null || proc == null ? 0 : c.AddDsp(proc, user);
 		}
 
 		/// <summary>Only BASS_SYNC_END is served.</summary>
@@ -137,7 +137,7 @@ namespace Un4seen.Bass
 			if (samples == null)
 				return -1;
 			fixed (byte* p = &buffer)
-				return c.ToBytes(samples, samples.Length, (IntPtr)p);
+				return c.ToBytes(samples, (IntPtr)p);
 		}
 
 		/// <summary>

@@ -176,9 +176,8 @@ namespace Un4seen.Bass
 		private BASSActive _state = BASSActive.BASS_ACTIVE_STOPPED;
 		/// <summary>Bumped at every play, pause, stop or seek, so a running clock knows it is out of date.</summary>
 		private int _clockRun;
-		/// <summary>The DSPs with their user values, highest priority first.</summary>
+		/// <summary>The DSPs with their user values, in the order they were set.</summary>
 		private readonly List<KeyValuePair<DSPPROC, int>> _dsps = new List<KeyValuePair<DSPPROC, int>>();
-		private readonly List<int> _dspPriorities = new List<int>();
 		private readonly List<KeyValuePair<SYNCPROC, int>> _endSyncs = new List<KeyValuePair<SYNCPROC, int>>();
 		/// <summary>The last 4096 frames that played, for GetData and the spectrum of a playback stream.</summary>
 		private readonly float[] _played;
@@ -269,15 +268,11 @@ namespace Un4seen.Bass
 				_dec.ReadTags(tags);
 		}
 
-		public int AddDsp(DSPPROC proc, int user, int priority)
+		public int AddDsp(DSPPROC proc, int user)
 		{
 			lock (this)
 			{
-				int i = 0;
-				while (i < _dspPriorities.Count && _dspPriorities[i] >= priority)
-					i++;
-				_dsps.Insert(i, new KeyValuePair<DSPPROC, int>(proc, user));
-				_dspPriorities.Insert(i, priority);
+				_dsps.Add(new KeyValuePair<DSPPROC, int>(proc, user));
 				return _dsps.Count;
 			}
 		}
@@ -397,18 +392,18 @@ namespace Un4seen.Bass
 		}
 
 		/// <summary>Writes samples in the stream's format (float, else 16-bit) to dest; returns the byte count.</summary>
-		public int ToBytes(float[] samples, int count, IntPtr dest)
+		public int ToBytes(float[] samples, IntPtr dest)
 		{
 			if (IsFloat)
 			{
-				Marshal.Copy(samples, 0, dest, count);
-				return count * 4;
+				Marshal.Copy(samples, 0, dest, samples.Length);
+				return samples.Length * 4;
 			}
-			short[] pcm = new short[count];
-			for (int i = 0; i < count; i++)
+			short[] pcm = new short[samples.Length];
+			for (int i = 0; i < pcm.Length; i++)
 				pcm[i] = (short)Math.Round(Math.Max(-1f, Math.Min(1f, samples[i])) * 32767);
-			Marshal.Copy(pcm, 0, dest, count);
-			return count * 2;
+			Marshal.Copy(pcm, 0, dest, pcm.Length);
+			return pcm.Length * 2;
 		}
 
 		/// <summary>Starts a clock thread for the current run. Call under the lock.</summary>
@@ -474,7 +469,7 @@ namespace Un4seen.Bass
 				IntPtr mem = Marshal.AllocHGlobal(bytes);
 				try
 				{
-					ToBytes(block, block.Length, mem);
+					ToBytes(block, mem);
 					for (int i = 0; i < _dsps.Count; i++)
 						_dsps[i].Key(i + 1, Handle, mem, bytes, _dsps[i].Value);
 					if (IsFloat)

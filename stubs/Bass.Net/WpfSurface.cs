@@ -20,23 +20,12 @@ namespace Un4seen.Bass
 			return new string[] { "No sound" };
 		}
 
-		/// <summary>Sets the volume (0..100; -1 leaves it); freq (-1) and pan (-101) are kept as they are.</summary>
+		/// <summary>Checks the channel and the volume (0..100; -1 leaves it); freq (-1) and pan (-101) are
+		/// kept. Volume acts only at the output, which does not exist here, so nothing is stored.</summary>
 		public static bool BASS_ChannelSetAttributes(int handle, int freq, int volume, int pan)
 		{
-			Channel c = Channel.Get(handle);
-			if (c == null || volume > 100)
-				return false;
-			if (volume >= 0)
-				lock (c)
-					c.Volume = volume;
-			return true;
+			return Channel.Get(handle) != null && volume <= 100;
 		}
-	}
-
-	internal partial class Channel
-	{
-		/// <summary>Volume attribute (0..100). Applied at the output, which does not exist here.</summary>
-		internal int Volume = 100;
 	}
 }
 
@@ -45,10 +34,7 @@ namespace Un4seen.Bass.AddOn.Enc
 	[Flags]
 	public enum BASSEncode
 	{
-		BASS_ENCODE_DEFAULT = 0,
 		BASS_ENCODE_FP_16BIT = 4,
-		BASS_ENCODE_FP_24BIT = 6,
-		BASS_ENCODE_FP_32BIT = 8,
 		BASS_ENCODE_PCM = 64,
 		BASS_ENCODE_AIFF = 0x4000,
 	}
@@ -67,9 +53,9 @@ namespace Un4seen.Bass.AddOn.Enc
 
 		/// <summary>
 		/// With BASS_ENCODE_PCM, cmdline is the output file: the data read from the channel from now on
-		/// is written to it as WAV (AIFF with BASS_ENCODE_AIFF), in the sample size the FP flag gives
-		/// (else the channel's own). Without it, cmdline is a command-line encoder, which does not start
-		/// here (0). Returns the encoder handle.
+		/// is written to it as WAV (AIFF with BASS_ENCODE_AIFF), 16-bit with BASS_ENCODE_FP_16BIT (else
+		/// in the channel's own sample size). Without it, cmdline is a command-line encoder, which does
+		/// not start here (0). Returns the encoder handle.
 		/// </summary>
 		public static int BASS_Encode_Start(int handle, string cmdline, BASSEncode flags, ENCODEPROC proc, int user)
 		{
@@ -87,10 +73,7 @@ namespace Un4seen.Bass.AddOn.Enc
 			{
 				enc.Wav.OutputFile = cmdline;
 			}
-			// The FP flags share bits 1-3.
-			BASSEncode fp = flags & (BASSEncode)14;
-			enc.Wav.WAV_BitsPerSample = fp == BASSEncode.BASS_ENCODE_FP_16BIT ? 16 : fp == BASSEncode.BASS_ENCODE_FP_24BIT ? 24
-				: fp == BASSEncode.BASS_ENCODE_FP_32BIT || c.IsFloat ? 32 : 16;
+			enc.Wav.WAV_BitsPerSample = (flags & BASSEncode.BASS_ENCODE_FP_16BIT) == 0 && c.IsFloat ? 32 : 16;
 			try
 			{
 				if (!enc.Wav.Start(null, user))

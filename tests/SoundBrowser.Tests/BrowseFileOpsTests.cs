@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 using System.Windows.Forms;
 using SoundBrowser;
 using UtilityLibrary;
@@ -11,7 +10,6 @@ using Xunit;
 
 // The browser and file-operation jobs, run through MainForm's handlers on folders made here
 // (A holds files and folders, B starts empty).
-[Collection("MainForm")]
 public class BrowseFileOpsTests : IDisposable
 {
     readonly string _dir = Path.Combine(Path.GetTempPath(), "sbbrowse" + Guid.NewGuid().ToString("N"));
@@ -46,24 +44,12 @@ public class BrowseFileOpsTests : IDisposable
     }
 
     // Starts the program with one browser tab restored from the settings (paths ';'-joined).
-    static MainForm Start(string type, string paths, string form = "")
-    {
-        File.WriteAllText(UI.Config, "<?xml version=\"1.0\" encoding=\"utf-16\"?><preference><form>" + form +
-            "<checkNewVersion>False</checkNewVersion></form><browser index=\"0\"><data><type>" + type +
-            "</type><columncount>" + (type == "Filer" ? 2 : 3) + "</columncount><paths>" + paths +
-            "</paths><activelist>0</activelist></data></browser></preference>", Encoding.Unicode);
-        MainForm f = new MainForm();
-        using (UI.CloseMessageBoxes())
-        {
-            f.Show();
-            UI.Pump(300);
-        }
-        return f;
-    }
+    static MainForm Start(string type, string paths, string form = "") =>
+        UI.Start(form, "<browser index=\"0\"><data><type>" + type + "</type><columncount>" + (type == "Filer" ? 2 : 3) +
+            "</columncount><paths>" + paths + "</paths><activelist>0</activelist></data></browser>");
 
     static void Call(MainForm f, string handler, string senderMenu = null) =>
-        typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
-            .Invoke(f, new object[] { senderMenu == null ? null : UI.Get<ToolStripMenuItem>(f, senderMenu), EventArgs.Empty });
+        UI.Call(f, handler, senderMenu == null ? null : UI.Get<ToolStripMenuItem>(f, senderMenu));
 
     static string[] Names(FileListView list) => list.Files.Select(d => Path.GetFileName(d.FileName)).ToArray();
 

@@ -9,7 +9,6 @@ using SoundBrowser;
 using UtilityLibrary;
 using Xunit;
 
-[Collection("MainForm")]
 public class ConvertAboutUpdateTests
 {
     static string NewDir()

@@ -14,7 +14,6 @@ using Xunit;
 
 // Playback, playlists, favourites and the settings file, driven through MainForm's own handlers
 // (keys go to MainForm_KeyDown) on WAV and AIFF files made here; the Bass stand-in plays in real time.
-[Collection("MainForm")]
 public class PlaybackPlaylistTests : IDisposable
 {
     readonly string _dir = Path.Combine(Path.GetTempPath(), "sb-play-" + Guid.NewGuid().ToString("N"));
@@ -64,12 +63,6 @@ public class PlaybackPlaylistTests : IDisposable
         string path = Path.Combine(_dir, name);
         File.WriteAllBytes(path, Enumerable.Repeat((byte)0x47, 800).ToArray());
         return path;
-    }
-
-    static object Call(MainForm f, string handler, object sender = null)
-    {
-        return typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public,
-            null, new[] { typeof(object), typeof(EventArgs) }, null).Invoke(f, new[] { sender, EventArgs.Empty });
     }
 
     static void Key(MainForm f, Keys key)
@@ -215,13 +208,13 @@ public class PlaybackPlaylistTests : IDisposable
         Assert.Equal(wav, f.BE.Filename);
         Assert.Equal(1, f.BE.BassStatus);
 
-        Call(f, "mnAudioLoop_Click", UI.Get<ToolStripMenuItem>(f, "mnAudioLoop"));
+        UI.Call(f, "mnAudioLoop_Click", UI.Get<ToolStripMenuItem>(f, "mnAudioLoop"));
         WaitFor(() => !UI.Get<System.Windows.Forms.Timer>(f, "playTimer").Enabled);
         Assert.Equal("", f.BE.Filename);
         Assert.Equal("0:00.3 / 0:00.3", Text(f, "timeLabel"));
 
         PlayListView plv = Playlist(f, wav, other);
-        Call(f, "mnNoChainPlay_Click");
+        UI.Call(f, "mnNoChainPlay_Click");
         Key(f, Keys.Multiply);
         UI.Pump(800);
         Assert.Equal("", f.BE.Filename);
@@ -237,15 +230,15 @@ public class PlaybackPlaylistTests : IDisposable
         string[] files = { Wav("1.wav", 3), Wav("2.wav", 3), Wav("3.wav", 3) };
         MainForm f = UI.Start();
         Playlist(f, files);
-        Call(f, "mnAudioLoop_Click", UI.Get<ToolStripMenuItem>(f, "mnAudioLoop"));
+        UI.Call(f, "mnAudioLoop_Click", UI.Get<ToolStripMenuItem>(f, "mnAudioLoop"));
         Key(f, Keys.Multiply);
         Key(f, Keys.D6);
         Key(f, Keys.D6);
         Key(f, Keys.D6);
         Assert.Equal(files[0], f.BE.Filename);
 
-        Call(f, "mnAudioLoop_Click", UI.Get<ToolStripMenuItem>(f, "mnAudioRandom"));
-        Call(f, "mnAudioLoop_Click", UI.Get<ToolStripMenuItem>(f, "mnAudioLoop"));
+        UI.Call(f, "mnAudioLoop_Click", UI.Get<ToolStripMenuItem>(f, "mnAudioRandom"));
+        UI.Call(f, "mnAudioLoop_Click", UI.Get<ToolStripMenuItem>(f, "mnAudioLoop"));
         var played = new HashSet<string> { f.BE.Filename };
         Key(f, Keys.D6);
         played.Add(f.BE.Filename);
@@ -270,19 +263,19 @@ public class PlaybackPlaylistTests : IDisposable
         _playlists.Add(saved);
         MainForm f = UI.Start();
         TabControl tabs = UI.Get<TabControl>(f, "playlistTabControl");
-        Call(f, "mnNewPlaylist_Click");
+        UI.Call(f, "mnNewPlaylist_Click");
         Assert.Equal("新規プレイリスト2", tabs.SelectedTab.Text);
         PlayListView plv = (PlayListView)tabs.SelectedTab.Controls[0];
 
         Browse(f, _dir, a, Path.Combine(_dir, "sub"));
-        Call(f, "mnAddPlaylist_Click");
+        UI.Call(f, "mnAddPlaylist_Click");
         WaitFor(() => plv.AudioFiles.Count == 2);
-        Call(f, "mnAddSub_Click");
+        UI.Call(f, "mnAddSub_Click");
         WaitFor(() => plv.AudioFiles.Count == 5);
         Assert.Equal(new[] { a, a, b, b, c }, plv.AudioFiles.Select(x => x.FileName).OrderBy(x => x.Length).ThenBy(x => x));
 
         using (UI.WhenShown<InputForm>(d => { d.inputTextBox.Text = name; UI.Click(d, "okBtn"); }))
-            Call(f, "mnSavePlaylist_Click");
+            UI.Call(f, "mnSavePlaylist_Click");
         Assert.True(File.Exists(saved));
         Assert.Equal(name, tabs.SelectedTab.Text);
         Assert.Equal(name, UI.Get<LinkTreeView>(f, "playlistTree").Nodes.Cast<TreeNode>().Last().Text);
@@ -290,13 +283,13 @@ public class PlaybackPlaylistTests : IDisposable
         // Save as under the same name asks first: No keeps the file, Yes overwrites it.
         plv.Items[0].Selected = true;
         f.ActiveControl = plv;
-        Call(f, "mnDelete_Click");
+        UI.Call(f, "mnDelete_Click");
         Assert.Equal(4, plv.AudioFiles.Count);
         foreach (string answer in new[] { "No", "Yes" })
         {
             using (UI.WhenShown<InputForm>(d => UI.Click(d, "okBtn")))
             using (UI.WhenShown<Form>(m => m.Controls.OfType<Button>().First(x => x.Text == answer).PerformClick(), m => m.GetType().Name == "MessageBoxForm"))
-                Call(f, "mnSavePlaylistAs_Click");
+                UI.Call(f, "mnSavePlaylistAs_Click");
             Assert.Equal(answer == "No" ? 5 : 4, Regex.Matches(File.ReadAllText(saved), "<data>").Count);
         }
 
@@ -308,7 +301,7 @@ public class PlaybackPlaylistTests : IDisposable
         Assert.Equal(4, tabs.TabCount);
 
         f.ActiveControl = tabs.SelectedTab.Controls[0];
-        Call(f, "mnClose_Click");
+        UI.Call(f, "mnClose_Click");
         Assert.Equal(3, tabs.TabCount);
         f.Close();
     }
@@ -323,10 +316,10 @@ public class PlaybackPlaylistTests : IDisposable
         PlayListView first = UI.View<PlayListView>(f, "playlistTabControl");
         Assert.True(first.SavePlaylist(saved));
         typeof(MainForm).GetMethod("playlistTree_OpenLink", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { null, saved });
-        Call(f, "mnNewPlaylist_Click");
+        UI.Call(f, "mnNewPlaylist_Click");
         Assert.Equal(52, first.ColumnWidthYear);
 
-        Call(f, "mnViewTimeCol_Click", UI.Get<ToolStripMenuItem>(f, "mnViewPathCol"));
+        UI.Call(f, "mnViewTimeCol_Click", UI.Get<ToolStripMenuItem>(f, "mnViewPathCol"));
         TabControl tabs = UI.Get<TabControl>(f, "playlistTabControl");
         foreach (TabPage page in tabs.TabPages) Assert.True(((PlayListView)page.Controls[0]).ColumnViewPath);
         first.Columns[0].Width = 250;
@@ -343,22 +336,22 @@ public class PlaybackPlaylistTests : IDisposable
         ToolStripMenuItem menu = UI.Get<ToolStripMenuItem>(f, "mnLinkMenu");
         Browse(f, _dir, wav);
         using (UI.WhenShown<InputForm>(d => { d.inputTextBox.Text = "songs"; UI.Click(d, "okBtn"); }))
-            Call(f, "mnAddFolderLink_Click");
+            UI.Call(f, "mnAddFolderLink_Click");
         Browse(f, _dir, wav);
         using (UI.WhenShown<InputForm>(d => UI.Click(d, "okBtn")))
-            Call(f, "mnAddFilesLink_Click");
+            UI.Call(f, "mnAddFilesLink_Click");
         f.ActiveControl = tree;
-        Call(f, "mnLinkFolder_Click");
+        UI.Call(f, "mnLinkFolder_Click");
         Assert.Equal(new[] { _dir, wav, "" }, tree.Nodes.Cast<TreeNode>().Select(n => n.ToolTipText));
 
         tree.SelectedNode = tree.Nodes[2];
-        Call(f, "mnLinkRename_Click");
+        UI.Call(f, "mnLinkRename_Click");
         tree.Controls.OfType<TextBox>().Single().Text = "box";
         tree.SelectedNode.EndEdit(false);
         UI.Pump(100);
         tree.SelectedNode = tree.Nodes[1];
         f.ActiveControl = tree;
-        Call(f, "mnDelete_Click");
+        UI.Call(f, "mnDelete_Click");
         Assert.Equal(new[] { "songs", "box" }, menu.DropDownItems.Cast<ToolStripItem>().Select(x => x.Text));
 
         MultiColumn mc = Browse(f, Path.Combine(_dir, "sub"));
@@ -380,7 +373,7 @@ public class PlaybackPlaylistTests : IDisposable
         var expected = new Dictionary<string, Control> { { "リンク", UI.Get<Control>(f, "linkTree") }, { "プレイリスト", UI.Get<Control>(f, "playlistTree") }, { "新規プレイリスト", plv } };
         foreach (var pick in expected)
         {
-            Call(f, "mnChangeListPop_Click");
+            UI.Call(f, "mnChangeListPop_Click");
             pop.Items.Cast<ToolStripItem>().Single(x => x.Text == pick.Key).Select();
             closing.Invoke(f, new object[] { pop, new ToolStripDropDownClosingEventArgs(ToolStripDropDownCloseReason.ItemClicked) });
             pop.Close();
@@ -404,7 +397,7 @@ public class PlaybackPlaylistTests : IDisposable
         MainForm f = UI.Start();
         Browse(f, _dir);
         Playlist(f, wav);
-        Call(f, "mnNewPlaylist_Click");
+        UI.Call(f, "mnNewPlaylist_Click");
         Playlist(f, aiff, wav);
         UI.Get<LinkTreeView>(f, "linkTree").AddLink(_dir, "dir", null, false);
         f.Close();
@@ -428,12 +421,7 @@ public class PlaybackPlaylistTests : IDisposable
         string changed = form + written.Substring(written.IndexOf("</form>"));
         File.WriteAllText(UI.Config, changed, Encoding.Unicode);
 
-        using (UI.CloseMessageBoxes())
-        {
-            f = new MainForm();
-            f.Show();
-            UI.Pump(300);
-        }
+        f = UI.Show(new MainForm());
         f.Close();
         Func<string, string> noPosition = s => Regex.Replace(s, @"<mainForm(Top|Left)>-?\d+<", "<");
         Assert.Equal(noPosition(changed), noPosition(File.ReadAllText(UI.Config)));

@@ -8,19 +8,22 @@ using SoundBrowser;
 using UtilityLibrary;
 using Xunit;
 
+// Every test starts the program, which reads and writes the one settings file beside the executable.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 // Drives the started program as a user would: menus are clicked and the modal dialogs they open
 // are handled from a timer that runs inside the dialog's own message loop.
 static class UI
 {
     public static string Config => Path.ChangeExtension(Application.ExecutablePath, ".config");
 
-    // Writes the settings file (the update check off unless told otherwise) and starts MainForm
-    // as Program.Main does.
-    public static MainForm Start(string formSettings = "")
+    // Writes the settings file (the update check off unless told otherwise; sections follow
+    // <form>) and starts MainForm as Program.Main does.
+    public static MainForm Start(string formSettings = "", string sections = "")
     {
         if (!formSettings.Contains("<checkNewVersion>")) formSettings += "<checkNewVersion>False</checkNewVersion>";
         File.WriteAllText(Config, "<?xml version=\"1.0\" encoding=\"utf-16\"?><preference><form>" + formSettings +
-            "</form></preference>", Encoding.Unicode);
+            "</form>" + sections + "</preference>", Encoding.Unicode);
         return Show(new MainForm());
     }
 
@@ -32,7 +35,8 @@ static class UI
         return Show(new MainForm());
     }
 
-    static MainForm Show(MainForm f)
+    // Shows the program (Form1_Load reads the settings) and lets it settle.
+    public static MainForm Show(MainForm f)
     {
         using (CloseMessageBoxes())
         {
@@ -47,25 +51,48 @@ static class UI
 
     public static void Click(Form f, string name) => Get<Button>(f, name).PerformClick();
 
-    // Each time a visible form of type T (matching when) appears, act runs on it once.
+    // Runs an event handler of o (MainForm or a dialog) as its menu item or button would.
+    public static void Call(object o, string handler, object sender = null) =>
+        o.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public,
+            null, new[] { typeof(object), typeof(EventArgs) }, null).Invoke(o, new[] { sender, EventArgs.Empty });
+
+    // Each time a visible form of type T (matching when) appears, act runs on it once. A form that
+    // act leaves open is closed after 30 s, so a modal dialog cannot stall the run, and the test fails.
     public static IDisposable WhenShown<T>(Action<T> act, Func<T, bool> when = null) where T : Form
     {
         Timer t = new Timer { Interval = 50 };
         Form last = null;
+        DateTime due = DateTime.MaxValue;
+        string leftOpen = null;
         t.Tick += (s, e) =>
         {
+            if (last != null && last.Visible && DateTime.Now > due)
+            {
+                leftOpen = last.GetType().Name + " \"" + last.Text + "\" was left open";
+                last.Close();
+                return;
+            }
             foreach (Form f in Application.OpenForms)
             {
                 if (f is T d && d.Visible && f != last && (when == null || when(d)))
                 {
                     last = f;
+                    due = DateTime.MaxValue;
                     act(d);
+                    due = DateTime.Now.AddSeconds(30);
                     return;
                 }
             }
         };
         t.Start();
-        return t;
+        return new Watch(() => { t.Dispose(); Assert.Null(leftOpen); });
+    }
+
+    sealed class Watch : IDisposable
+    {
+        readonly Action _end;
+        public Watch(Action end) { _end = end; }
+        public void Dispose() => _end();
     }
 
     // Closes the message boxes the program shows (on this window manager no global hot key can
@@ -93,7 +120,6 @@ static class UI
         (T)Get<TabControl>(f, tabControl).TabPages[0].Controls[0];
 }
 
-[Collection("MainForm")]
 public class PreferenceTests
 {
     [Fact]
@@ -162,25 +188,54 @@ public class PreferenceTests
         f.Close();
     }
 
+    // Each combo entry gives its own rendering (3 is the system one, so going back from it is
+    // tried too), and the choice is kept.
     [Fact]
     public void Theme_ChosenInDialog_IsAppliedAndKept()
     {
         MainForm f = UI.Start();
-        UI.Preference(f, pf => pf.themeCombo.SelectedIndex = 3);
-        Assert.Equal(ToolStripRenderMode.System, UI.Get<MenuStrip>(f, "menuStrip1").RenderMode);
+        MenuStrip menu = UI.Get<MenuStrip>(f, "menuStrip1");
+        Type[] tables = { typeof(CustomRenderer), typeof(CustomRenderer), typeof(CustomRendererSilver) };
+        foreach (int theme in new[] { 3, 0, 1, 2, 3 })
+        {
+            UI.Preference(f, pf => pf.themeCombo.SelectedIndex = theme);
+            Assert.Equal(theme, UI.Get<int>(f, "_themeNum"));
+            if (theme == 3)
+            {
+                Assert.Equal(ToolStripRenderMode.System, menu.RenderMode);
+                Assert.Null(UI.Get<Panel>(f, "transportPanel").BackgroundImage);
+            }
+            else
+            {
+                Assert.IsType(tables[theme], ((ToolStripProfessionalRenderer)menu.Renderer).ColorTable);
+            }
+        }
 
         f = UI.Restart(f);
         Assert.Equal(ToolStripRenderMode.System, UI.Get<MenuStrip>(f, "menuStrip1").RenderMode);
         f.Close();
     }
 
+    // The taskbar button is hidden only with the tray icon on, the close box then hides to the
+    // tray, and the choices are kept. Mode 1 is the one kept: under Mono a form started by Show()
+    // (not Application.Run) with mode 2 is disposed when hiding its taskbar button recreates the handle.
     [Fact]
     public void TrayIconTaskbarModeAndBalloon_SetInDialog_AreAppliedAndKept()
     {
-        // Mode 2 is tried live below: under Mono a form started by Show() (not Application.Run)
-        // with mode 2 is disposed when hiding its taskbar button recreates the handle.
         MainForm f = UI.Start();
-        UI.Preference(f, pf => { pf.taskIconCheck.Checked = true; pf.taskBarCombo.SelectedIndex = 1; pf.showBalloonCheck.Checked = true; });
+        object[] close = { Message.Create(f.Handle, 0x0112, (IntPtr)0xF060, IntPtr.Zero) };
+        MethodInfo wndProc = typeof(MainForm).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        UI.Preference(f, pf => { pf.taskIconCheck.Checked = false; pf.taskBarCombo.SelectedIndex = 2; });
+        Assert.True(f.ShowInTaskbar);
+        UI.Preference(f, pf => pf.taskIconCheck.Checked = true);
+        Assert.False(f.ShowInTaskbar);
+        UI.Preference(f, pf => { pf.taskBarCombo.SelectedIndex = 1; pf.showBalloonCheck.Checked = true; });
+        Assert.True(f.ShowInTaskbar);
+        wndProc.Invoke(f, close);
+        Assert.False(f.Visible);
+
+        f.Show();
         for (int round = 0; round < 2; round++)
         {
             Assert.True(UI.Get<NotifyIcon>(f, "notifyIcon1").Visible);
@@ -246,49 +301,6 @@ public class PreferenceTests
             UI.Get<ToolStripMenuItem>(f, "mnAppReg").PerformClick();
         Assert.Equal("", shown);
         Assert.Equal(2, UI.Get<int>(f, "_themeNum"));
-        f.Close();
-    }
-
-    [Fact]
-    public void Themes_EachComboEntryGivesItsOwnRendering()
-    {
-        MainForm f = UI.Start();
-        MenuStrip menu = UI.Get<MenuStrip>(f, "menuStrip1");
-        Type[] tables = { typeof(CustomRenderer), typeof(CustomRenderer), typeof(CustomRendererSilver) };
-        foreach (int theme in new[] { 3, 0, 1, 2 })
-        {
-            UI.Preference(f, pf => pf.themeCombo.SelectedIndex = theme);
-            Assert.Equal(theme, UI.Get<int>(f, "_themeNum"));
-            if (theme == 3)
-            {
-                Assert.Equal(ToolStripRenderMode.System, menu.RenderMode);
-                Assert.Null(UI.Get<Panel>(f, "transportPanel").BackgroundImage);
-            }
-            else
-            {
-                Assert.IsType(tables[theme], ((ToolStripProfessionalRenderer)menu.Renderer).ColorTable);
-            }
-        }
-        f.Close();
-    }
-
-    [Fact]
-    public void TaskbarModes_HideTheButtonOnlyWithTrayIcon_AndCloseHidesToTray()
-    {
-        MainForm f = UI.Start();
-        object[] close = { Message.Create(f.Handle, 0x0112, (IntPtr)0xF060, IntPtr.Zero) };
-        MethodInfo wndProc = typeof(MainForm).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
-
-        UI.Preference(f, pf => { pf.taskIconCheck.Checked = false; pf.taskBarCombo.SelectedIndex = 2; });
-        Assert.True(f.ShowInTaskbar);
-        UI.Preference(f, pf => pf.taskIconCheck.Checked = true);
-        Assert.False(f.ShowInTaskbar);
-        UI.Preference(f, pf => pf.taskBarCombo.SelectedIndex = 1);
-        Assert.True(f.ShowInTaskbar);
-        wndProc.Invoke(f, close);
-        Assert.False(f.Visible);
-
-        f.Show();
         f.Close();
     }
 }

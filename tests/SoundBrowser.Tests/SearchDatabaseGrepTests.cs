@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using NAudio.Wave;
 using SoundBrowser;
 using UtilityLibrary;
 using Xunit;
-
-// Every test starts the program, which reads and writes the one settings file beside the executable.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // The search (Ctrl+F), database and grep dialogs, driven through MainForm's own handlers on files made here.
 public class SearchDatabaseGrepTests : IDisposable
@@ -50,60 +46,18 @@ public class SearchDatabaseGrepTests : IDisposable
         File.WriteAllBytes(Path.Combine(_dir, name), data);
     }
 
-    static MainForm Start()
-    {
-        // The update check would call a server of its own: it is turned off in the settings.
-        File.WriteAllText(Path.ChangeExtension(Application.ExecutablePath, ".config"),
-            "<?xml version=\"1.0\" encoding=\"utf-16\"?><preference><form><checkNewVersion>False</checkNewVersion></form></preference>",
-            Encoding.Unicode);
-        MainForm form = new MainForm();
-        form.Show();
-        return form;
-    }
-
-    static T Get<T>(object o, string field)
-    {
-        return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
-    }
-
-    static void Call(object o, string handler)
-    {
-        o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty });
-    }
-
-    static T Find<T>(Control parent, string name) where T : Control
-    {
-        return (T)parent.Controls.Find(name, true)[0];
-    }
-
-    // Runs act once the modal dialog is up, as the user would.
-    static void WhenShown(Form dialog, Action act)
-    {
-        EventHandler h = null;
-        h = (s, e) =>
-        {
-            if (dialog.Visible)
-            {
-                dialog.VisibleChanged -= h;
-                dialog.BeginInvoke((MethodInvoker)(() => act()));
-            }
-        };
-        dialog.VisibleChanged += h;
-    }
-
     // Ctrl+F with the given choices; with "new playlist" on, the results are the last playlist tab.
     static List<string> Search(MainForm form, string words, Action<SearchForm> choose)
     {
-        SearchForm sf = Get<SearchForm>(form, "_searchForm");
-        WhenShown(sf, () =>
+        using (UI.WhenShown<SearchForm>(sf =>
         {
             sf.searchTextBox.Text = words;
             sf.newPlaylistChk.Checked = true;
             choose(sf);
             sf.DialogResult = DialogResult.OK;
-        });
-        Call(form, "mnSearchAudio_Click");
-        TabControl tabs = Find<TabControl>(form, "playlistTabControl");
+        }))
+            UI.Call(form, "mnSearchAudio_Click");
+        TabControl tabs = UI.Get<TabControl>(form, "playlistTabControl");
         Assert.Equal("検索結果", tabs.TabPages[tabs.TabCount - 1].Text);
         PlayListView plv = (PlayListView)tabs.TabPages[tabs.TabCount - 1].Controls[0];
         return plv.AudioFiles.Select(a => Path.GetFileName(a.FileName)).OrderBy(n => n).ToList();
@@ -115,21 +69,12 @@ public class SearchDatabaseGrepTests : IDisposable
     }
 
     [Fact]
-    public void Search_InFolder_AddsTheMatchingFilesToANewPlaylist()
+    public void Search_InFolder_AddsTheMatchingFilesToANewPlaylist_NeedsEveryWord_AndReadsSubfoldersAndTagsOnlyWhenAsked()
     {
-        using (MainForm form = Start())
+        using (MainForm form = UI.Start())
         {
             Assert.Equal(new[] { "deep forest.wav", "forest birds.wav", "rain forest.wav" },
                 Search(form, "forest", InFolder(_dir, true, false)));
-            form.Close();
-        }
-    }
-
-    [Fact]
-    public void FolderSearch_NeedsEveryWord_AndReadsSubfoldersAndTagsOnlyWhenAsked()
-    {
-        using (MainForm form = Start())
-        {
             Assert.Equal(new[] { "rain forest.wav" }, Search(form, "FOREST　 rain", InFolder(_dir, true, false)));
             Assert.Equal(new[] { "forest birds.wav", "rain forest.wav" }, Search(form, "forest", InFolder(_dir, false, false)));
             Assert.Equal(new[] { "forest birds.wav", "rain forest.wav", "track01.mp3" }, Search(form, "forest", InFolder(_dir, false, true)));
@@ -141,15 +86,14 @@ public class SearchDatabaseGrepTests : IDisposable
     [Fact]
     public void EmptyQuery_StartsNoSearchAndAddsNoPlaylist()
     {
-        using (MainForm form = Start())
+        using (MainForm form = UI.Start())
         {
-            TabControl tabs = Find<TabControl>(form, "playlistTabControl");
+            TabControl tabs = UI.Get<TabControl>(form, "playlistTabControl");
             int tabCount = tabs.TabCount;
             bool searched = false;
-            Get<ProgressForm>(form, "_progressForm").VisibleChanged += (s, e) => searched = true;
-            SearchForm sf = Get<SearchForm>(form, "_searchForm");
-            WhenShown(sf, () => { sf.searchTextBox.Text = " 　"; sf.newPlaylistChk.Checked = true; InFolder(_dir, true, true)(sf); sf.DialogResult = DialogResult.OK; });
-            Call(form, "mnSearchAudio_Click");
+            UI.Get<ProgressForm>(form, "_progressForm").VisibleChanged += (s, e) => searched = true;
+            using (UI.WhenShown<SearchForm>(sf => { sf.searchTextBox.Text = " 　"; sf.newPlaylistChk.Checked = true; InFolder(_dir, true, true)(sf); sf.DialogResult = DialogResult.OK; }))
+                UI.Call(form, "mnSearchAudio_Click");
             Assert.Equal(tabCount, tabs.TabCount);
             Assert.False(searched);
             form.Close();
@@ -163,12 +107,12 @@ public class SearchDatabaseGrepTests : IDisposable
         string file = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "database", name + ".xml");
         try
         {
-            using (MainForm form = Start())
+            using (MainForm form = UI.Start())
             {
-                DatabaseForm df = Get<DatabaseForm>(form, "_databaseForm");
-                Call(form, "mnDatabase_Click");
-                WhenShown(form._inputForm, () => { form._inputForm.inputTextBox.Text = name; form._inputForm.DialogResult = DialogResult.OK; });
-                Call(df, "mnNewDatabase_Click");
+                DatabaseForm df = UI.Get<DatabaseForm>(form, "_databaseForm");
+                UI.Call(form, "mnDatabase_Click");
+                using (UI.WhenShown<InputForm>(d => { d.inputTextBox.Text = name; d.DialogResult = DialogResult.OK; }))
+                    UI.Call(df, "mnNewDatabase_Click");
                 Assert.True(File.Exists(file));
 
                 // A folder dropped on the list is read with its subfolders in the background.
@@ -179,8 +123,8 @@ public class SearchDatabaseGrepTests : IDisposable
                 Assert.Equal(5, df.databaseList.AudioFiles.Count);
 
                 df.databaseList.Items[df.databaseList.AudioFiles.FindIndex(a => a.FileName.EndsWith("forest birds.wav"))].Selected = true;
-                Call(df, "mnDelete_Click");
-                Call(df, "mnSave_Click");
+                UI.Call(df, "mnDelete_Click");
+                UI.Call(df, "mnSave_Click");
                 df.Close();
                 Assert.False(df.Visible);
                 form.Close();
@@ -191,7 +135,7 @@ public class SearchDatabaseGrepTests : IDisposable
             Assert.Equal(4, saved.Count);
             Assert.Contains(saved, a => a.FileName.EndsWith("track01.mp3") && a.TagTitle == "Forest Song");
 
-            using (MainForm form = Start())
+            using (MainForm form = UI.Start())
             {
                 Assert.Equal(new[] { "deep forest.wav", "rain forest.wav", "track01.mp3" },
                     Search(form, "forest", sf => { sf.databaseRd.Checked = true; sf.databaseCombo.Text = name; }));
@@ -210,26 +154,27 @@ public class SearchDatabaseGrepTests : IDisposable
         File.WriteAllText(Path.Combine(_dir, "a.txt"), "first line\nthe Needle here\nlast\n");
         File.WriteAllText(Path.Combine(_dir, "sub", "b.txt"), "needle again\n");
         File.WriteAllText(Path.Combine(_dir, "c.log"), "needle in a log\n");
-        using (MainForm form = Start())
+        using (MainForm form = UI.Start())
         {
             // The grep runs in the folder of the browser list that has the focus.
-            MultiColumn mc = (MultiColumn)Find<TabControl>(form, "browserTabControl").TabPages[0].Controls[0];
+            MultiColumn mc = UI.View<MultiColumn>(form, "browserTabControl");
             form.ActiveControl = mc;
             mc.ActiveList.Root = _dir;
-            GrepForm gf = Get<GrepForm>(form, "_grepForm");
             List<string> found = new List<string>();
-            WhenShown(gf, () =>
+            string folder = null;
+            using (UI.WhenShown<GrepForm>(gf =>
             {
-                Find<TextBox>(gf, "grepTextBox").Text = "needle";
-                Find<Button>(gf, "grepBtn").PerformClick();
-                foreach (ListViewItem item in Find<ListView>(gf, "resultList").Items)
+                folder = gf.directoryTextBox.Text;
+                UI.Get<TextBox>(gf, "grepTextBox").Text = "needle";
+                UI.Click(gf, "grepBtn");
+                foreach (ListViewItem item in UI.Get<ListView>(gf, "resultList").Items)
                 {
                     found.Add(Path.GetFileName(item.SubItems[0].Text) + ":" + item.SubItems[1].Text + ":" + item.SubItems[2].Text);
                 }
                 gf.Close();
-            });
-            Call(form, "mnGrep_Click");
-            Assert.Equal(_dir, gf.directoryTextBox.Text);
+            }))
+                UI.Call(form, "mnGrep_Click");
+            Assert.Equal(_dir, folder);
             Assert.Equal(new[] { "a.txt:2:the Needle here", "b.txt:1:needle again" }, found.OrderBy(f => f).ToArray());
             form.Close();
         }

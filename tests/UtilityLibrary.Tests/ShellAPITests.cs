@@ -80,14 +80,6 @@ namespace UtilityLibrary.Tests
         }
 
         [Fact]
-        public void FilerAndMultiColumnLoadTheirResources()
-        {
-            _form.Controls.Add(new Filer());
-            _form.Controls.Add(new MultiColumn());
-            _form.Show();
-        }
-
-        [Fact]
         public void PlayListViewScansFolderTree()
         {
             AudioInfoTests.WriteWav(Path.Combine(_dir, "1.wav"), 8000, 1, 0.1);

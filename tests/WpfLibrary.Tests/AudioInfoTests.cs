@@ -49,7 +49,7 @@ namespace WpfLibrary.Tests
             string aiff = Path.Combine(_dir, "b.aiff");
             using (AiffFileWriter writer = new AiffFileWriter(aiff, new WaveFormat(44100, 16, 1)))
                 writer.Write(new byte[44100], 0, 44100);
-            info = new AudioInfo.InfoData(AudioInfo.GetAudioInfo(aiff));
+            info = AudioInfo.GetAudioInfo(aiff);
             Assert.Equal(0.5, info.Length, 3);
             Assert.Equal(1, info.ChannelCount);
             Assert.Equal(705, info.Bitrate);

@@ -129,48 +129,44 @@ namespace WpfLibrary.Components
         /// </summary>
         public static BitmapSource GetM4aArtwork(string filename)
         {
-            byte[] image = null;
             FileStream fs = null;
             try
             {
                 fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
+                byte[] buffer4 = new byte[4];
+                int boxSize = 0;
+                fs.Read(buffer4, 0, 4);
+                int ftypSize = MyUtil.ConvertBigEndian(buffer4);
+                fs.Read(buffer4, 0, 4);
+                if (MyUtil.ConvertChar(buffer4) != "ftyp")
                 {
-                    byte[] buffer4 = new byte[4];
-                    int boxSize = 0;
-                    fs.Read(buffer4, 0, 4);
-                    int ftypSize = MyUtil.ConvertBigEndian(buffer4);
-                    fs.Read(buffer4, 0, 4);
-                    if (MyUtil.ConvertChar(buffer4) != "ftyp")
-                    {
-                        return null;
-                    }
-                    fs.Position = ftypSize;
-                    fs.Read(buffer4, 0, 4);
-                    int moovSize = MyUtil.ConvertBigEndian(buffer4);
-                    fs.Read(buffer4, 0, 4);
-                    if (MyUtil.ConvertChar(buffer4) != "moov" ||
-                        !UtilityLibrary.AudioInfo.SeachM4aTag(ref fs, "udta", moovSize, ref boxSize) ||
-                        !UtilityLibrary.AudioInfo.SeachM4aTag(ref fs, "meta", moovSize, ref boxSize))
-                    {
-                        return null;
-                    }
-                    // meta has 4 bytes of version/flags before its child boxes.
-                    fs.Position += 4;
-                    if (!UtilityLibrary.AudioInfo.SeachM4aTag(ref fs, "ilst", moovSize, ref boxSize) ||
-                        !UtilityLibrary.AudioInfo.SeachM4aTag(ref fs, "covr", moovSize, ref boxSize))
-                    {
-                        return null;
-                    }
-                    // covr holds a data box: size, "data", type and locale (4 bytes each), then the
-                    // JPEG or PNG bytes.
-                    fs.Position += 16;
-                    image = new byte[boxSize - 24];
-                    if (fs.Read(image, 0, image.Length) != image.Length)
-                    {
-                        return null;
-                    }
+                    return null;
                 }
-                fs.Close();
+                fs.Position = ftypSize;
+                fs.Read(buffer4, 0, 4);
+                int moovSize = MyUtil.ConvertBigEndian(buffer4);
+                fs.Read(buffer4, 0, 4);
+                if (MyUtil.ConvertChar(buffer4) != "moov" ||
+                    !UtilityLibrary.AudioInfo.SeachM4aTag(ref fs, "udta", moovSize, ref boxSize) ||
+                    !UtilityLibrary.AudioInfo.SeachM4aTag(ref fs, "meta", moovSize, ref boxSize))
+                {
+                    return null;
+                }
+                // meta has 4 bytes of version/flags before its child boxes.
+                fs.Position += 4;
+                if (!UtilityLibrary.AudioInfo.SeachM4aTag(ref fs, "ilst", moovSize, ref boxSize) ||
+                    !UtilityLibrary.AudioInfo.SeachM4aTag(ref fs, "covr", moovSize, ref boxSize))
+                {
+                    return null;
+                }
+                // covr holds a data box: size, "data", type and locale (4 bytes each), then the
+                // JPEG or PNG bytes.
+                fs.Position += 16;
+                byte[] image = new byte[boxSize - 24];
+                if (fs.Read(image, 0, image.Length) != image.Length)
+                {
+                    return null;
+                }
                 BitmapImage bitmap = new BitmapImage();
                 bitmap.BeginInit();
                 bitmap.CacheOption = BitmapCacheOption.OnLoad;

@@ -32,7 +32,6 @@ namespace WpfLibrary.Components
         public enum ShellSpecialFolder
         {
             MyComputer = 0x0011,
-            CSIDL_DRIVES = 0x0011,
         }
         #endregion
 

@@ -15,7 +15,8 @@ namespace WpfLibrary.Components
 
     /// <summary>
     /// 設定XMLの読み込み、バイナリデータの変換、表示用の文字列などの共通処理です。
-    /// バイト列・文字列の変換と時間・サイズの表示はUtilityLibrary.MyUtilのものを使います。
+    /// バイト列・文字列の変換と時間・サイズの表示はUtilityLibrary.MyUtil、ファイルを開く処理は
+    /// UtilityLibrary.ShellAPIのものを使います。
     /// </summary>
     public static class Utility
     {
@@ -147,7 +148,7 @@ namespace WpfLibrary.Components
         /// </summary>
         public static void FileOpen(string filename)
         {
-            Process.Start(filename);
+            ShellAPI.OpenFile(filename);
         }
 
         /// <summary>
@@ -163,7 +164,7 @@ namespace WpfLibrary.Components
         /// </summary>
         public static void ShowInExplorer(string filename)
         {
-            Process.Start("explorer.exe", "/select,\"" + filename + "\"");
+            ShellAPI.ShowInFileManager(filename);
         }
         #endregion
 

@@ -51,7 +51,6 @@ namespace WpfLibrary.UserControls
 
         public Color BarColor
         {
-            get { return ((SolidColorBrush)barRectangle.Fill).Color; }
             set { barRectangle.Fill = new SolidColorBrush(value); }
         }
 
