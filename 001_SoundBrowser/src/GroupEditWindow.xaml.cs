@@ -163,8 +163,8 @@ namespace SoundBrowser
         {
             // Escape closes without applying, like Cancel.
             if (e.Key == Key.Escape) Close();
-            if (e.Key == Key.F2) groupEditTreeView.RenameGroup();
-            if (e.Key == Key.Delete) groupEditTreeView.RemoveGroup();
+            if (e.Key == Key.F2) RenameGroup();
+            if (e.Key == Key.Delete) DeleteGroup();
         }
 
         private void okButton_Click(object sender, RoutedEventArgs e)
@@ -175,33 +175,17 @@ namespace SoundBrowser
 
         private void createButton_Click(object sender, RoutedEventArgs e)
         {
-            groupEditTreeView.AddGroup();
+            CreateGroup();
         }
 
         private void renameButton_Click(object sender, RoutedEventArgs e)
         {
-            groupEditTreeView.RenameGroup();
+            RenameGroup();
         }
 
         private void deleteButton_Click(object sender, RoutedEventArgs e)
         {
-            groupEditTreeView.RemoveGroup();
-        }
-
-        // Every edit above is raised by the tree and done once here, on the working copy.
-        private void groupEditTreeView_LibraryGroupAdd(LibraryGroupModel model)
-        {
-            CreateGroup();
-        }
-
-        private void groupEditTreeView_LibraryGroupRemove(LibraryGroupModel model)
-        {
             DeleteGroup();
-        }
-
-        private void groupEditTreeView_LibraryGroupRename(LibraryGroupModel model)
-        {
-            RenameGroup();
         }
 
         private void cancelButton_Click(object sender, RoutedEventArgs e)

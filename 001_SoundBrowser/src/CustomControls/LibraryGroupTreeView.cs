@@ -33,8 +33,7 @@ namespace SoundBrowser.CustomControls
         /// </summary>
         public event LibraryGroupChangedHandler LibraryGroupUncheckAll;
         /// <summary>
-        /// Raised by AddGroup, RemoveGroup and RenameGroup with the selected group (or null); the
-        /// host's handler asks for the name and edits its groups.
+        /// Group add, remove and rename, as LibraryControl.xaml handles them.
         /// </summary>
         public event LibraryGroupChangedHandler LibraryGroupAdd;
         public event LibraryGroupChangedHandler LibraryGroupRemove;
@@ -396,21 +395,6 @@ namespace SoundBrowser.CustomControls
             GroupEditWindow _edit = new GroupEditWindow();
             // Modal against the main window, so the tree stays blocked while groups are edited.
             _edit.ShowDialog(App.Current.MainWindow);
-        }
-
-        public void AddGroup()
-        {
-            if (LibraryGroupAdd != null) LibraryGroupAdd(SelectedGroup);
-        }
-
-        public void RemoveGroup()
-        {
-            if (LibraryGroupRemove != null) LibraryGroupRemove(SelectedGroup);
-        }
-
-        public void RenameGroup()
-        {
-            if (LibraryGroupRename != null) LibraryGroupRename(SelectedGroup);
         }
 
         private void LibraryGroupTreeView_PreviewGotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
