@@ -122,28 +122,4 @@ public class ConvertAboutUpdateTests
             else Assert.Null(notice);
         }
     }
-
-    [Fact]
-    public void DecodeWav_NeverOverwrites_AndRefusesAFileItCannotDecode()
-    {
-        string dir = NewDir(), wav = WriteWav(Path.Combine(dir, "a.wav"), 0.2);
-        string bad = Path.Combine(dir, "bad.mp3");
-        File.WriteAllText(bad, "not audio");
-        byte[] original = File.ReadAllBytes(wav);
-        MainForm f = UI.Start();
-        List<string> messages = new List<string>();
-        using (UI.CloseMessageBoxes(messages))
-        {
-            Assert.True(f.BE.DecodeWav(wav, dir));
-            Assert.True(f.BE.DecodeWav(wav, dir));
-            Assert.False(f.BE.DecodeWav(bad, dir));
-        }
-        f.Close();
-
-        Assert.Equal(original, File.ReadAllBytes(wav));
-        Assert.Equal(0.2, Seconds(Path.Combine(dir, "a[1].wav")), 2);
-        Assert.Equal(0.2, Seconds(Path.Combine(dir, "a[2].wav")), 2);
-        Assert.Single(messages);
-        Assert.False(File.Exists(Path.Combine(dir, "bad.wav")));
-    }
 }

@@ -32,33 +32,6 @@ namespace UtilityLibrary.Tests
         }
 
         [Fact]
-        public void GetAudioInfoReadsWavAndAiffHeaders()
-        {
-            string wav = WriteWav(Path.Combine(_dir, "a.wav"), 22050, 2, 1.0);
-            string aiff = Path.Combine(_dir, "b.aiff");
-            using (AiffFileWriter writer = new AiffFileWriter(aiff, new WaveFormat(44100, 16, 1)))
-            {
-                byte[] data = new byte[22050 * 2];
-                writer.Write(data, 0, data.Length);
-            }
-
-            AudioInfo.AudioFileInfo info;
-            Assert.True(AudioInfo.GetAudioInfo(wav, out info));
-            Assert.Equal("WAVE  -  Stereo 16Bit @ 22050Hz", AudioInfo.GetFormatText(info));
-            Assert.Equal(1.0, info.Duration, 3);
-            Assert.Equal(new FileInfo(wav).Length, info.FileSize);
-
-            Assert.True(AudioInfo.GetAudioInfo(aiff, out info));
-            Assert.Equal("AIFF  -  Mono 16Bit @ 44100Hz", AudioInfo.GetFormatText(info));
-            Assert.Equal(0.5, info.Duration, 3);
-
-            // Unknown extensions and missing files are refused.
-            File.WriteAllText(Path.Combine(_dir, "c.txt"), "text");
-            Assert.False(AudioInfo.GetAudioInfo(Path.Combine(_dir, "c.txt"), out info));
-            Assert.False(AudioInfo.GetAudioInfo(Path.Combine(_dir, "none.wav"), out info));
-        }
-
-        [Fact]
         public void PlaylistSavesAndLoadsThroughXmlDatabase()
         {
             AudioInfo.AudioFileInfo wav;

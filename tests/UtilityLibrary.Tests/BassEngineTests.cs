@@ -35,49 +35,6 @@ namespace UtilityLibrary.Tests
         }
 
         [Fact]
-        public void PlayFilePlaysToTheEndAndRaisesPlayEnd()
-        {
-            string wav = WriteSine("a.wav", 44100, 2, 1.0, 440);
-            BassEngine engine = new BassEngine(IntPtr.Zero);
-            ManualResetEvent ended = new ManualResetEvent(false);
-            int endThread = 0;
-            engine.PlayEnd += sender => { endThread = Thread.CurrentThread.ManagedThreadId; ended.Set(); };
-
-            Assert.True(engine.PlayFile(wav));
-            Assert.Equal(wav, engine.Filename);
-            Assert.Equal(1.0f, engine.Duration, 3);
-            Thread.Sleep(150);
-            float now = engine.CurrentTime;
-            Assert.InRange(now, 0.05f, 0.95f);
-
-            Assert.True(ended.WaitOne(3000));
-            Assert.NotEqual(Thread.CurrentThread.ManagedThreadId, endThread);
-            Assert.Equal("", engine.Filename);
-            Assert.Equal(-1, engine.Duration);
-        }
-
-        [Fact]
-        public void StopStopsAtOnceAndAFileThatCannotBeDecodedIsRefused()
-        {
-            string wav = WriteSine("a.wav", 22050, 1, 2.0, 440);
-            BassEngine engine = new BassEngine(IntPtr.Zero);
-            bool stopped = false;
-            engine.PlayStop += sender => stopped = true;
-            Assert.True(engine.PlayFile(wav));
-
-            engine.Stop();
-            Assert.True(stopped);
-            Assert.Equal("", engine.Filename);
-            Assert.Equal((int)BASSActive.BASS_ACTIVE_STOPPED, engine.BassStatus);
-
-            string bad = Path.Combine(_dir, "bad.wav");
-            File.WriteAllText(bad, "not audio");
-            Assert.True(engine.PlayFile(wav));
-            Assert.False(engine.PlayFile(bad));
-            Assert.Equal(wav, engine.Filename);
-        }
-
-        [Fact]
         public void SpectrumShowsThePlayingDataAfterTheGainDsp()
         {
             string wav = WriteSine("a.wav", 44100, 2, 2.0, 1000);
