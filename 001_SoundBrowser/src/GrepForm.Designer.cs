@@ -162,7 +162,7 @@ namespace SoundBrowser
 			this.messageLabel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.messageLabel.Location = new System.Drawing.Point(10, 341);
 			this.messageLabel.Name = "messageLabel";
-			this.messageLabel.Size = new System.Drawing.Size(318, 12);
+			this.messageLabel.Size = new System.Drawing.Size(318, 18);
 			this.messageLabel.TabIndex = 9;
 			// 
 			// closeBtn

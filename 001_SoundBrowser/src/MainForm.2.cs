@@ -133,18 +133,24 @@ namespace SoundBrowser {
             playlistTree.ImageList = imageList1;
             transportStrip.ImageList = imageList1;
             playlistTree.LabelSyncPath = true;  // ラベル変更時にファイル名を常に同期する
+            // Sized to the widest time text in the strip's font, which it shows, as SetFont does.
+            timeLabel.Width = MyUtil.GetVisibleWidth(transportStrip, "99:99.9 / 99:99.9");
+            transportStrip_Resize(this, null);
 
             // The settings are loaded before the theme, window state and hot keys, because those
             // read values restored from them.
             LoadPreference();  // 環境設定の読み込み
             SetTheme(_themeNum);  // 配色の設定
             
-            SetTaskIcon();  // タスクトレイアイコンの設定
+            // Both run once Load has returned: hiding the taskbar button re-creates the window,
+            // which Mono cannot do while the window is still being created, and the hot keys
+            // are then registered on the new handle.
+            BeginInvoke(new MethodInvoker(SetTaskIcon));  // タスクトレイアイコンの設定
 
             if (prefData.maxWindow) {
                 this.WindowState = FormWindowState.Maximized;
             }
-            SetHotKey();  // ホットキーの設定
+            BeginInvoke(new MethodInvoker(SetHotKey));  // ホットキーの設定
 
             SearchDatabaseFile();  // データベースファイルの読み込み
 

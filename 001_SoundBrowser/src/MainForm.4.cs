@@ -214,6 +214,7 @@ namespace SoundBrowser
             // The label is sized to the widest time text it shows, so the layout holds steady as
             // the digits change.
             timeLabel.Width = MyUtil.GetVisibleWidth(this,"99:99.9 / 99:99.9");
+            transportStrip_Resize(this, null);  // the seek bar makes room for it
 
             foreach (TabPage tp in browserTabControl.TabPages)
             {

@@ -214,7 +214,7 @@ namespace SoundBrowser {
                     if (_inputForm.DialogResult == DialogResult.OK && _inputForm.inputTextBox.Text.Trim() != "") {
                         // The name is used as a file name as typed, after trimming; example: "My
                         // List" becomes "<exe dir>\playlist\My List.xml".
-                        path = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "playlist\\") + _inputForm.inputTextBox.Text.Trim() + ".xml";
+                        path = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "playlist") + Path.DirectorySeparatorChar + _inputForm.inputTextBox.Text.Trim() + ".xml";
                         if (File.Exists(path)) {
                             DialogResult dr = MessageBox.Show("同じ名前のプレイリストが存在します。"
                                 + Environment.NewLine + "上書きしてもよろしいですか?", "上書きの確認", MessageBoxButtons.YesNo);
@@ -264,7 +264,7 @@ namespace SoundBrowser {
                 if (_inputForm.DialogResult == DialogResult.OK && _inputForm.inputTextBox.Text.Trim() != "") {
                     // Save As always asks for a name, even when the playlist already has a path of
                     // its own.
-                    path = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "playlist\\") + _inputForm.inputTextBox.Text.Trim() + ".xml";
+                    path = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "playlist") + Path.DirectorySeparatorChar + _inputForm.inputTextBox.Text.Trim() + ".xml";
                     if (File.Exists(path)) {
                         DialogResult dr = MessageBox.Show("同じ名前のプレイリストが存在します。"
                             + Environment.NewLine + "上書きしてもよろしいですか?", "上書きの確認", MessageBoxButtons.YesNo);

@@ -19,6 +19,7 @@ namespace SoundBrowser
         {
 
             _preferenceForm.columnCountNum.Value = prefData.multiColumnCount;
+            _preferenceForm.font = Font;
 
             // Each entry's text ends in a four-character access-key suffix such as "(&1)", added
             // by SetOpenApp; this strips it so the dialog shows only the name. Text shorter than

@@ -149,10 +149,12 @@ namespace SoundBrowser {
     private void mnLinkRename_Click(object sender, System.EventArgs e) {
       if (this.ActiveControl == linkTree) {
         if (linkTree.SelectedNode != null) {
+          linkTree.LabelEdit = true;
           linkTree.SelectedNode.BeginEdit();
         }
       } else if (this.ActiveControl == playlistTree) {
         if (playlistTree.SelectedNode != null) {
+          playlistTree.LabelEdit = true;
           playlistTree.SelectedNode.BeginEdit();
         }
       }

@@ -2042,7 +2042,6 @@ namespace SoundBrowser {
 			this.linkTree.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.linkTree.DrawMode = System.Windows.Forms.TreeViewDrawMode.OwnerDrawText;
 			this.linkTree.ItemHeight = 16;
-			this.linkTree.LabelEdit = true;
 			this.linkTree.Location = new System.Drawing.Point(0, 25);
 			this.linkTree.Name = "linkTree";
 			this.linkTree.ShowNodeToolTips = true;

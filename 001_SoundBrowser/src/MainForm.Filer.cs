@@ -9,9 +9,9 @@ namespace SoundBrowser
 
         private UtilityLibrary.Filer AddFiler()
         {
-            // Adds a new tab titled with the shell display name of the C: drive root; the Filer
+            // Adds a new tab titled with the shell display name of the first drive's root; the Filer
             // placed below always becomes this last tab's only control.
-            browserTabControl.TabPages.Add(UtilityLibrary.ShellAPI.GetDisplayName(@"C:\", ""));
+            browserTabControl.TabPages.Add(UtilityLibrary.ShellAPI.GetDisplayName(System.IO.Directory.GetLogicalDrives()[0], ""));
             // add multicolumn pannel
             browserTabControl.TabPages[browserTabControl.TabCount - 1].ImageIndex = 93;
             // The parameterless Filer is used here; the startup overload instead passes paths,
@@ -77,8 +77,8 @@ namespace SoundBrowser
             // reports its active root.
             browserTabControl.TabPages.Add(TabText);
             browserTabControl.TabPages[browserTabControl.TabCount - 1].ImageIndex = 93;
-            // Hidden and audio-only flags go to the constructor and are also set again below, so
-            // the initial listing already honours them.
+            // Hidden and audio-only flags go to the constructor and are also set again below; the
+            // audio-only filter takes hold when AudioExt is set just below, which lists again.
             UtilityLibrary.Filer mc = new UtilityLibrary.Filer(Paths, ActiveListNum, this.mnShowHidden.Checked, this.mnShowAudioOnly.Checked);
             mc.AudioExt = 　_audioExt;            
             mc.Parent = browserTabControl.TabPages[browserTabControl.TabCount - 1];

@@ -12,6 +12,10 @@ namespace SoundBrowser
         { 
             // 修飾キーは処理しない
             if (e.Modifiers != 0) { return; }
+            // Keys typed into a label edit box (a managed child under Mono) belong to that box.
+            Control focused = this.ActiveControl;
+            while (focused is ContainerControl) { focused = ((ContainerControl)focused).ActiveControl; }
+            if (focused is TextBox) { return; }
 
             // Each action accepts both the number-pad key and the matching top-row or punctuation
             // key, so shortcuts work without a number pad.

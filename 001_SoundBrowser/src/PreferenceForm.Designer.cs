@@ -25,6 +25,9 @@ namespace SoundBrowser
 		private Label taskBarLabel;
 		public ComboBox taskBarCombo;
 		public CheckBox showBalloonCheck;
+		private Label fontLabel;
+		private Button fontBtn;
+		private Label fontNameLabel;
 		private Label appNameLabel;
 		private Label appPathLabel;
 		private Label appLabel1;
@@ -127,6 +130,7 @@ namespace SoundBrowser
 		private Button cancelBtn;
 		private ColorDialog colorDialog1;
 		private OpenFileDialog openFileDialog1;
+		private FontDialog fontDialog1;
 
 		protected override void Dispose(bool disposing)
 		{
@@ -153,6 +157,9 @@ namespace SoundBrowser
 			this.taskBarLabel = new System.Windows.Forms.Label();
 			this.taskBarCombo = new System.Windows.Forms.ComboBox();
 			this.showBalloonCheck = new System.Windows.Forms.CheckBox();
+			this.fontLabel = new System.Windows.Forms.Label();
+			this.fontBtn = new System.Windows.Forms.Button();
+			this.fontNameLabel = new System.Windows.Forms.Label();
 			this.appNameLabel = new System.Windows.Forms.Label();
 			this.appPathLabel = new System.Windows.Forms.Label();
 			this.appLabel1 = new System.Windows.Forms.Label();
@@ -255,6 +262,7 @@ namespace SoundBrowser
 			this.cancelBtn = new System.Windows.Forms.Button();
 			this.colorDialog1 = new System.Windows.Forms.ColorDialog();
 			this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
+			this.fontDialog1 = new System.Windows.Forms.FontDialog();
 			this.tabControl1.SuspendLayout();
 			this.tabPage1.SuspendLayout();
 			this.tabPage2.SuspendLayout();
@@ -299,6 +307,9 @@ namespace SoundBrowser
 			// 
 			// tabPage1
 			// 
+			this.tabPage1.Controls.Add(this.fontNameLabel);
+			this.tabPage1.Controls.Add(this.fontBtn);
+			this.tabPage1.Controls.Add(this.fontLabel);
 			this.tabPage1.Controls.Add(this.showBalloonCheck);
 			this.tabPage1.Controls.Add(this.taskBarCombo);
 			this.tabPage1.Controls.Add(this.taskBarLabel);
@@ -465,7 +476,7 @@ namespace SoundBrowser
 			// columnCountNum
 			// 
 			this.columnCountNum.Location = new System.Drawing.Point(160, 15);
-			this.columnCountNum.Maximum = new decimal(new int[] { 10, 0, 0, 0 });
+			this.columnCountNum.Maximum = new decimal(new int[] { 9, 0, 0, 0 });
 			this.columnCountNum.Minimum = new decimal(new int[] { 3, 0, 0, 0 });
 			this.columnCountNum.Name = "columnCountNum";
 			this.columnCountNum.Size = new System.Drawing.Size(60, 19);
@@ -536,6 +547,33 @@ namespace SoundBrowser
 			this.showBalloonCheck.TabIndex = 7;
 			this.showBalloonCheck.Text = "再生時にバルーンで曲名を表示する";
 			this.showBalloonCheck.UseVisualStyleBackColor = true;
+			// 
+			// fontLabel
+			// 
+			this.fontLabel.AutoSize = true;
+			this.fontLabel.Location = new System.Drawing.Point(12, 177);
+			this.fontLabel.Name = "fontLabel";
+			this.fontLabel.Size = new System.Drawing.Size(48, 12);
+			this.fontLabel.TabIndex = 8;
+			this.fontLabel.Text = "フォント";
+			// 
+			// fontBtn
+			// 
+			this.fontBtn.Location = new System.Drawing.Point(160, 172);
+			this.fontBtn.Name = "fontBtn";
+			this.fontBtn.Size = new System.Drawing.Size(75, 23);
+			this.fontBtn.TabIndex = 9;
+			this.fontBtn.Text = "変更...";
+			this.fontBtn.UseVisualStyleBackColor = true;
+			this.fontBtn.Click += new System.EventHandler(this.fontBtn_Click);
+			// 
+			// fontNameLabel
+			// 
+			this.fontNameLabel.AutoSize = true;
+			this.fontNameLabel.Location = new System.Drawing.Point(245, 177);
+			this.fontNameLabel.Name = "fontNameLabel";
+			this.fontNameLabel.Size = new System.Drawing.Size(0, 12);
+			this.fontNameLabel.TabIndex = 10;
 			// 
 			// appNameLabel
 			// 

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace SoundBrowser
@@ -19,6 +20,9 @@ namespace SoundBrowser
 		public MainForm.HotKeyData hotkeyPrev = new MainForm.HotKeyData(0x106, 0, -1, "");
 		public MainForm.HotKeyData hotkeyVolUp = new MainForm.HotKeyData(0x107, 0, -1, "");
 		public MainForm.HotKeyData hotkeyVolDown = new MainForm.HotKeyData(0x108, 0, -1, "");
+
+		/// <summary>The font chosen with fontBtn; mnPreference_Click puts MainForm's font here first.</summary>
+		public Font font = DefaultFont;
 
 		private TextBox[] _appPathBoxes;
 		private TextBox[] _appDisplayBoxes;
@@ -68,6 +72,7 @@ namespace SoundBrowser
 				_appBackup[i] = _appPathBoxes[i].Text;
 				_appBackup[i + 10] = _appDisplayBoxes[i].Text;
 			}
+			ShowFont();
 		}
 
 		private void PreferenceForm_FormClosed(object sender, FormClosedEventArgs e)
@@ -104,6 +109,7 @@ namespace SoundBrowser
 			MainForm.preferenceData pd = mainForm.prefData;
 
 			mainForm.SetMultiColumnCount((int)columnCountNum.Value);
+			mainForm.SetFont(font);
 
 			pd.flvUseItemColor = flvUseItemColorChk.Checked;
 			pd.flvUseStripeColor = flvUseStripeColorChk.Checked;
@@ -162,6 +168,22 @@ namespace SoundBrowser
 			{
 				pb.BackColor = colorDialog1.Color;
 			}
+		}
+
+		/// <summary>The font is taken only on OK: Mono's FontDialog changes its Font on Cancel too.</summary>
+		private void fontBtn_Click(object sender, EventArgs e)
+		{
+			fontDialog1.Font = font;
+			if (fontDialog1.ShowDialog() == DialogResult.OK)
+			{
+				font = fontDialog1.Font;
+				ShowFont();
+			}
+		}
+
+		private void ShowFont()
+		{
+			fontNameLabel.Text = font.Name + ", " + font.SizeInPoints + "pt";
 		}
 
 		private void appRefBtn_Click(object sender, EventArgs e)

@@ -29,6 +29,9 @@ namespace SoundBrowser
 			}
 			// The name restored from the settings, or the one used last, is kept when it still exists.
 			string databaseName = this.databaseCombo.Text;
+			// Only a listed database can be chosen. The style is set once the name above is read: a
+			// list drops a name it does not hold, and LoadPreference sets it before any is listed.
+			this.databaseCombo.DropDownStyle = ComboBoxStyle.DropDownList;
 			this.databaseCombo.Items.Clear();
 			if (mainForm != null)
 			{

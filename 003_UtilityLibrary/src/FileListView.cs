@@ -285,7 +285,7 @@ namespace UtilityLibrary
         public string AudioExt
         {
             get { return _itemColorSpecial1Ext; }
-            set { _itemColorSpecial1Ext = value; }
+            set { if (_itemColorSpecial1Ext != value) { _itemColorSpecial1Ext = value; if (_showSpecial1FileOnly) UpdateList(false); } }
         }
         public string Mask
         {
@@ -2537,7 +2537,7 @@ namespace UtilityLibrary
                 {
                     Items[i].Selected = true;
                 }
-                else
+                else if (Items[i].Selected)
                 {
                     Items[i].Selected = false;
                 }
@@ -2559,7 +2559,7 @@ namespace UtilityLibrary
             {
                 if (_fileDataList[i].FileSize == -1 && _childList == null && _parentList == null)
                 {
-                    Items[i].Selected = false;
+                    if (Items[i].Selected) Items[i].Selected = false;
                 }
                 else if (Items[i].Selected)
                 {

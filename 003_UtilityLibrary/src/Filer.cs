@@ -288,8 +288,8 @@ namespace UtilityLibrary
 		{
 			InitializeComponent();
 
-			filerList1.Root = "C:\\";
-			filerList2.Root = "C:\\";
+			filerList1.Root = Directory.GetLogicalDrives()[0];
+			filerList2.Root = Directory.GetLogicalDrives()[0];
 			filerList1.AudioExt = _audioExt;
 			filerList2.AudioExt = _audioExt;
 		}
@@ -310,12 +310,12 @@ namespace UtilityLibrary
 			this.filerList2.Root = PathArray[1];
 			this.filerList1.AudioExt = _audioExt;
 			this.filerList2.AudioExt = _audioExt;
-			// A pane that ends up disabled after the Root assignment is sent back to C:\ so it
-			// always opens on a folder.
+			// A pane that ends up disabled after the Root assignment is sent back to the first drive
+			// so it always opens on a folder.
 			if (!this.filerList1.Enabled)
-				this.filerList1.Root = "C:\\";
+				this.filerList1.Root = Directory.GetLogicalDrives()[0];
 			if (!this.filerList2.Enabled)
-				this.filerList2.Root = "C:\\";
+				this.filerList2.Root = Directory.GetLogicalDrives()[0];
 			
 			// ActiveListNum uses the same 0/1 numbering as GetActiveListNum: 1 means the second
 			// pane.

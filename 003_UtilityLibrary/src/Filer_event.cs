@@ -235,6 +235,7 @@ namespace UtilityLibrary
 				// The text starts with "&" plus the drive letter, which makes the letter the
 				// menu's access key. Example: "C:\" gives "&C : " followed by the display name.
 				menu.Text = "&" + DriveArray[i].Substring(0, 1) + " : " + ShellAPI.GetDisplayName(DriveArray[i], "");
+				menu.Tag = DriveArray[i];
 				menu.Click += new System.EventHandler(this.menu1_Click);
 				this.driveBtn1.DropDownItems.Add(menu);
 			}
@@ -242,8 +243,7 @@ namespace UtilityLibrary
 		private void menu1_Click(object sender, System.EventArgs e)
 		{
 			ToolStripMenuItem tsi = (ToolStripMenuItem)sender;
-			// Text.Substring(1, 1) takes the drive letter back out from just after the "&" prefix.
-			filerList1.Root = tsi.Text.Substring(1, 1) + ":\\";
+			filerList1.Root = (string)tsi.Tag;
 			filerList1.Focus();
 			filerList1.SelectFirst();
 		}
@@ -256,6 +256,7 @@ namespace UtilityLibrary
 		    {
 				System.Windows.Forms.ToolStripMenuItem menu = new System.Windows.Forms.ToolStripMenuItem();
 				menu.Text = "&" + DriveArray[i].Substring(0, 1) + " : " + ShellAPI.GetDisplayName(DriveArray[i], "");
+				menu.Tag = DriveArray[i];
 				menu.Click += new System.EventHandler(this.menu2_Click);
 				this.driveBtn2.DropDownItems.Add(menu);
 			}
@@ -263,7 +264,7 @@ namespace UtilityLibrary
 		private void menu2_Click(object sender, System.EventArgs e)
 		{
 			ToolStripMenuItem tsi = (ToolStripMenuItem)sender;
-			filerList2.Root = tsi.Text.Substring(1, 1) + ":\\";
+			filerList2.Root = (string)tsi.Tag;
 			filerList2.Focus();
 			filerList2.SelectFirst();
 		}

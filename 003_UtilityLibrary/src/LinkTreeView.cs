@@ -75,7 +75,6 @@ namespace UtilityLibrary
       this._folderCloseIndex = ShellAPI.GetDirectoryImageIndex("C:\\Program Files", false);
       this._folderOpenIndex = ShellAPI.GetDirectoryImageIndex("C:\\Program Files", true);
       this.AllowDrop = true;
-      this.LabelEdit = true;
       this.HideSelection = true;
       // OwnerDrawText lets DrawNode choose the font and colour for each node while the icon is
       // still drawn by the control.
@@ -123,6 +122,7 @@ namespace UtilityLibrary
     /// </summary>
     private void LinkTreeView_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
     {
+      this.LabelEdit = false;
       if (e.Label == null)
       {
         e.CancelEdit = true;

@@ -80,7 +80,13 @@ namespace Un4seen.Bass
 		private WaveDecoder(WaveStream reader)
 		{
 			_reader = reader;
-			_samples = reader.ToSampleProvider();
+			// NAudio converts only plain PCM and float, so an extensible format is read as the plain
+			// one its sub-format names (the sub-format GUID starts with that format tag).
+			WaveFormat f = reader.WaveFormat;
+			if (f.Encoding == WaveFormatEncoding.Extensible)
+				f = WaveFormat.CreateCustomFormat((WaveFormatEncoding)BitConverter.ToInt16(((WaveFormatExtraData)f).ExtraData, 6),
+					f.SampleRate, f.Channels, f.AverageBytesPerSecond, f.BlockAlign, f.BitsPerSample);
+			_samples = new RawSourceWaveStream(reader, f).ToSampleProvider();
 			Rate = reader.WaveFormat.SampleRate;
 			Chans = reader.WaveFormat.Channels;
 			OrigRes = reader.WaveFormat.BitsPerSample;

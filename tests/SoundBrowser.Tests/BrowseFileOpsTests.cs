@@ -102,6 +102,10 @@ public class BrowseFileOpsTests : IDisposable
         Assert.Contains(".hidden", Names(c[1]));
         Call(f, "mnShowAudioOnly_Click");
         Assert.Equal(new[] { "sub", "tone.wav" }, Names(c[1]));
+        // The first listing after a restart honours the kept flag.
+        f = UI.Restart(f);
+        c = UI.View<MultiColumn>(f, "browserTabControl").Lists;
+        Assert.Equal(new[] { "sub", "tone.wav" }, Names(c[1]));
         Call(f, "mnShowAudioOnly_Click");
 
         Make("A/new.txt", "n");
@@ -143,6 +147,52 @@ public class BrowseFileOpsTests : IDisposable
         Assert.Equal("2 KB", l.Items[1].SubItems[1].Text);
         Call(f, "mnViewByte_Click", "mnViewByte");
         Assert.Equal("2,048", l.Items[1].SubItems[1].Text);
+        f.Close();
+    }
+
+    // A selects the audio files and R inverts the selection, leaving folders out. Keys typed while
+    // F2 edits a name are left to the edit box.
+    [Fact]
+    public void Keys_SelectAudioAndReverse_AndKeysTypedIntoARenameStayThere()
+    {
+        Make("A/z.txt", "z");
+        MainForm f = Start("Filer", A + ";" + B);
+        FileListView l = Pick(UI.View<Filer>(f, "browserTabControl").filerList1, "a.txt");
+        MethodInfo key = typeof(MainForm).GetMethod("MainForm_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
+        key.Invoke(f, new object[] { f, new KeyEventArgs(Keys.A) });
+        Assert.Equal(new[] { "tone.wav" }, l.SelectedFiles.Select(Path.GetFileName));
+        key.Invoke(f, new object[] { f, new KeyEventArgs(Keys.R) });
+        Assert.Equal(new[] { "a.txt", "b.txt", "z.txt" }, l.SelectedFiles.Select(Path.GetFileName));
+
+        Pick(l, "b.txt");
+        typeof(FileListView).GetMethod("FileListView_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(l, new object[] { l, new KeyEventArgs(Keys.F2) });
+        foreach (Keys k in new[] { Keys.A, Keys.Delete, Keys.Return })
+        {
+            KeyEventArgs e = new KeyEventArgs(k);
+            key.Invoke(f, new object[] { f, e });
+            Assert.False(e.Handled, k.ToString());
+        }
+        f.Close();
+    }
+
+    // Ctrl+F2 opens a Filer tab on a drive that exists, titled with it; a drive picked from a
+    // pane's drive menu opens in that pane.
+    [Fact]
+    public void NewFilerTab_OpensOnADrive_AndTheDriveMenuOpensIt()
+    {
+        MainForm f = Start("Filer", A + ";" + B);
+        UI.Get<ToolStripMenuItem>(f, "mnNewFiler").PerformClick();
+        TabPage page = UI.Get<TabControl>(f, "browserTabControl").TabPages[1];
+        Filer filer = (Filer)page.Controls[0];
+        string drive = Directory.GetLogicalDrives()[0];
+        Assert.Equal(ShellAPI.GetDisplayName(drive, ""), page.Text);
+        Assert.True(filer.filerList1.Enabled && filer.filerList2.Enabled);
+        Assert.Equal(new[] { drive, drive }, new[] { filer.filerList1.Root, filer.filerList2.Root });
+
+        filer.filerList2.Root = B;
+        UI.Call(filer, "driveBtn2_DropDownOpening");
+        UI.Get<ToolStripDropDownButton>(filer, "driveBtn2").DropDownItems[0].PerformClick();
+        Assert.Equal(drive, filer.filerList2.Root);
         f.Close();
     }
 

@@ -157,10 +157,12 @@ public class PlaybackPlaylistTests : IDisposable
 
     // The end of a track comes from the stand-in's sync thread; the playlist moves on from the UI
     // thread, skips a file that cannot be decoded, and stops after the last one in normal mode.
+    // The first file is a 24-bit WAVE_FORMAT_EXTENSIBLE one.
     [Fact]
     public void Playback_PlaylistFromTheTop_MovesOnAtEachEnd_SkipsUndecodable_NextAndBackAndStopsAtTheEnd()
     {
-        string a = Wav("1.wav", 0.3), b = Aiff("2.aiff", 0.3), bad = Broken("3.mp3"), c = Wav("4.wav", 1.0);
+        string a = Path.Combine(_dir, "1.wav"), b = Aiff("2.aiff", 0.3), bad = Broken("3.mp3"), c = Wav("4.wav", 1.0);
+        using (WaveFileWriter w = new WaveFileWriter(a, new WaveFormatExtensible(48000, 24, 1))) w.Write(new byte[43200], 0, 43200);
         MainForm f = UI.Start();
         PlayListView plv = Playlist(f, a, b, bad, c);
         List<int> threads = new List<int>();
@@ -303,6 +305,9 @@ public class PlaybackPlaylistTests : IDisposable
         f.ActiveControl = tabs.SelectedTab.Controls[0];
         UI.Call(f, "mnClose_Click");
         Assert.Equal(3, tabs.TabCount);
+        // The saved playlist has one node after a restart, not one from the settings and one from the folder.
+        f = UI.Restart(f);
+        Assert.Single(UI.Get<LinkTreeView>(f, "playlistTree").Nodes.Cast<TreeNode>(), n => n.Text == name);
         f.Close();
     }
 
@@ -331,7 +336,7 @@ public class PlaybackPlaylistTests : IDisposable
     public void Favourites_FolderAndFileLinks_NewFolder_Rename_Delete_Open_AndMenusFollowTheTree()
     {
         string wav = Wav("x.wav", 1);
-        MainForm f = UI.Start();
+        MainForm f = UI.Start("<linkVisible>True</linkVisible>");
         LinkTreeView tree = UI.Get<LinkTreeView>(f, "linkTree");
         ToolStripMenuItem menu = UI.Get<ToolStripMenuItem>(f, "mnLinkMenu");
         Browse(f, _dir, wav);
@@ -340,6 +345,15 @@ public class PlaybackPlaylistTests : IDisposable
         Browse(f, _dir, wav);
         using (UI.WhenShown<InputForm>(d => UI.Click(d, "okBtn")))
             UI.Call(f, "mnAddFilesLink_Click");
+        // A double-click on the selected link opens it and starts no rename.
+        MultiColumn view = Browse(f, Path.Combine(_dir, "sub"));
+        tree.SelectedNode = tree.Nodes[0];
+        System.Drawing.Rectangle r = tree.Nodes[0].Bounds;
+        foreach (int clicks in new[] { 1, 2 })
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Left, clicks, r.X + 2, r.Y + 2, 0) });
+        typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { EventArgs.Empty });
+        Assert.False(tree.Nodes[0].IsEditing);
+        Assert.Equal(_dir, view.GetPaths().Split(';').Last(p => p != ""));
         f.ActiveControl = tree;
         UI.Call(f, "mnLinkFolder_Click");
         Assert.Equal(new[] { _dir, wav, "" }, tree.Nodes.Cast<TreeNode>().Select(n => n.ToolTipText));

@@ -152,16 +152,38 @@ public class PreferenceTests
         f.Close();
     }
 
+    // The highest count the dialog offers keeps the browser tab over a restart.
     [Fact]
     public void MultiColumnCount_SetInDialog_ReachesEveryMultiColumnAndIsKept()
     {
         MainForm f = UI.Start();
-        UI.Preference(f, pf => pf.columnCountNum.Value = 5);
-        Assert.Equal(5, UI.View<MultiColumn>(f, "browserTabControl").ColumnCount);
+        int max = 0;
+        UI.Preference(f, pf => pf.columnCountNum.Value = max = (int)pf.columnCountNum.Maximum);
+        Assert.Equal(max, UI.View<MultiColumn>(f, "browserTabControl").ColumnCount);
+        typeof(MainForm).GetMethod("linkTree_OpenLink", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { null, Path.GetTempPath() });
 
         f = UI.Restart(f);
-        Assert.Equal(5, f.prefData.multiColumnCount);
-        Assert.Equal(5, UI.View<MultiColumn>(f, "browserTabControl").ColumnCount);
+        Assert.Equal(max, f.prefData.multiColumnCount);
+        Assert.Equal(max, UI.View<MultiColumn>(f, "browserTabControl").ColumnCount);
+        Assert.Contains(Path.GetTempPath().TrimEnd('/'), UI.View<MultiColumn>(f, "browserTabControl").GetPaths());
+        f.Close();
+    }
+
+    // The font chosen in the dialog reaches the menus; Cancel drops the choice. The time label
+    // shows its text in full, at the start and in the chosen font.
+    [Fact]
+    public void Font_ChosenInDialog_IsApplied_CancelDropsIt()
+    {
+        MainForm f = UI.Start();
+        ToolStripItem time = UI.Get<ToolStripItem>(f, "timeLabel");
+        Func<bool> fits = () => !time.IsOnOverflow && time.Width >= TextRenderer.MeasureText("99:99.9 / 99:99.9", time.Font).Width;
+        Assert.True(fits());
+        Font big = new Font(f.Font.FontFamily, 14f, FontStyle.Bold);
+        UI.Preference(f, pf => pf.font = big, "cancelBtn");
+        Assert.NotEqual(big, f.Font);
+        UI.Preference(f, pf => pf.font = big);
+        Assert.Equal(big, UI.Get<MenuStrip>(f, "menuStrip1").Font);
+        Assert.True(fits());
         f.Close();
     }
 
@@ -217,8 +239,7 @@ public class PreferenceTests
     }
 
     // The taskbar button is hidden only with the tray icon on, the close box then hides to the
-    // tray, and the choices are kept. Mode 1 is the one kept: under Mono a form started by Show()
-    // (not Application.Run) with mode 2 is disposed when hiding its taskbar button recreates the handle.
+    // tray, and the choices are kept; the program also starts in mode 2, always in the tray.
     [Fact]
     public void TrayIconTaskbarModeAndBalloon_SetInDialog_AreAppliedAndKept()
     {
@@ -243,6 +264,15 @@ public class PreferenceTests
             Assert.True(f.prefData.showBalloon);
             if (round == 0) f = UI.Restart(f);
         }
+        // Started again in mode 2 it shows its tray state, with no exception in its message loop.
+        UI.Preference(f, pf => pf.taskBarCombo.SelectedIndex = 2);
+        Exception error = null;
+        System.Threading.ThreadExceptionEventHandler caught = (s, e) => error = e.Exception;
+        Application.ThreadException += caught;
+        f = UI.Restart(f);
+        Application.ThreadException -= caught;
+        Assert.Null(error);
+        Assert.True(f.Visible && !f.ShowInTaskbar && UI.Get<NotifyIcon>(f, "notifyIcon1").Visible);
         f.Close();
     }
 

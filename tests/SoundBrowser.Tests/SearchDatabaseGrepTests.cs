@@ -135,12 +135,15 @@ public class SearchDatabaseGrepTests : IDisposable
             Assert.Equal(4, saved.Count);
             Assert.Contains(saved, a => a.FileName.EndsWith("track01.mp3") && a.TagTitle == "Forest Song");
 
+            // A name that is no database cannot be typed in: the box keeps the database chosen.
+            string typed = null;
             using (MainForm form = UI.Start())
             {
                 Assert.Equal(new[] { "deep forest.wav", "rain forest.wav", "track01.mp3" },
-                    Search(form, "forest", sf => { sf.databaseRd.Checked = true; sf.databaseCombo.Text = name; }));
+                    Search(form, "forest", sf => { sf.databaseRd.Checked = true; sf.databaseCombo.Text = name; sf.databaseCombo.Text = "none"; typed = sf.databaseCombo.Text; }));
                 form.Close();
             }
+            Assert.Equal(name, typed);
         }
         finally
         {
@@ -162,11 +165,13 @@ public class SearchDatabaseGrepTests : IDisposable
             mc.ActiveList.Root = _dir;
             List<string> found = new List<string>();
             string folder = null;
+            Label count = null;
             using (UI.WhenShown<GrepForm>(gf =>
             {
                 folder = gf.directoryTextBox.Text;
                 UI.Get<TextBox>(gf, "grepTextBox").Text = "needle";
                 UI.Click(gf, "grepBtn");
+                count = UI.Get<Label>(gf, "messageLabel");
                 foreach (ListViewItem item in UI.Get<ListView>(gf, "resultList").Items)
                 {
                     found.Add(Path.GetFileName(item.SubItems[0].Text) + ":" + item.SubItems[1].Text + ":" + item.SubItems[2].Text);
@@ -176,6 +181,9 @@ public class SearchDatabaseGrepTests : IDisposable
                 UI.Call(form, "mnGrep_Click");
             Assert.Equal(_dir, folder);
             Assert.Equal(new[] { "a.txt:2:the Needle here", "b.txt:1:needle again" }, found.OrderBy(f => f).ToArray());
+            // The count line is drawn only when the label is as high as its text.
+            Assert.Equal("2行見つかりました", count.Text);
+            Assert.True(count.Height >= TextRenderer.MeasureText(count.Text, count.Font).Height);
             form.Close();
         }
     }
