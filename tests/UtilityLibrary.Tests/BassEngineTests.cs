@@ -5,6 +5,10 @@ using NAudio.Wave;
 using Un4seen.Bass;
 using Xunit;
 
+// The test classes run one after another: Mono's test host crashed now and then while two
+// classes loaded the decoders at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace UtilityLibrary.Tests
 {
     public class BassEngineTests : IDisposable

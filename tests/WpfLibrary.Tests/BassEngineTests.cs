@@ -5,6 +5,10 @@ using NAudio.Wave;
 using WpfLibrary.Components;
 using Xunit;
 
+// The test classes run one after another: Mono's test host crashed now and then while two
+// classes loaded the decoders at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace WpfLibrary.Tests
 {
     /// <summary>BassEngine is static: its tests share one class so they never run at once.</summary>
