@@ -21,7 +21,10 @@ namespace SoundBrowser
 		public MainForm.HotKeyData hotkeyVolUp = new MainForm.HotKeyData(0x107, 0, -1, "");
 		public MainForm.HotKeyData hotkeyVolDown = new MainForm.HotKeyData(0x108, 0, -1, "");
 
-		/// <summary>The font chosen with fontBtn; mnPreference_Click puts MainForm's font here first.</summary>
+		/// <summary>
+		/// The font chosen with fontBtn; mnPreference_Click puts MainForm's own Font object here
+		/// first, so OK applies it only when another one was chosen.
+		/// </summary>
 		public Font font = DefaultFont;
 
 		private TextBox[] _appPathBoxes;
@@ -109,7 +112,10 @@ namespace SoundBrowser
 			MainForm.preferenceData pd = mainForm.prefData;
 
 			mainForm.SetMultiColumnCount((int)columnCountNum.Value);
-			mainForm.SetFont(font);
+			if (!ReferenceEquals(font, mainForm.Font))
+			{
+				mainForm.SetFont(font);
+			}
 
 			pd.flvUseItemColor = flvUseItemColorChk.Checked;
 			pd.flvUseStripeColor = flvUseStripeColorChk.Checked;

@@ -169,8 +169,9 @@ public class PreferenceTests
         f.Close();
     }
 
-    // The font chosen in the dialog reaches the menus; Cancel drops the choice. The time label
-    // shows its text in full, at the start and in the chosen font.
+    // The font chosen in the dialog reaches the menus; Cancel drops the choice, and an OK with
+    // no font chosen leaves the menus as they were. The time label shows its text in full, at
+    // the start and in the chosen font.
     [Fact]
     public void Font_ChosenInDialog_IsApplied_CancelDropsIt()
     {
@@ -178,11 +179,15 @@ public class PreferenceTests
         ToolStripItem time = UI.Get<ToolStripItem>(f, "timeLabel");
         Func<bool> fits = () => !time.IsOnOverflow && time.Width >= TextRenderer.MeasureText("99:99.9 / 99:99.9", time.Font).Width;
         Assert.True(fits());
+        MenuStrip menu = UI.Get<MenuStrip>(f, "menuStrip1");
+        Font menuFont = menu.Font;
+        UI.Preference(f, pf => { });
+        Assert.Equal(menuFont, menu.Font);
         Font big = new Font(f.Font.FontFamily, 14f, FontStyle.Bold);
         UI.Preference(f, pf => pf.font = big, "cancelBtn");
         Assert.NotEqual(big, f.Font);
         UI.Preference(f, pf => pf.font = big);
-        Assert.Equal(big, UI.Get<MenuStrip>(f, "menuStrip1").Font);
+        Assert.Equal(big, menu.Font);
         Assert.True(fits());
         f.Close();
     }
