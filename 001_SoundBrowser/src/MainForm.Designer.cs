@@ -1939,7 +1939,6 @@ namespace SoundBrowser {
 			this.playlistTree.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.playlistTree.DrawMode = System.Windows.Forms.TreeViewDrawMode.OwnerDrawText;
 			this.playlistTree.ItemHeight = 16;
-			this.playlistTree.LabelEdit = true;
 			this.playlistTree.Location = new System.Drawing.Point(0, 28);
 			this.playlistTree.Name = "playlistTree";
 			this.playlistTree.Size = new System.Drawing.Size(138, 141);
