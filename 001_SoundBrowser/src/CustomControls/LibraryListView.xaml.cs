@@ -196,6 +196,7 @@ namespace SoundBrowser.CustomControls {
 		public void Open( string exeName ) {
 			if ( exeName == string.Empty ) {
 				Open();
+				return;
 			}
 			var selectedPathes = new List<string>();
 			foreach ( LibraryDataModel model in SelectedItems ) {
