@@ -332,6 +332,22 @@ public class PlaybackPlaylistTests : IDisposable
         f.Close();
     }
 
+    // Dragging the last two rows onto the last row leaves them at the end.
+    [Fact]
+    public void PlaylistRows_DraggedOntoTheLastRow_StayAtTheEnd()
+    {
+        string a = Wav("a.wav", 1), b = Wav("b.wav", 1), c = Wav("c.wav", 1);
+        MainForm f = UI.Start();
+        PlayListView plv = Playlist(f, a, b, c);
+        plv.Items[1].Selected = plv.Items[2].Selected = true;
+        typeof(PlayListView).GetField("_dragNow", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(plv, true);
+        System.Drawing.Point drop = plv.PointToScreen(plv.Items[2].Bounds.Location + new System.Drawing.Size(4, 4));
+        typeof(PlayListView).GetMethod("PlayListView_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(plv,
+            new object[] { plv, new DragEventArgs(new DataObject(), 0, drop.X, drop.Y, DragDropEffects.Copy, DragDropEffects.Copy) });
+        Assert.Equal(new[] { a, b, c }, plv.AudioFiles.Select(x => x.FileName));
+        f.Close();
+    }
+
     [Fact]
     public void Favourites_FolderAndFileLinks_NewFolder_Rename_Delete_Open_AndMenusFollowTheTree()
     {

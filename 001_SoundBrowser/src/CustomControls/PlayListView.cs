@@ -1470,6 +1470,7 @@ namespace SoundBrowser.CustomControls
 			if (exeName == string.Empty)
 			{
 				Open();
+				return;
 			}
 
 			List<string> files = new List<string>();
