@@ -752,7 +752,7 @@ namespace SoundBrowser.CustomControls
 					{
 						// With NONE, every occurrence of removeText is removed. For example,
 						// "a_b_c" with "_" gives "abc".
-						if (originalText.Contains(removeText)) {
+						if (!string.IsNullOrEmpty(removeText) && originalText.Contains(removeText)) {
 							return originalText.Replace(removeText, string.Empty);
 						}
 						return string.Empty;
