@@ -26,8 +26,8 @@ namespace SoundBrowser
             public static bool OutputToSourceDirectory = true;
             public static BassEngine.EncodeFormat EncodeFormat = WpfLibrary.Components.BassEngine.EncodeFormat.Wav;
             /// <summary>
-            /// Zero matches no bitrate entry, so the EncodeBitrate setter falls back to index 6
-            /// (128 kbps) while the stored value stays 0 until the user picks an item.
+            /// Zero matches no bitrate entry, so the combo keeps index 6 (128 kbps) and
+            /// Window_Loaded stores the value read from that selected item.
             /// </summary>
             public static int EncodeBitrate = 0;
         }
@@ -85,7 +85,8 @@ namespace SoundBrowser
             set
             {
                 // With Config.EncodeBitrate still 0 on first open, this test fails and the combo
-                // keeps its XAML default of index 6 (128 kbps), while _encodeBitrate stays 0.
+                // keeps its XAML default of index 6 (128 kbps); Window_Loaded then reads the
+                // selected item into _encodeBitrate.
                 if (_encodeBitrate != value)
                 {
                     _encodeBitrate = value;
@@ -232,6 +233,7 @@ namespace SoundBrowser
             // trigger also store the values in the fields and Config.
             EncodeFormat = Config.EncodeFormat;
             EncodeBitrate = Config.EncodeBitrate;
+            bitrateComboBox_SelectionChanged(null, null);
 
             bounceButton.Focus();
         }
@@ -253,14 +255,18 @@ namespace SoundBrowser
 
             if ( ! Config.OutputToSourceDirectory )
             {
-                // The typed path is only checked here. When it exists it is not copied into
-                // Config, so encoding uses Config.OutputDirectory.
+                // The typed path is only checked here. When it exists it is copied into
+                // Config, so encoding uses it as Config.OutputDirectory.
                 if ( ! System.IO.Directory.Exists(directoryTextBox.Text ) )
                 {
                     if (SelectOutputDirectory() == false)
                     {
                         return;
                     }
+                }
+                else
+                {
+                    Config.OutputDirectory = directoryTextBox.Text;
                 }
             }
 
