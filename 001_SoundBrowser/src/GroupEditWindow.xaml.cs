@@ -93,7 +93,7 @@ namespace SoundBrowser
                 newgroup.GroupName = window.inputTextBox.Text.Trim();
                 // Reusing the shared ID of a same-named group means a group deleted and recreated
                 // here is matched by ID, not removed and re-added.
-                var hits = LibraryViewModel.Groups.Where(x => x.GroupName == window.inputTextBox.Text.Trim());
+                var hits = LibraryViewModel.Groups.Where(x => x.GroupName == window.inputTextBox.Text.Trim() && !_groups.Where(y => y.GroupID == x.GroupID).Any());
                 if (hits.Any())
                 {
                     newgroup.GroupID = hits.First().GroupID;
