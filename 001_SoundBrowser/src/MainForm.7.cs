@@ -681,7 +681,14 @@ namespace SoundBrowser
             }
             else
             {
-                System.Diagnostics.Process.Start(mn.ToolTipText);
+                // A link whose target can no longer be opened is ignored without any message.
+                try
+                {
+                    System.Diagnostics.Process.Start(mn.ToolTipText);
+                }
+                catch (System.ComponentModel.Win32Exception)
+                {
+                }
             }
         }
 
