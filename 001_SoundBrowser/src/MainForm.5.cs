@@ -163,12 +163,10 @@ namespace SoundBrowser
                     // If the closing list is the one driving continuous play, that link is cleared
                     // so playback does not chain into a removed view.
                     if (plv == _chainPLV) { _chainPLV = null; }
-                    // The view is removed from _plvList even when it is the only tab and the tab
-                    // itself is kept below.
-                    _plvList.Remove(plv); //配列からも削除
                     int ind = playlistTabControl.SelectedIndex;
                     if (playlistTabControl.TabCount > 1)
                     {
+                        _plvList.Remove(plv); //配列からも削除
                         //タブが複数であれば削除
                         playlistTabControl.TabPages.RemoveAt(ind);
                         if (ind == 0)

@@ -237,7 +237,9 @@ namespace SoundBrowser {
           //  登録再生用プレイリストが閉じられる
           _chainPLV = null;
         }
-        _plvList.Remove(plView);
+        if (playlistTabControl.TabCount != 1) {
+          _plvList.Remove(plView);
+        }
         
         // Closing the only tab keeps the page and just renames and empties it, so
         // playlistTabControl never drops to zero tabs and SelectedTab.Controls[0] keeps working

@@ -329,6 +329,14 @@ public class PlaybackPlaylistTests : IDisposable
         foreach (TabPage page in tabs.TabPages) Assert.True(((PlayListView)page.Controls[0]).ColumnViewPath);
         first.Columns[0].Width = 250;
         foreach (TabPage page in tabs.TabPages) Assert.Equal(250, ((PlayListView)page.Controls[0]).Columns[0].Width);
+
+        // Closing the last tab, from its menu or with Ctrl+W, keeps its emptied list following the menus.
+        while (tabs.TabCount > 1) UI.Call(f, "mnClosePlaylist_Click");
+        UI.Call(f, "mnClosePlaylist_Click");
+        f.ActiveControl = tabs.SelectedTab.Controls[0];
+        UI.Call(f, "mnClose_Click");
+        UI.Call(f, "mnViewTimeCol_Click", UI.Get<ToolStripMenuItem>(f, "mnViewPathCol"));
+        Assert.False(((PlayListView)tabs.SelectedTab.Controls[0]).ColumnViewPath);
         f.Close();
     }
 
