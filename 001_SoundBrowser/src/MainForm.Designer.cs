@@ -2598,6 +2598,7 @@ namespace SoundBrowser {
 			this.toolStripMenuItem22.Name = "toolStripMenuItem22";
 			this.toolStripMenuItem22.Size = new System.Drawing.Size(226, 22);
 			this.toolStripMenuItem22.Text = "プレイリストを別名で保存(&Y)";
+			this.toolStripMenuItem22.Click += new System.EventHandler(this.mnSavePlaylistAs_Click);
 			// 
 			// toolStripSeparator42
 			// 
