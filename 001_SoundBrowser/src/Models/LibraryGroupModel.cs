@@ -48,8 +48,8 @@ namespace SoundBrowser.Models
                     {
                         // Only a selected item changes colour when activation changes; an
                         // unselected one keeps the normal brushes.
-                        this._backgroundBrush = CustomListView.Config.DeactiveSelectedBackgroundBrush;
-                        this._borderBrush = CustomListView.Config.DeactiveSelectedBorderBrush;
+                        this._backgroundBrush = _isActive ? CustomListView.Config.SelectedBackgroundBrush : CustomListView.Config.DeactiveSelectedBackgroundBrush;
+                        this._borderBrush = _isActive ? CustomListView.Config.SelectedBorderBrush : CustomListView.Config.DeactiveSelectedBorderBrush;
                         OnPropertyChanged("BackgroundBrush");
                         OnPropertyChanged("BorderBrush");
                     }
