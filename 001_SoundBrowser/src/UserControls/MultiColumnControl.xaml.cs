@@ -179,6 +179,8 @@ namespace SoundBrowser.UserControls
 				multiColumnGrid.ColumnDefinitions.Add( new ColumnDefinition() );
 			}
 
+			foreach( FileListView old in _fileLists )
+				multiColumnGrid.Children.Remove( old );
 			_fileLists.Clear();
 
 			for( int num = 0; num < count; num++ )
@@ -257,7 +259,7 @@ namespace SoundBrowser.UserControls
 		/// </summary>
 		public void IncreaseList()
 		{
-			if( MultiColumnControl.Config.ColumnCount >= 10 ) return;
+			if( _fileLists.Count >= 10 ) return;
 
 			multiColumnGrid.ColumnDefinitions.Add( new ColumnDefinition() );
 
@@ -276,24 +278,26 @@ namespace SoundBrowser.UserControls
 			this._fileLists[this._fileLists.Count - 1].ParentList = this._fileLists[this._fileLists.Count - 2];
 			this._fileLists[this._fileLists.Count - 2].ChildList = this._fileLists[this._fileLists.Count - 1];
 
-			MultiColumnControl.Config.ColumnCount++;
+			MultiColumnControl.Config.ColumnCount = _fileLists.Count;
 		}
 
 		public void DecreaseList()
 		{
 			// Never goes below 3 columns. The last column is unlinked before it is removed, so its
 			// neighbour keeps no child pointing at it.
-			if( MultiColumnControl.Config.ColumnCount <= 3 ) return;
+			if( _fileLists.Count <= 3 ) return;
 
 			_fileLists[_fileLists.Count - 1].ParentList = null;
 			_fileLists[_fileLists.Count - 2].ChildList = null;
 
+			if( _activeList == _fileLists[_fileLists.Count - 1] )
+				_activeList = _fileLists[_fileLists.Count - 2];
 			multiColumnGrid.Children.Remove( _fileLists[_fileLists.Count - 1] );
 			_fileLists.RemoveAt( _fileLists.Count - 1 );
 
 			multiColumnGrid.ColumnDefinitions.RemoveAt( multiColumnGrid.ColumnDefinitions.Count - 1 );
 
-			MultiColumnControl.Config.ColumnCount--;
+			MultiColumnControl.Config.ColumnCount = _fileLists.Count;
 		}
 
 		/// <summary>
