@@ -54,7 +54,7 @@ namespace SoundBrowser.UserControls
                         }
                         foreach (string p in paths)
                         {
-                            _directoryDatas.Add(new DirectoryData(p));
+                            _directoryDatas.Add(new DirectoryData(p) { IsShowHidden = _isShowHidden });
                         }
                     }
                     // Update runs only when the path really changes, so setting the same path
@@ -406,8 +406,8 @@ namespace SoundBrowser.UserControls
                 if (_isShowHidden != value)
                 {
                     _isShowHidden = value;
-                    // Only the current crumbs get the new setting; DirectoryData objects built
-                    // later by CurrentPath start with their own default of false.
+                    // The current crumbs get the new setting; DirectoryData objects built
+                    // later by CurrentPath take it from the bar when they are created.
                     foreach (DirectoryData d in _directoryDatas)
                     {
                         d.IsShowHidden = value;
