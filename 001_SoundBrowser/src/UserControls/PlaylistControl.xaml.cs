@@ -797,11 +797,11 @@ namespace SoundBrowser.UserControls
         /// <summary>
         /// PlayOrderList ends with the current track, so that entry is dropped first and then the
         /// one before it is popped and returned. With one entry the lone entry is returned and the
-        /// list becomes empty. An empty list makes the indexer throw.
+        /// list becomes empty. An empty list returns null.
         /// </summary>
         public SoundFileDataModel GetPreviousPlayModel()
         {
-            if (this._playingListView != null)
+            if (this._playingListView != null && this._playingListView.PlayOrderList.Count > 0)
             {
                 if (this._playingListView.PlayOrderList.Count > 1)
                 {
