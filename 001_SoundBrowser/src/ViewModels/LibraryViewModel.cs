@@ -806,6 +806,7 @@ namespace SoundBrowser.ViewModels
 							if (findResults.Any())
 							{
 								findResults.First().Memo = memo;
+								_isEdited = true;
 							}
 						}
 					}
@@ -1437,14 +1438,17 @@ namespace SoundBrowser.ViewModels
 						_processFiles.Add(file);
 
 						// ライブラリから削除しておく
-						for (int i = _library.Count() - 1; i >= 0; i--)
+						Application.Current.Dispatcher.Invoke(new Action(() =>
 						{
-							if (string.Compare(_library[i].Filename, file, true) == 0)
+							for (int i = _library.Count() - 1; i >= 0; i--)
 							{
-								_library.RemoveAt(i);
-								_isEdited = true;
+								if (string.Compare(_library[i].Filename, file, true) == 0)
+								{
+									_library.RemoveAt(i);
+									_isEdited = true;
+								}
 							}
-						}
+						}));
 					}
 				}
 				// The lists are sorted before duplicate paths are removed. Duplicates are then
@@ -1459,19 +1463,23 @@ namespace SoundBrowser.ViewModels
 			else return;
 
 			// ディレクトリ内にあるライブラリを削除しておく
-			foreach (var dir in dirs)
+			Application.Current.Dispatcher.Invoke(new Action(() =>
 			{
-				for (int i = _library.Count() - 1; i >= 0; i--)
+				foreach (var dir in dirs)
 				{
-					// This is a plain prefix test on the lowercased path. A folder "C:\a" also
-					// matches files under "C:\ab".
-					if (_library[i].Filename.ToLower().StartsWith(dir.ToLower()))
+					var prefix = dir.ToLower().TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+					for (int i = _library.Count() - 1; i >= 0; i--)
 					{
-						_library.RemoveAt(i);
-						_isEdited = true;
+						// This is a prefix test on the lowercased path ending with a separator,
+						// so a folder "C:\a" does not match files under "C:\ab".
+						if (_library[i].Filename.ToLower().StartsWith(prefix))
+						{
+							_library.RemoveAt(i);
+							_isEdited = true;
+						}
 					}
 				}
-			}
+			}));
 
 			// 更新するファイルを読み込み
 			_tempLibrary.Clear();
