@@ -235,6 +235,7 @@ namespace SoundBrowser.ViewModels
 					// append.
 					writer.Seek((int)position2, SeekOrigin.Begin);
 					writer.Write(posIndex);
+					playlist.DataPosition = posIndex;
 					position2 += 4;
 					writer.Seek(0, SeekOrigin.End);
 
@@ -511,8 +512,9 @@ namespace SoundBrowser.ViewModels
 			newPlaylist.HasPlaylistData = playlist.HasPlaylistData;
 			newPlaylist.IsOpened        = false;
 			newPlaylist.IsFavorite      = false;
-			// The clone owns no position in the current file.
-			newPlaylist.DataPosition    = -1;
+			// A loaded clone owns no position in the current file; an unloaded one shares the
+			// source's data until it is loaded or saved.
+			newPlaylist.DataPosition    = playlist.HasPlaylistData ? -1 : playlist.DataPosition;
 			_playlists.Add(newPlaylist);
 
 			_isEdited = true;
