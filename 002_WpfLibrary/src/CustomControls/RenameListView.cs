@@ -850,7 +850,7 @@ namespace WpfLibrary.CustomControls
                 // result is empty, so the row shows no change.
                 case RenamePositionType.NONE:
                     {
-                        if (originalText.Contains(removeText) == true)
+                        if (removeText != string.Empty && originalText.Contains(removeText) == true)
                         {
                             return originalText.Replace(removeText, string.Empty);
                         }
