@@ -466,9 +466,12 @@ namespace WpfLibrary.Models
             foreach (var child in children)
             {
                 DirectoryDataModel m = new DirectoryDataModel(child);
-                // Set before the child is watched or opened. Because the value differs from the
-                // default, it also starts that child's own background scan.
-                m.IsShowHidden = _isShowHidden;
+                m._watcherTimer = new DispatcherTimer(DispatcherPriority.Background, _watcherTimer.Dispatcher);
+                m._watcherTimer.Interval = TimeSpan.FromMilliseconds(500);
+                m._watcherTimer.Tick += m._watcherTimer_Tick;
+                // Set before the child is watched or opened. The field is set directly, so the
+                // child scans only when it is first opened.
+                m._isShowHidden = _isShowHidden;
                 _childDirectories.Add(m);
             }
             // Marks the list as loaded even when empty, so opening again does not rescan unless a
