@@ -40,11 +40,11 @@ namespace WpfLibrary.UserControls {
         /// Set Line.
         /// </summary>
         private void SetLine() {
-            _bitmap = new WriteableBitmap((Int32)fftRectangle.ActualWidth, (Int32)fftRectangle.ActualHeight, 96, 96,
+            _bitmap = new WriteableBitmap(Math.Max(1, (Int32)fftRectangle.ActualWidth), Math.Max(1, (Int32)fftRectangle.ActualHeight), 96, 96,
                                            PixelFormats.Indexed8, System.Windows.Media.Imaging.BitmapPalettes.Halftone256Transparent);
             // One bar slot is LineWidth plus LineInterval pixels, measured over the width less 4;
             // e.g. width 304 with 2 and 1 gives 100 bars.
-            _lineCount = (Int32)Math.Ceiling((fftRectangle.ActualWidth - 4) / (_lineWidth + _lineInterval));
+            _lineCount = Math.Max(0, (Int32)Math.Floor((fftRectangle.ActualWidth - 4) / (_lineWidth + _lineInterval)));
             // Replaces any FFTData set before the resize with a zeroed array of LineCount entries.
             _fftData = new float[_lineCount];
             _lineHeightList.Clear();
@@ -94,7 +94,7 @@ namespace WpfLibrary.UserControls {
                 // unpainted.
                 for (Int32 j = (Int32)(maxHeight - this._lineHeightList[i]); j < (Int32)this._bitmap.Height - 1; j++) {
                     for (Int32 w = 0; w < _lineWidth; w++) {
-                        this._colorBuffer[j * (Int32)this._bitmap.Width + i * (_lineWidth + 1) + _lineInterval * _lineWidth + w] = _lineColorIndex;
+                        this._colorBuffer[j * (Int32)this._bitmap.Width + 2 + i * (_lineWidth + _lineInterval) + w] = _lineColorIndex;
                     }
                 }
             }
