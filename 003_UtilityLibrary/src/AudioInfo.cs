@@ -253,9 +253,8 @@ namespace UtilityLibrary
                     element = setting["bit"];
                     if (element != null)
                     {
-                        // bit is parsed as a byte, so a value over 255 throws and the load returns
-                        // false.
-                        afi.Bit = byte.Parse(element.InnerText);
+                        // bit is parsed as an int, matching the field type.
+                        afi.Bit = int.Parse(element.InnerText);
                     }
 
                     element = setting["rate"];
@@ -990,7 +989,9 @@ namespace UtilityLibrary
                             if (strTag[0] < 65 | strTag[0] > 90) { break; }
 
                             fsRead.Read(ByteArray4, 0, 4);
-                            dataSize = (ByteArray4[0] * 2097152 + ByteArray4[1] * 16384 + ByteArray4[2] * 128 + ByteArray4[3]);
+                            dataSize = (ver == 3)
+                                ? ((ByteArray4[0] << 24) | (ByteArray4[1] << 16) | (ByteArray4[2] << 8) | ByteArray4[3])
+                                : (ByteArray4[0] * 2097152 + ByteArray4[1] * 16384 + ByteArray4[2] * 128 + ByteArray4[3]);
                             if (strTag[0] == 'T' | strTag[0] == 'C')
                             {
                                 // Skips the two frame flag bytes. The next byte is the text
@@ -1021,9 +1022,10 @@ namespace UtilityLibrary
                                 }
 
                                 //文字列の後ろにNULLキャラクタが存在した場合NULLから後ろ
-                                if (strResult.IndexOf("\0") != -1)
+                                int nullFrom = (strTag == "COMM") ? Math.Min(4, strResult.Length) : 0;
+                                if (strResult.IndexOf("\0", nullFrom) != -1)
                                 {
-                                    strResult = strResult.Remove(strResult.IndexOf("\0"));
+                                    strResult = strResult.Remove(strResult.IndexOf("\0", nullFrom));
                                 }
 
                                 //必要なもの
@@ -1372,7 +1374,7 @@ namespace UtilityLibrary
                     fsRead.Position = trakSize;
                     // udta is searched from the end of the first trak, so it must follow trak
                     // within moov.
-                    if (SeachM4aTag(ref fsRead, "udta", moovSize, ref boxSize) == false) { fsRead.Close(); return false; }
+                    if (SeachM4aTag(ref fsRead, "udta", moovSize, ref boxSize) == false) { fsRead.Close(); af = af_out; return true; }
                     if (SeachM4aTag(ref fsRead, "meta", moovSize, ref boxSize) == false) { fsRead.Close(); return false; }
                     // meta has 4 bytes of version/flags before its child boxes.
                     fsRead.Position += 4;
