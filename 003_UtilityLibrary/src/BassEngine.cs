@@ -288,9 +288,8 @@ namespace UtilityLibrary
 					streamHandle = BassCd.BASS_CD_StreamCreateFile(filename, flags);
 					break;
 				case ".mid":
-					// MIDI ignores the caller's flags and is created at a fixed 44100 Hz, so
-					// decode and float options don't apply to it.
-					streamHandle = BassMidi.BASS_MIDI_StreamCreateFile(filename, 0, 0, 0, 44100);
+					// MIDI uses the caller's flags and is created at a fixed 44100 Hz.
+					streamHandle = BassMidi.BASS_MIDI_StreamCreateFile(filename, 0, 0, flags, 44100);
 					break;
 				case ".wma":
 					streamHandle = BassWma.BASS_WMA_StreamCreateFile(filename, 0, 0, flags);
@@ -417,7 +416,7 @@ namespace UtilityLibrary
 		private void EndPosition(int handle, int channel, int data, int user)
 		{
 			//再生終了を待つ	
-			while (BassStatus != (int)BASSActive.BASS_ACTIVE_STOPPED)
+			while (Bass.BASS_ChannelIsActive(channel) != (int)BASSActive.BASS_ACTIVE_STOPPED)
 			{
 				System.Windows.Forms.Application.DoEvents();
 				System.Threading.Thread.Sleep(200);
@@ -425,12 +424,15 @@ namespace UtilityLibrary
 
 			// Copies the handle first, so the handle is already 0 by the time a PlayEnd handler
 			// starts a new file.
-			int sHandle = _streamHandle;
-			_streamHandle = 0;
-			_fileName = "";
-			if (PlayEnd != null)
+			int sHandle = channel;
+			if (_streamHandle == channel)
 			{
-				PlayEnd(this);
+				_streamHandle = 0;
+				_fileName = "";
+				if (PlayEnd != null)
+				{
+					PlayEnd(this);
+				}
 			}
 			System.Threading.Thread.Sleep(500);
 			Bass.BASS_StreamFree(sHandle);
@@ -646,6 +648,7 @@ namespace UtilityLibrary
 			BASS_CHANNELINFO info = Bass.BASS_ChannelGetInfo(streamhandle);
 			channels = info.chans;
 			sampleCount = Bass.BASS_ChannelGetLength(streamhandle)/(4*channels);
+			Bass.BASS_StreamFree(streamhandle);
 
 			return true;
 		}
@@ -687,13 +690,12 @@ namespace UtilityLibrary
 
 				System.Windows.Forms.Application.DoEvents();
 
-				Bass.BASS_ChannelGetData(streamhandle, ref data[0], bufferSize);
+				int readBytes = Bass.BASS_ChannelGetData(streamhandle, ref data[0], bufferSize);
 				
 				i = 0;
 				// Walks the buffer four bytes at a time. The strict < comparison skips the last
-				// float in each buffer. The whole buffer is scanned even if ChannelGetData
-				// returned fewer bytes.
-				while (i + 4 < data.Length)
+				// float in each buffer. Only the bytes returned by ChannelGetData are scanned.
+				while (i + 4 < readBytes)
 				{
 					sample = BitConverter.ToSingle(data, i);
 					max = Math.Max(sample, max);
