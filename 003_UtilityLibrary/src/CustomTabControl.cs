@@ -241,8 +241,10 @@ namespace UtilityLibrary
 			// Leave is raised for the last hovered tab before Enter for a new one, so handlers
 			// always see the pair in that order.
 			if (_previousTabIndex != -1) {
-			    if (idx != _previousTabIndex)
+			    if (idx != _previousTabIndex) {
 			        OnTabMouseLeave(new TabEventArgs(_previousTabIndex, TabPosition.Nowhere));
+			        _previousTabIndex = -1;
+			    }
 			}
 
 			if (idx != -1) {
