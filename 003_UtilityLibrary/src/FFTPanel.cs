@@ -100,7 +100,9 @@ namespace UtilityLibrary
         public bool DrawFFT(float[] peakData, bool noPeakData)
         {
             //呼び出し元の Bitmap のない Bitmap を作成
+            Image oldImage = this.BackgroundImage;
             this.BackgroundImage = new Bitmap(this.Width, this.Height);
+            if (oldImage != null) oldImage.Dispose();
             Graphics g = Graphics.FromImage(this.BackgroundImage);
             g.DrawImage(_bmp, new Point(0, 0));
 
@@ -150,6 +152,7 @@ namespace UtilityLibrary
             // The frame is drawn after the bars because the bars run down to the bottom edge and
             // would otherwise cover the frame line there.
             g.DrawRectangle(new Pen(_frameColor), 0, 0, g.VisibleClipBounds.Width - 1, g.VisibleClipBounds.Height - 1);
+            g.Dispose();
 
             bool noFFTData = false;
             // The method returns true as soon as any bar is not zero, and NoFFTData is set to the
@@ -170,7 +173,9 @@ namespace UtilityLibrary
         public bool DrawFFT(int[] peakData, bool noPeakData)
         {
             //呼び出し元の Bitmap のない Bitmap を作成
+            Image oldImage = this.BackgroundImage;
             this.BackgroundImage = new Bitmap(this.Width, this.Height);
+            if (oldImage != null) oldImage.Dispose();
             Graphics g = Graphics.FromImage(this.BackgroundImage);
             g.DrawImage(_bmp, new Point(0, 0));
 
@@ -217,6 +222,7 @@ namespace UtilityLibrary
 
             }
             g.DrawRectangle(new Pen(_frameColor), 0, 0, g.VisibleClipBounds.Width - 1, g.VisibleClipBounds.Height - 1);
+            g.Dispose();
 
             bool noFFTData = false;
             foreach (int i in _fftFallOff)
