@@ -475,6 +475,9 @@ namespace UtilityLibrary {
                         }
                         // The new last column must drop its link to the removed column.
                         this._flvList[this._flvList.Count - 1].ChildList = null;
+                        if (!this._flvList.Contains(this._activeList)) {
+                            this._activeList = null;
+                        }
                     }
                     else {
                         int num2 = count - this._pList.Count;
