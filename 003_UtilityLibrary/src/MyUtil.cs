@@ -174,7 +174,7 @@ namespace UtilityLibrary
 
 			// Drops one character at a time from the end until the text plus offSet fits the
 			// client width; each pass measures again.
-			while ((sz.Width + offSet) > targetControl.ClientRectangle.Width) {
+			while ((str.Length > 0) && ((sz.Width + offSet) > targetControl.ClientRectangle.Width)) {
 				str = str.Remove(str.Length - 1);
 				sz = TextRenderer.MeasureText(g, str, targetControl.Font);
 			}
