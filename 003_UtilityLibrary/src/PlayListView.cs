@@ -138,8 +138,8 @@ namespace UtilityLibrary
 		//ColumnHeaderのクリックで整列
 		private void PlayListView_ColumnClick(object sender, ColumnClickEventArgs e)
 		{
-			// Sorting is blocked while the worker is scanning, because the worker appends to the
-			// same list.
+			// Sorting is blocked while the worker is scanning, because scanned files are still
+			// being appended to the same list.
 			if (!AllowControl | _worker.IsBusy) {
 				return;
 			}
@@ -249,8 +249,8 @@ namespace UtilityLibrary
 		private BackgroundWorker _worker = new BackgroundWorker();
 
 		/// <summary>
-		/// Runs on a worker thread. Items are added to _audioFileList here, while the UI only picks
-		/// up the new count through ProgressChanged.
+		/// Runs on a worker thread. Scanned items are handed to ProgressChanged, which adds them to
+		/// _audioFileList on the UI thread.
 		/// </summary>
 		private void _worker_DoWork(object sender, DoWorkEventArgs e)
 		{
@@ -270,9 +270,10 @@ namespace UtilityLibrary
 		private void _worker_ProgressChanged(object sender, ProgressChangedEventArgs e)
 		{
 			// ReportProgress(-1, folder) marks the start of a folder and is ignored here.
-			// Non-negative values carry the new item count and grow the virtual list on the UI
-			// thread.
+			// Non-negative values carry a scanned file, which is added to the list and grows the
+			// virtual list on the UI thread.
 			if (0 <= e.ProgressPercentage) {
+				_audioFileList.Add((AudioInfo.AudioFileInfo)e.UserState);
 				this.VirtualListSize = _audioFileList.Count;
 				if (EditList != null) {
 					EditList(this);
@@ -308,8 +309,7 @@ namespace UtilityLibrary
 				if (AudioFileExt.Contains(System.IO.Path.GetExtension(filename).ToLower() + ";")) {
 					AudioInfo.AudioFileInfo dat = new AudioInfo.AudioFileInfo();
 					if (AudioInfo.GetAudioInfo(filename, out dat)) {
-						_audioFileList.Add(dat);
-						_worker.ReportProgress(_audioFileList.Count);
+						_worker.ReportProgress(0, dat);
 					}
 				}
 				return;
@@ -325,7 +325,7 @@ namespace UtilityLibrary
 			// The "\\?\" prefix makes the Win32 find functions accept paths longer than MAX_PATH.
 			// The handle is always closed in the finally block, including on an early return after
 			// a cancel.
-			H = ShellAPI.FindFirstFile("\\\\?\\" + filename + @"\*", out FD);
+			H = ShellAPI.FindFirstFile((filename.StartsWith(@"\\") ? @"\\?\UNC\" + filename.Substring(2) : "\\\\?\\" + filename) + @"\*", out FD);
 			if (H != IP_INVALIDE_HANDLE_VALUE) {
 				try {
 					do {
@@ -343,8 +343,7 @@ namespace UtilityLibrary
 									if (AudioFileExt.Contains(System.IO.Path.GetExtension(FD.cFileName).ToLower() + ";")) {
 										AudioInfo.AudioFileInfo dat = new AudioInfo.AudioFileInfo();
 										if (AudioInfo.GetAudioInfo(System.IO.Path.Combine(filename, FD.cFileName), out dat)) {
-											_audioFileList.Add(dat);
-											_worker.ReportProgress(_audioFileList.Count);
+											_worker.ReportProgress(0, dat);
 										}
 									}
 								}
@@ -1103,6 +1102,8 @@ namespace UtilityLibrary
 					System.Windows.Forms.DataObject dataObj = new System.Windows.Forms.DataObject(System.Windows.Forms.DataFormats.FileDrop, FilePath);
 					_dragNow = true;
 					this.DoDragDrop(dataObj, DragDropEffects.Copy);
+					_dragNow = false;
+					_dragStartPoint = Point.Empty;
 					SelectFileChange();
 				}
 			}
@@ -1119,6 +1120,8 @@ namespace UtilityLibrary
 				System.Windows.Forms.DataObject dataObj = new System.Windows.Forms.DataObject(System.Windows.Forms.DataFormats.FileDrop, FilePath);
 				_dragNow = true;
 				this.DoDragDrop(dataObj, DragDropEffects.Copy);
+				_dragNow = false;
+				_dragStartPoint = Point.Empty;
 				SelectFileChange();
 			}
 		}
@@ -1448,6 +1451,9 @@ namespace UtilityLibrary
 						audioInfoBefore.Insert(0, _audioFileList[i]);
 						_audioFileList.RemoveAt(i);
 					}
+				}
+				if (_audioFileList.Count < dropTargetIndex) {
+					dropTargetIndex = _audioFileList.Count;
 				}
 				//After外使用して新しいインデックスを記録
 				int j = 0;
