@@ -116,7 +116,12 @@ namespace UtilityLibrary
             {
                 // The bar is drawn once into a background image rather than on each paint, so
                 // every property change must call this method.
+                Image oldImage = this.BackgroundImage;
                 this.BackgroundImage = new Bitmap(this.Width, this.Height);
+                if (oldImage != null)
+                {
+                    oldImage.Dispose();
+                }
                 Graphics g = Graphics.FromImage(this.BackgroundImage);
                 SolidBrush backBrush = new SolidBrush(_barBackColor);
                 g.FillRectangle(backBrush, g.VisibleClipBounds);
