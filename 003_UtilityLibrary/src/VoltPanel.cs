@@ -82,13 +82,13 @@ namespace UtilityLibrary
             blend.Positions[0] = 0;
             // Positions are fractions of the width and must rise from 0 to 1; with the designer
             // layout of 600 wide and nameLabel at 66, this stop is 0.11.
-            blend.Positions[1] = (float)nameLabel.Left / (float)Width;
+            blend.Positions[1] = Math.Max(0f, Math.Min(1f, (float)nameLabel.Left / (float)Width));
             // The integer division by 2 happens before the cast; wavePanel at 197 gives
             // (197+600)/2 = 398, about 0.66.
-            blend.Positions[2] = (float)((wavePanel.Left + Width) / 2) / (float)Width;
+            blend.Positions[2] = Math.Max(blend.Positions[1], Math.Min(1f, (float)((wavePanel.Left + Width) / 2) / (float)Width));
             // Reads gainLabel's position, so the blue peak fades out halfway between it and the
             // right edge.
-            blend.Positions[3] = (float)((gainLabel.Left + Width) / 2) / (float)Width;
+            blend.Positions[3] = Math.Max(blend.Positions[2], Math.Min(1f, (float)((gainLabel.Left + Width) / 2) / (float)Width));
             blend.Positions[4] = 1;
             b.InterpolationColors = blend;
 
