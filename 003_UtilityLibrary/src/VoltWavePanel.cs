@@ -222,6 +222,10 @@ namespace UtilityLibrary
 					startX = e.X - _frameWidth;
 					endX = _dragStartX - _frameWidth;
 				}
+				else
+				{
+					return;
+				}
 
 				// Only one end is clamped per move, because the else means endX is not checked
 				// once startX has been clamped.
@@ -234,8 +238,7 @@ namespace UtilityLibrary
 					endX = _compressDataCount - 1;
 				}
 
-				// When the mouse X equals the drag start X, slope and intercept stay 0 and column
-				// 0 is set to gain 0.
+				// When the mouse X equals the drag start X, no column is changed.
 				for (int i = startX; i <= endX; i++)
 				{
 					_gainRatioList[i] = RatioLimit(_compressDataList[i], slope * i + intercept);
@@ -275,7 +278,7 @@ namespace UtilityLibrary
 
 			// Presses outside the column range leave the drag start at -1, so MouseMove does
 			// nothing.
-			if (e.X < _frameWidth || e.X > _compressDataCount + _frameWidth - 1) { return; }
+			if (_waveBitmap == null || e.X < _frameWidth || e.X > _compressDataCount + _frameWidth - 1) { return; }
 
 			_dragStartX = e.X;
 			_dragStartY = e.Y;
@@ -383,6 +386,8 @@ namespace UtilityLibrary
 				while (fs.Position < fs.Length)
 				{
 					if (ReadChunk(sr) == "data") { break; }
+					int chunkSize = sr.ReadInt32();
+					fs.Seek(chunkSize + (chunkSize & 1), SeekOrigin.Current);
 				}
 				if (fs.Position >= fs.Length) { return false; }
 
@@ -444,9 +449,9 @@ namespace UtilityLibrary
 					// Each 16-bit value is read on its own, so for stereo the columns take
 					// interleaved left and right values in turn. The step is fmtBit / 8 bytes,
 					// which is 2 for 16-bit data.
-					for (int i = 0; i < wd.Length; i += _format.fmtBit / 8)
+					for (int i = 0; i + _format.fmtBit / 8 <= wd.Length; i += _format.fmtBit / 8)
 					{
-						sample = BitConverter.ToInt16(wd, i);
+						sample = _format.fmtBit == 8 ? wd[i] - 128 : BitConverter.ToInt16(wd, i);
 						max = Math.Max(sample, max);
 						min = Math.Min(sample, min);
 
@@ -546,9 +551,9 @@ namespace UtilityLibrary
 			{
 				startPos = 0;
 			}
-			if (endPos > _compressDataCount)
+			if (endPos > _compressDataCount - 1)
 			{
-				endPos = _compressDataCount;
+				endPos = _compressDataCount - 1;
 			}
 
 			//
@@ -752,7 +757,9 @@ namespace UtilityLibrary
 				//
 				// backgroud image
 				//
+				Image oldImage = this.BackgroundImage;
 				this.BackgroundImage = new Bitmap(this.Width, this.Height);
+				if (oldImage != null) { oldImage.Dispose(); }
 				Graphics gb = Graphics.FromImage(this.BackgroundImage);
 				gb.DrawImage(_waveBitmap, new Point(0, 0));
 
@@ -768,6 +775,8 @@ namespace UtilityLibrary
 				}
 
 				gb.DrawLines(p, pt);
+				p.Dispose();
+				gb.Dispose();
 			}
 			catch
 			{
@@ -786,10 +795,14 @@ namespace UtilityLibrary
 				Graphics gb = Graphics.FromImage(_waveBitmap);
 
 				DrawWave(startPos, endPos, ref gb);
+				gb.Dispose();
 
+				Image oldImage = this.BackgroundImage;
 				this.BackgroundImage = new Bitmap(this.Width, this.Height);
+				if (oldImage != null) { oldImage.Dispose(); }
 				Graphics gt = Graphics.FromImage(this.BackgroundImage);
 				gt.DrawImage(_waveBitmap, new Point(0, 0));
+				gt.Dispose();
 			}
 			catch
 			{
