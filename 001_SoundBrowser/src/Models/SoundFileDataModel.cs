@@ -14,8 +14,8 @@ namespace SoundBrowser.Models
         #region プロパティ
 
         /// <summary>
-        /// Set only from the constructors or from a non-null assignment, so the getters below
-        /// assume it is non-null.
+        /// Set only from the constructors or from a non-null assignment. It stays null for an
+        /// unsupported extension, and the getters below then return empty values.
         /// </summary>
         private AudioInfo.InfoData _info;
         /// <summary>オーディオファイルの情報</summary>
@@ -57,46 +57,48 @@ namespace SoundBrowser.Models
             {
                 // Falls back to the file name when the tag title is empty. A null tag title is not
                 // equal to Empty, so it is returned as is.
+                if (_info == null) { return Path.GetFileName(Filename); }
                 if (_info.TagTitle != string.Empty) { return _info.TagTitle; }
                 return Path.GetFileName(_info.Filename);
             }
         }
 
         /// <summary>再生時間</summary>
-        public double Duration { get { return _info.Length; } }
+        public double Duration { get { return _info == null ? 0 : _info.Length; } }
 
         /// <summary>アーティスト</summary>
-        public string Artist { get { return _info.TagArtist; } }
+        public string Artist { get { return _info == null ? null : _info.TagArtist; } }
 
         /// <summary>アルバムアーティスト</summary>
-        public string AlbumArtist { get { return _info.TagAlbumArtist; } }
+        public string AlbumArtist { get { return _info == null ? null : _info.TagAlbumArtist; } }
 
         /// <summary>アルバム</summary>
-        public string Album { get { return _info.TagAlbum; } }
+        public string Album { get { return _info == null ? null : _info.TagAlbum; } }
 
         /// <summary>年</summary>
-        public string Year { get { return _info.TagYear; } }
+        public string Year { get { return _info == null ? null : _info.TagYear; } }
 
         /// <summary>コメント</summary>
-        public string Comment { get { return _info.TagComment; } }
+        public string Comment { get { return _info == null ? null : _info.TagComment; } }
 
         /// <summary>ジャンル</summary>
-        public string Genre { get { return _info.TagGenre; } }
+        public string Genre { get { return _info == null ? null : _info.TagGenre; } }
 
         /// <summary>作曲</summary>
-        public string Composer { get { return _info.TagComposer; } }
+        public string Composer { get { return _info == null ? null : _info.TagComposer; } }
 
         /// <summary>トラック</summary>
-        public string Track { get { return _info.TagTrack; } }
+        public string Track { get { return _info == null ? null : _info.TagTrack; } }
 
         /// <summary>ディスク</summary>
-        public string Disc { get { return _info.TagDisc; } }
+        public string Disc { get { return _info == null ? null : _info.TagDisc; } }
 
         /// <summary>アートワーク</summary>
         public BitmapSource Artwork
         {
             get
             {
+                if (_info == null) { return null; }
                 //特殊なアートワーク対応
                 if (Path.GetExtension(_info.Filename).ToLower() == ".m4a")
                 {
@@ -112,22 +114,22 @@ namespace SoundBrowser.Models
         }
 
         /// <summary>チャンネル数</summary>
-        public int ChannelCount { get { return _info.ChannelCount; } }
+        public int ChannelCount { get { return _info == null ? 0 : _info.ChannelCount; } }
 
         /// <summary>ビット深度</summary>
-        public int Bit { get { return _info.Bit; } }
+        public int Bit { get { return _info == null ? 0 : _info.Bit; } }
 
         /// <summary>ビットレート</summary>
-        public int Bitrate { get { return _info.Bitrate; } }
+        public int Bitrate { get { return _info == null ? 0 : _info.Bitrate; } }
 
         /// <summary>サンプリングレート</summary>
-        public int Rate { get { return _info.Rate; } }
+        public int Rate { get { return _info == null ? 0 : _info.Rate; } }
 
         /// <summary>ループ開始位置</summary>
-        public long LoopStartSample { get { return _info.LoopStartSample; } }
+        public long LoopStartSample { get { return _info == null ? -1 : _info.LoopStartSample; } }
 
         /// <summary>ループ終了位置</summary>
-        public long LoopEndSample { get { return _info.LoopEndSample; } }
+        public long LoopEndSample { get { return _info == null ? -1 : _info.LoopEndSample; } }
 
         /// <summary>ループポジション</summary>
         public string LoopPoint
@@ -136,6 +138,7 @@ namespace SoundBrowser.Models
             {
                 // Shown only when a start is set (non-negative) and the end is not before it.
                 // Otherwise this is empty.
+                if (_info == null) { return string.Empty; }
                 if (_info.LoopStartSample >= 0 && _info.LoopEndSample >= _info.LoopStartSample) { return _info.LoopStartSample.ToString() + " - " + _info.LoopEndSample.ToString(); }
                 return string.Empty;
             }
