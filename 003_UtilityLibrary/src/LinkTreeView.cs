@@ -135,8 +135,8 @@ namespace UtilityLibrary
         }
         else
         {
-          // The comparison is made against the trimmed label, but line 152 and line 165 store
-          // e.Label without trimming.
+          // The comparison is made against the trimmed label, but both e.Node.Text assignments
+          // below store e.Label without trimming.
           if (e.Label.Trim() != e.Node.Text)
           {
             if (!(e.Node.ToolTipText == ""))

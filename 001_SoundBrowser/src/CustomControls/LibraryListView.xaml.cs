@@ -328,8 +328,8 @@ namespace SoundBrowser.CustomControls {
 			} else if ( _filteredModels.Count == 0 ) {
 				this.Focus();
 			}
-			// The handler is reattached only after the view has been rebuilt. Any early return
-			// before line 266 leaves the subscription as it was.
+			// The handler is reattached only after the view has been rebuilt. The early returns come
+			// before it is detached, so they leave the subscription as it was.
 			LibraryViewModel.LibraryUpdated += new SoundBrowser.ViewModels.LibraryViewModel.LibraryUpdatedHandler( LibraryViewModel_LibraryUpdated );
 			if ( ItemCountChanged != null ) ItemCountChanged( this , null );
 		}
