@@ -152,7 +152,7 @@ namespace UtilityLibrary
                     e.CancelEdit = true;
                     e.Node.Remove();
                     if (this._linkEdited != null)
-                      this._linkEdited((object) this);
+                      this._linkEdited(this);
                   }
                   return;
                 }
@@ -180,12 +180,12 @@ namespace UtilityLibrary
               e.Node.Text = e.Label;
               if (this._linkEdited == null)
                 return;
-              this._linkEdited((object) this);
+              this._linkEdited(this);
               return;
             }
-            if (this.ExistsFolderName(e.Label, (TreeNode) null))
+            if (this.ExistsFolderName(e.Label, null))
             {
-              int num = (int) MessageBox.Show("同じ名前の整理用フォルダが存在します。" + Environment.NewLine + "違う名前にしてください", "同じ名前のフォルダ", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+              MessageBox.Show("同じ名前の整理用フォルダが存在します。" + Environment.NewLine + "違う名前にしてください", "同じ名前のフォルダ", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
               e.CancelEdit = true;
             }
             else
@@ -193,7 +193,7 @@ namespace UtilityLibrary
               e.Node.Text = e.Label;
               if (this._linkEdited == null)
                 return;
-              this._linkEdited((object) this);
+              this._linkEdited(this);
               return;
             }
           }
@@ -210,7 +210,7 @@ namespace UtilityLibrary
         // Enter opens only link nodes. Folders have an empty ToolTipText and are ignored.
         if (this.SelectedNode == null || this._openLink == null || !(this.SelectedNode.ToolTipText != ""))
           return;
-        this._openLink((object) this, this.SelectedNode.ToolTipText);
+        this._openLink(this, this.SelectedNode.ToolTipText);
       }
       else
       {
@@ -225,7 +225,7 @@ namespace UtilityLibrary
     {
       if (this.SelectedNode == null || this._openLink == null || !(this.SelectedNode.ToolTipText != ""))
         return;
-      this._openLink((object) this, this.SelectedNode.ToolTipText);
+      this._openLink(this, this.SelectedNode.ToolTipText);
     }
 
     private void LinkTreeView_DragOver(object sender, DragEventArgs e)
@@ -237,7 +237,7 @@ namespace UtilityLibrary
       if (nodeAt != null)
         this.SelectedNode = nodeAt;
       else
-        this.SelectedNode = (TreeNode) null;
+        this.SelectedNode = null;
     }
 
     private void LinkTreeView_ItemDrag(object sender, ItemDragEventArgs e)
@@ -253,7 +253,7 @@ namespace UtilityLibrary
       this.Nodes.Remove((TreeNode) e.Item);
       if (this._linkEdited == null)
         return;
-      this._linkEdited((object) this);
+      this._linkEdited(this);
     }
 
     private void LinkTreeView_DrawNode(object sender, DrawTreeNodeEventArgs e)
@@ -284,7 +284,7 @@ namespace UtilityLibrary
     /// </summary>
     public void AddLink(string FileName, string DisplayName, TreeNode ParentNode, bool ExistsCheck)
     {
-      if (ExistsCheck && this.ExistsFileName(FileName, (TreeNode) null))
+      if (ExistsCheck && this.ExistsFileName(FileName, null))
         return;
       
       int imageIndex = ShellAPI.GetImageIndex(FileName);
@@ -302,7 +302,7 @@ namespace UtilityLibrary
       }
       if (this._linkEdited == null)
         return;
-      this._linkEdited((object) this);
+      this._linkEdited(this);
     }
     
     /// <summary>
@@ -311,7 +311,7 @@ namespace UtilityLibrary
     /// </summary>
     public void AddLink(string FileName, string DisplayName, TreeNode ParentNode, int imageIndex, bool ExistsCheck)
     {
-      if (ExistsCheck && this.ExistsFileName(FileName, (TreeNode) null))
+      if (ExistsCheck && this.ExistsFileName(FileName, null))
         return;
 
       if (DisplayName == "")
@@ -327,7 +327,7 @@ namespace UtilityLibrary
       }
       if (this._linkEdited == null)
         return;
-      this._linkEdited((object) this);
+      this._linkEdited(this);
     }
 
     public void AddFolder(TreeNode ParentNode)
@@ -336,7 +336,7 @@ namespace UtilityLibrary
       int num = 0;
       // Folder names are kept unique across the whole tree: "新規フォルダ" first, then the same name
       // with 1, 2 and so on appended until a free name is found.
-      while (this.ExistsFolderName(text, (TreeNode) null))
+      while (this.ExistsFolderName(text, null))
       {
         ++num;
         text = "新規フォルダ" + num.ToString();
@@ -348,7 +348,7 @@ namespace UtilityLibrary
         ParentNode.Nodes.Add(treeNode);
       if (this._linkEdited == null)
         return;
-      this._linkEdited((object) this);
+      this._linkEdited(this);
     }
     /// <summary>
     /// Adds a new folder as a sibling of the node under the mouse pointer, or at the root when the
@@ -358,7 +358,7 @@ namespace UtilityLibrary
     {
       string text = "新規フォルダ";
       int num = 0;
-      while (this.ExistsFolderName(text, (TreeNode) null))
+      while (this.ExistsFolderName(text, null))
       {
         ++num;
         text = "新規フォルダ" + num.ToString();
@@ -377,14 +377,14 @@ namespace UtilityLibrary
         this.Nodes.Add(treeNode1);
       if (this._linkEdited == null)
         return;
-      this._linkEdited((object) this);
+      this._linkEdited(this);
     }
 
     public void AddFolderAt(int folderImgIndex)
     {
       string text = "新規フォルダ";
       int num = 0;
-      while (this.ExistsFolderName(text, (TreeNode) null))
+      while (this.ExistsFolderName(text, null))
       {
         ++num;
         text = "新規フォルダ" + num.ToString();
@@ -403,7 +403,7 @@ namespace UtilityLibrary
         this.Nodes.Add(treeNode1);
       if (this._linkEdited == null)
         return;
-      this._linkEdited((object) this);
+      this._linkEdited(this);
     }
 
     /// <summary>
@@ -431,7 +431,7 @@ namespace UtilityLibrary
       this.SelectedNode.Remove();
       if (this._linkEdited == null)
         return;
-      this._linkEdited((object) this);
+      this._linkEdited(this);
     }
 
     /// <summary>
@@ -476,7 +476,7 @@ namespace UtilityLibrary
         return false;
       // Walks up ChildNode's ancestors and returns true when ParentNode is any ancestor, not only
       // the direct parent.
-      return object.ReferenceEquals((object) ChildNode.Parent, (object) ParentNode) || ChildNode.Parent != null && this.IsChildNode(ParentNode, ChildNode.Parent);
+      return object.ReferenceEquals(ChildNode.Parent, ParentNode) || ChildNode.Parent != null && this.IsChildNode(ParentNode, ChildNode.Parent);
     }
 
     private void LinkTreeView_DragDrop(object sender, DragEventArgs e)
@@ -489,7 +489,7 @@ namespace UtilityLibrary
         // Drops are refused when the node comes from another tree, when it is dropped onto itself,
         // or when it is dropped onto one of its own descendants, because that would detach a
         // subtree into itself.
-        if (!object.ReferenceEquals((object) data.TreeView, (object) this) | object.ReferenceEquals((object) nodeAt, (object) data) || this.IsChildNode(data, nodeAt))
+        if (!object.ReferenceEquals(data.TreeView, this) | object.ReferenceEquals(nodeAt, data) || this.IsChildNode(data, nodeAt))
         {
           e.Effect = DragDropEffects.None;
           return;
@@ -561,7 +561,7 @@ namespace UtilityLibrary
         {
           // The handler may set AcceptDrop to false to cancel the default handling. When it does,
           // LinkEdited is not raised either.
-          this._dropFiles((object) this, nodeAt, data, ref AcceptDrop);
+          this._dropFiles(this, nodeAt, data, ref AcceptDrop);
           if (!AcceptDrop)
             return;
         }
@@ -572,7 +572,7 @@ namespace UtilityLibrary
           if (nodeAt.Parent != null)
             nodeAt = nodeAt.Parent;
           else
-            nodeAt = (TreeNode) null;
+            nodeAt = null;
         }
         foreach (string str in (string[]) e.Data.GetData(DataFormats.FileDrop))
         {
@@ -584,7 +584,7 @@ namespace UtilityLibrary
       }
       if (this._linkEdited == null)
         return;
-      this._linkEdited((object) this);
+      this._linkEdited(this);
     }
 
     private void LinkTreeView_DragEnter(object sender, DragEventArgs e)
@@ -670,16 +670,16 @@ namespace UtilityLibrary
     private List<LinkTreeView.NodeData> GetTreeData(TreeNode tn)
     {
       List<LinkTreeView.NodeData> nodeDataList = new List<LinkTreeView.NodeData>();
-      for (int index1 = 0; index1 < tn.Nodes.Count; ++index1)
+      for (int index = 0; index < tn.Nodes.Count; ++index)
       {
         LinkTreeView.NodeData nodeData = new LinkTreeView.NodeData();
-        nodeData.ToolTipText = tn.Nodes[index1].ToolTipText;
-        nodeData.Text = tn.Nodes[index1].Text;
+        nodeData.ToolTipText = tn.Nodes[index].ToolTipText;
+        nodeData.Text = tn.Nodes[index].Text;
         nodeData.ParentFullPath = tn.FullPath;
         nodeDataList.Add(nodeData);
-        if (tn.Nodes[index1].Nodes.Count != 0)
+        if (tn.Nodes[index].Nodes.Count != 0)
         {
-          List<LinkTreeView.NodeData> treeData = this.GetTreeData(tn.Nodes[index1]);
+          List<LinkTreeView.NodeData> treeData = this.GetTreeData(tn.Nodes[index]);
           foreach (LinkTreeView.NodeData childData in treeData)
             nodeDataList.Add(childData);
         }
@@ -690,16 +690,16 @@ namespace UtilityLibrary
     public List<LinkTreeView.NodeData> GetTreeData()
     {
       List<LinkTreeView.NodeData> nodeDataList = new List<LinkTreeView.NodeData>();
-      for (int index1 = 0; index1 < this.Nodes.Count; ++index1)
+      for (int index = 0; index < this.Nodes.Count; ++index)
       {
         LinkTreeView.NodeData nodeData = new LinkTreeView.NodeData();
-        nodeData.ToolTipText = this.Nodes[index1].ToolTipText;
-        nodeData.Text = this.Nodes[index1].Text;
+        nodeData.ToolTipText = this.Nodes[index].ToolTipText;
+        nodeData.Text = this.Nodes[index].Text;
         nodeData.ParentFullPath = "";
         nodeDataList.Add(nodeData);
-        if (this.Nodes[index1].Nodes.Count != 0)
+        if (this.Nodes[index].Nodes.Count != 0)
         {
-          List<LinkTreeView.NodeData> treeData = this.GetTreeData(this.Nodes[index1]);
+          List<LinkTreeView.NodeData> treeData = this.GetTreeData(this.Nodes[index]);
           foreach (LinkTreeView.NodeData childData in treeData)
             nodeDataList.Add(childData);
         }
@@ -747,7 +747,7 @@ namespace UtilityLibrary
               return fromFullPath;
           }
         }
-        return (TreeNode) null;
+        return null;
       }
       for (int index = 0; index < this.Nodes.Count; ++index)
       {
@@ -760,7 +760,7 @@ namespace UtilityLibrary
             return fromFullPath;
         }
       }
-      return (TreeNode) null;
+      return null;
     }
 
     /// <summary>
@@ -774,9 +774,9 @@ namespace UtilityLibrary
       this.BeginUpdate();
       foreach (LinkTreeView.NodeData nodeData in Datas)
       {
-        TreeNode fromFullPath = (TreeNode) null;
+        TreeNode fromFullPath = null;
         if (nodeData.ParentFullPath != "")
-          fromFullPath = this.GetNodeFromFullPath(nodeData.ParentFullPath, (TreeNode) null);
+          fromFullPath = this.GetNodeFromFullPath(nodeData.ParentFullPath, null);
         if (nodeData.ToolTipText != "")
         {
           if (File.Exists(nodeData.ToolTipText) || Directory.Exists(nodeData.ToolTipText))
@@ -804,7 +804,7 @@ namespace UtilityLibrary
       this.EndUpdate();
       if (this._linkEdited == null)
         return;
-      this._linkEdited((object) this);
+      this._linkEdited(this);
     }
 
     /// <summary>
@@ -816,9 +816,9 @@ namespace UtilityLibrary
       this.BeginUpdate();
       foreach (LinkTreeView.NodeData nodeData in Datas)
       {
-        TreeNode fromFullPath = (TreeNode) null;
+        TreeNode fromFullPath = null;
         if (nodeData.ParentFullPath != "")
-          fromFullPath = this.GetNodeFromFullPath(nodeData.ParentFullPath, (TreeNode) null);
+          fromFullPath = this.GetNodeFromFullPath(nodeData.ParentFullPath, null);
         if (nodeData.ToolTipText != "")
         {
           if (File.Exists(nodeData.ToolTipText) || Directory.Exists(nodeData.ToolTipText))
@@ -843,7 +843,7 @@ namespace UtilityLibrary
       this.EndUpdate();
       if (this._linkEdited == null)
         return;
-      this._linkEdited((object) this);
+      this._linkEdited(this);
     }
 
     /// <summary>
@@ -865,7 +865,7 @@ namespace UtilityLibrary
               return fromName;
           }
         }
-        return (TreeNode) null;
+        return null;
       }
       for (int index = 0; index < this.Nodes.Count; ++index)
       {
@@ -878,7 +878,7 @@ namespace UtilityLibrary
             return fromName;
         }
       }
-      return (TreeNode) null;
+      return null;
     }
 
     /// <summary>
@@ -886,7 +886,7 @@ namespace UtilityLibrary
     /// </summary>
     public void ChangeLinkByName(string oldFilename, string newFilename, string newText)
     {
-      TreeNode fromName = this.GetNodeFromName(oldFilename, (TreeNode) null);
+      TreeNode fromName = this.GetNodeFromName(oldFilename, null);
       if (fromName == null)
         return;
       fromName.ToolTipText = newFilename;
@@ -898,7 +898,7 @@ namespace UtilityLibrary
     /// </summary>
     public void DeleteLinkByName(string filename)
     {
-      TreeNode fromName = this.GetNodeFromName(filename, (TreeNode) null);
+      TreeNode fromName = this.GetNodeFromName(filename, null);
       if (fromName == null)
         return;
       fromName.Remove();
