@@ -237,56 +237,56 @@ namespace UtilityLibrary {
         /// existing file.
         /// </summary>
         public bool OpenByList(string FileName) {
-            string str4;
+            string folder;
             if (Directory.Exists(FileName)) {
-                str4 = FileName;
+                folder = FileName;
             }
             else {
                 // A path that names neither a directory nor a file changes nothing.
                 if (!File.Exists(FileName)) {
                     return false;
                 }
-                str4 = Path.GetDirectoryName(FileName);
+                folder = Path.GetDirectoryName(FileName);
             }
             // Ancestor chain of the target folder, root first. For a path three levels below a
             // drive root, the list holds four entries, drive root at index 0.
             List<string> list = new List<string>();
-            list.Add(str4);
-            for (string str2 = Path.GetDirectoryName(str4); str2 != null; str2 = Path.GetDirectoryName(str2)) {
-                list.Insert(0, str2);
+            list.Add(folder);
+            for (string parent = Path.GetDirectoryName(folder); parent != null; parent = Path.GetDirectoryName(parent)) {
+                list.Insert(0, parent);
             }
-            // num1 and num2 stay -1 unless a column already shows a directory on the target's
+            // column and level stay -1 unless a column already shows a directory on the target's
             // ancestor chain; that decides between reusing the matched column and rebuilding from
             // the left.
-            int num1 = -1;
-            int num2 = -1;
+            int column = -1;
+            int level = -1;
             // Scans columns right to left and path levels deepest first, so the deepest match in
             // the rightmost fitting column wins.
-            for (int num3 = this._flvList.Count - 1; num3 >= 0; num3--) {
-                for (int num4 = list.Count - 1; num4 >= 0; num4--) {
-                    // A match at column num3 for path level num4 counts only if the columns to the
-                    // right can hold the rest of the chain: (Count-1-num3) must be at least
-                    // (Count-1-num4 along the path). Example: 3 columns, chain of 4 levels, Root
+            for (int matchColumn = this._flvList.Count - 1; matchColumn >= 0; matchColumn--) {
+                for (int matchLevel = list.Count - 1; matchLevel >= 0; matchLevel--) {
+                    // A match at column matchColumn for path level matchLevel counts only if the columns
+                    // to the right can hold the rest of the chain: (Count-1-matchColumn) must be at least
+                    // (Count-1-matchLevel along the path). Example: 3 columns, chain of 4 levels, Root
                     // of column 1 matches level 1: 3-1-1 = 1 right column, 4-1-1 = 2 levels left,
                     // so it is rejected.
-                    if ((string.Compare(this._flvList[num3].Root, list[num4], true) == 0) && ((((this._flvList.Count - 1) - num3) - ((list.Count - 1) - num4)) >= 0)) {
-                        num1 = num3;
-                        num2 = num4;
+                    if ((string.Compare(this._flvList[matchColumn].Root, list[matchLevel], true) == 0) && ((((this._flvList.Count - 1) - matchColumn) - ((list.Count - 1) - matchLevel)) >= 0)) {
+                        column = matchColumn;
+                        level = matchLevel;
                         // From the matched column on, each column takes the next path level and
                         // preselects the level after it; columns past the end of the chain get an
                         // empty Root.
-                        while (num1 < this._flvList.Count) {
-                            if (num2 < list.Count) {
-                                this._flvList[num1].Root = list[num2];
-                                if (num2 < (list.Count - 1)) {
-                                    this._flvList[num1].ForceSelect(list[num2 + 1], false);
+                        while (column < this._flvList.Count) {
+                            if (level < list.Count) {
+                                this._flvList[column].Root = list[level];
+                                if (level < (list.Count - 1)) {
+                                    this._flvList[column].ForceSelect(list[level + 1], false);
                                 }
                             }
                             else {
-                                this._flvList[num1].Root = "";
+                                this._flvList[column].Root = "";
                             }
-                            num1 = num1 + 1;
-                            num2 = num2 + 1;
+                            column = column + 1;
+                            level = level + 1;
                         }
                         // Finds the rightmost column with a non-empty Root, selects the file there
                         // when a file was given, and focuses it. Column 0 is never chosen by this
@@ -306,7 +306,7 @@ namespace UtilityLibrary {
             }
             // No column matched: keep only the deepest Count-1 levels so one column stays free,
             // then fill from the left.
-            if (num1 == -1) {
+            if (column == -1) {
                 while (list.Count > (this._flvList.Count - 1)) {
                     list.RemoveAt(0);
                 }
@@ -480,8 +480,8 @@ namespace UtilityLibrary {
                         }
                     }
                     else {
-                        int num2 = count - this._pList.Count;
-                        for (index = 0; index < num2; index++) {
+                        int addCount = count - this._pList.Count;
+                        for (index = 0; index < addCount; index++) {
                             Panel panel = new Panel();
                             ToolStrip strip = new ToolStrip();
                             FileListView view = new FileListView();
@@ -784,12 +784,12 @@ namespace UtilityLibrary {
         /// 427 with 3 columns gives 142, 142 and 143.
         /// </summary>
         private void MultiColumn_Resize(object sender, EventArgs e) {
-            int num = base.Width / this._columnCount;
+            int columnWidth = base.Width / this._columnCount;
             for (int i = 0; i < this._pList.Count; i++) {
                 this._pList[i].Top = 0;
-                this._pList[i].Left = i * num;
+                this._pList[i].Left = i * columnWidth;
                 if (i < (this._pList.Count - 1)) {
-                    this._pList[i].Width = num;
+                    this._pList[i].Width = columnWidth;
                 }
                 else {
                     this._pList[i].Width = base.Width - this._pList[i].Left;
