@@ -762,9 +762,9 @@ namespace SoundBrowser.UserControls
 
                 if (source.Any<SoundFileDataModel>())
                 {
-                    int num3 = this._playingListView.Models.IndexOf(source.Last<SoundFileDataModel>());
+                    int lastPlayedIndex = this._playingListView.Models.IndexOf(source.Last<SoundFileDataModel>());
                     
-                    for (int k = num3; k < this._playingListView.Models.Count; k++)
+                    for (int k = lastPlayedIndex; k < this._playingListView.Models.Count; k++)
                     {
                         if (this._playingListView.Models[k].Status == SoundFileDataModel.PlayStatus.NOT_PLAYED)
                         {
@@ -772,7 +772,7 @@ namespace SoundBrowser.UserControls
                         }
                     }
 
-                    for (int m = 0; m < num3; m++)
+                    for (int m = 0; m < lastPlayedIndex; m++)
                     {
                         if (this._playingListView.Models[m].Status == SoundFileDataModel.PlayStatus.NOT_PLAYED)
                         {
