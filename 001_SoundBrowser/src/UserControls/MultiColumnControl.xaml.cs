@@ -141,11 +141,19 @@ namespace SoundBrowser.UserControls
 			this.deleteColumnButton.Template = ViewTemplate.FlatButtonTemplate;
 		}
 
+		public void Free()
+		{
+			FreeLists();
+			_activeList = null;
+			_filerMenu = null;
+			pathBar.Free();
+		}
+
 		/// <summary>
 		/// Unhooks every handler before freeing each column, so the columns no longer call back
 		/// into this control.
 		/// </summary>
-		public void Free()
+		void FreeLists()
 		{
 			foreach( FileListView list in _fileLists )
 			{
@@ -158,9 +166,6 @@ namespace SoundBrowser.UserControls
 
 				list.Free();
 			}
-			_activeList = null;
-			_filerMenu = null;
-			pathBar.Free();
 		}
 
 		/// <summary>
@@ -179,6 +184,7 @@ namespace SoundBrowser.UserControls
 				multiColumnGrid.ColumnDefinitions.Add( new ColumnDefinition() );
 			}
 
+			FreeLists();
 			foreach( FileListView old in _fileLists )
 				multiColumnGrid.Children.Remove( old );
 			_fileLists.Clear();
