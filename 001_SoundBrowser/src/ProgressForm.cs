@@ -274,8 +274,9 @@ namespace SoundBrowser
 			List<string> files = new List<string>();
 
 			// The \\?\ prefix lets FindFirstFile accept paths longer than MAX_PATH, and \* lists
-			// every entry.
-			hFile = ShellAPI.FindFirstFile(@"\\?\" + directory + @"\*", out wfd);
+			// every entry. A path that already ends in a separator, such as a drive root, gets no
+			// second one, as the prefix turns off path normalisation.
+			hFile = ShellAPI.FindFirstFile(@"\\?\" + directory + (directory.EndsWith(@"\") ? "" : @"\") + "*", out wfd);
 			if (hFile != INVALID_HANDLE_VALUE)
 			{
 				try

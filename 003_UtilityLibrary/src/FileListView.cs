@@ -1019,6 +1019,7 @@ namespace UtilityLibrary
             _dragNow = false;
             if (Path == "")
             {
+                _fileDataList.Clear();
                 VirtualListSize = 0;
                 this.Enabled = false;
                 _rootPath = Path;
@@ -1128,8 +1129,11 @@ namespace UtilityLibrary
                 else {
                     fa = FileAttributes.Hidden;
                 }
-                _fileDataList.Clear();
-                ShellAPI.GetDirectoryInfo(DirectoryPath, out _fileDataList, _mask, fa);
+                // Listed into a local first, so a folder that cannot be read leaves the old
+                // contents in place.
+                List<FileDataInfo> fileDataList;
+                ShellAPI.GetDirectoryInfo(DirectoryPath, out fileDataList, _mask, fa);
+                _fileDataList = fileDataList;
 
                 // The special-1 filter keeps folders (FileSize -1) and drops files whose
                 // lower-case extension followed by ";" is not in the list. With the list
@@ -1249,11 +1253,11 @@ namespace UtilityLibrary
                 }
                 if (_columnViewType)
                 {
-                    Columns.Add("TYPE", "種類"); Columns[1].Width = _columnWidthType;
+                    Columns.Add("TYPE", "種類"); Columns["TYPE"].Width = _columnWidthType;
                 }
                 if (_columnViewDate)
                 {
-                    Columns.Add("DATE", "更新日時"); Columns[2].Width = _columnWidthDate;
+                    Columns.Add("DATE", "更新日時"); Columns["DATE"].Width = _columnWidthDate;
                 }
             }
             VirtualListSize = _fileDataList.Count;
@@ -1632,11 +1636,12 @@ namespace UtilityLibrary
                             f = f.ParentList;
                         }
                         // When the leftmost list shows the "HOME" pseudo-root, the path it is
-                        // about to drop is kept in HomePath, so GoParentDirectory can later scroll
-                        // back to HOME and reselect it.
+                        // about to take over (its right neighbour's, or this list's in a two-column
+                        // chain) is kept in HomePath, so GoParentDirectory can later scroll back to
+                        // HOME and reselect it.
                         if (fl[0].Root == "HOME")
                         {
-                            fl[0].HomePath = fl[1].Root;
+                            fl[0].HomePath = (fl.Count > 1 ? fl[1] : this).Root;
                         }
                         // The copy runs from left to right, so each list reads its right neighbour
                         // before that neighbour is overwritten.
@@ -2774,7 +2779,7 @@ namespace UtilityLibrary
                 temp = Path.Combine(_rootPath, NewNames[cnt]);
                 while (Directory.Exists(temp) || File.Exists(temp))
                 {
-                    temp = Path.Combine(_rootPath, NewNames[cnt].Remove(3) + "_t" + System.DateTime.Now.Millisecond.ToString());
+                    temp = Path.Combine(_rootPath, NewNames[cnt].Substring(0, Math.Min(3, NewNames[cnt].Length)) + "_t" + System.DateTime.Now.Millisecond.ToString());
                 }
                 tempNames[cnt] = temp;
                 ShellAPI.RenameFile(this.Handle, Path.Combine(_rootPath, s), temp);

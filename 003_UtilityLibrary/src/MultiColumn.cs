@@ -955,12 +955,13 @@ namespace UtilityLibrary {
 
         /// <summary>
         /// Values other than 0, 1 and 2 leave the render mode unchanged. The setting is
-        /// ToolStripManager-wide, so it affects every ToolStrip in the application.
+        /// ToolStripManager-wide, so it affects every ToolStrip in the application. Theme 0 is the
+        /// custom colour table; a custom mode can only be set through a renderer.
         /// </summary>
         public void SetTheme(int num) {
             switch (num) {
                 case 0:
-                    ToolStripManager.RenderMode = ToolStripManagerRenderMode.Custom;
+                    ToolStripManager.Renderer = new ToolStripProfessionalRenderer(new CustomRenderer());
                     break;
 
                 case 1:

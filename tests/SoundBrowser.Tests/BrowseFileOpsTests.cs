@@ -85,8 +85,9 @@ public class BrowseFileOpsTests : IDisposable
         c[0].GoParentDirectory();
         Assert.Equal(new[] { _dir, A, sub }, roots());
 
-        // The status bar tells of the selection.
+        // The status bar tells of the selection. A file picked empties the next column.
         Pick(c[1], "a.txt");
+        Assert.Empty(c[2].Files);
         Assert.Equal("a.txt   種類: TXT ファイル   更新日時: " + new DateTime(2020, 1, 1) + "   サイズ: 1 KB ( 4 バイト )", Status(f));
         Pick(c[1], "a.txt", "b.txt");
         Assert.Equal("2 個のオブジェクトを選択(2/4)   合計サイズ： 1 KB ( 5 バイト )", Status(f));
@@ -112,7 +113,19 @@ public class BrowseFileOpsTests : IDisposable
         Pick(c[1]);
         Call(f, "mnUpdate_Click");
         Assert.Contains("new.txt", Names(c[1]));
+
+        // Theme 0 is the custom colour table.
+        UI.View<MultiColumn>(f, "browserTabControl").SetTheme(0);
+        Assert.IsType<CustomRenderer>(((ToolStripProfessionalRenderer)ToolStripManager.Renderer).ColorTable);
         f.Close();
+
+        // In a chain of two columns whose left one shows HOME, a folder picked on the right
+        // moves the chain left.
+        FileListView home = List("HOME"), right = List(A);
+        home.ChildList = right;
+        right.ParentList = home;
+        Pick(right, "sub");
+        Assert.Equal(new[] { A, sub }, new[] { home.Root, right.Root });
     }
 
     [Fact]
@@ -147,6 +160,9 @@ public class BrowseFileOpsTests : IDisposable
         Assert.Equal("2 KB", l.Items[1].SubItems[1].Text);
         Call(f, "mnViewByte_Click", "mnViewByte");
         Assert.Equal("2,048", l.Items[1].SubItems[1].Text);
+        Call(f, "mnViewColSize_Click", "mnViewColType");
+        Call(f, "mnViewColSize_Click", "mnViewColSize");
+        Assert.Equal(new[] { "名前", "更新日時" }, l.Columns.Cast<ColumnHeader>().Select(h => h.Text).ToArray());
         f.Close();
     }
 
@@ -502,5 +518,12 @@ public class BrowseFileOpsTests : IDisposable
             UI.Click(r, "okBtn");
         Assert.NotEqual(DialogResult.OK, r.DialogResult);
         Assert.True(File.Exists(Path.Combine(A, "a.txt")) && File.Exists(Path.Combine(A, "b.txt")));
+
+        // Names shorter than three characters swap too.
+        Make("S/ab", "1");
+        Make("S/cd", "2");
+        FileListView s = List(Path.Combine(_dir, "S"));
+        s.RenameFiles(new List<string> { "ab", "cd" }, new List<string> { "cd", "ab" });
+        Assert.Equal(new[] { "2", "1" }, new[] { "ab", "cd" }.Select(n => File.ReadAllText(Path.Combine(_dir, "S", n))).ToArray());
     }
 }

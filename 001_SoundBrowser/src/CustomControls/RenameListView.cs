@@ -600,8 +600,8 @@ namespace SoundBrowser.CustomControls
 		}
 
 		/// <summary>
-		/// Rows are built from the target's items only when the target has nothing selected. A null
-		/// or empty target disables the control. The list is always cleared first.
+		/// Rows are built from the target's selected items, or from all its items when nothing is
+		/// selected. A null or empty target disables the control. The list is always cleared first.
 		/// </summary>
 		public void SetRenameTarget(FileListView target)
 		{
@@ -615,6 +615,11 @@ namespace SoundBrowser.CustomControls
 			if (_target != null && _target.Items.Count != 0) {
 				if (_target.SelectedItems.Count == 0) {
 					foreach (var item in _target.Items) {
+						_models.Add(new RenameModel((FileDataModel)item));
+					}
+				}
+				else {
+					foreach (var item in _target.SelectedItems) {
 						_models.Add(new RenameModel((FileDataModel)item));
 					}
 				}

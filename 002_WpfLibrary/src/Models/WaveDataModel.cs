@@ -349,15 +349,19 @@ namespace WpfLibrary.Models
 
         /// <summary>
         /// The file is probed before the current stream is closed, so a file that cannot be read
-        /// leaves the old stream open and _info set to null.
+        /// leaves the old stream and its info as they were.
         /// </summary>
         public bool OpenFile(string filename)
         {
-            _info = WpfLibrary.Components.AudioInfo.GetAudioInfo(filename);
+            WpfLibrary.Components.AudioInfo.InfoData info = WpfLibrary.Components.AudioInfo.GetAudioInfo(filename);
 
-            if (_info != null)
+            if (info != null)
             {
                 CloseFile();
+                _info = info;
+                // The bitmap is made again at the current size, which may have changed while no
+                // file was open.
+                _waveBitmap = new WriteableBitmap(_waveWidth, _waveHeight, 96, 96, PixelFormats.Indexed8, BitmapPalettes.Halftone256);
 
                 _streamHandle = WpfLibrary.Components.BassEngine.GetDecodeStreamHandle(filename);
 
@@ -378,6 +382,8 @@ namespace WpfLibrary.Models
                 _info = null;
                 _startSample = -1;
                 _endSample = -1;
+                _valuesLeft.Clear();
+                _valuesRight.Clear();
             }
         }
 
@@ -406,14 +412,17 @@ namespace WpfLibrary.Models
                 }
                 else if (_waveWidth > width)
                 {
-                    _valuesLeft.RemoveRange(width, _waveWidth - width);
+                    // Only the columns held past the new width are dropped; a short file or the
+                    // end of the file may hold fewer columns than the old width.
+                    int removeCount = Math.Max(_valuesLeft.Count - width, 0);
+                    _valuesLeft.RemoveRange(_valuesLeft.Count - removeCount, removeCount);
                     if (_info.ChannelCount == 2)
                     {
-                        _valuesRight.RemoveRange(width, _waveWidth - width);
+                        _valuesRight.RemoveRange(_valuesRight.Count - removeCount, removeCount);
                     }
                     // The end moves back by the number of columns dropped, so one sample is kept
                     // per column.
-                    _endSample -= (_waveWidth - width);
+                    _endSample -= removeCount;
                 }
                 else if (_waveWidth < width)
                 {
@@ -436,9 +445,9 @@ namespace WpfLibrary.Models
                             _valuesLeft.Add(new MaxMinValue(tmpValuesLeft[i]));
                         }
                     }
-                    // The end moves by the requested growth even when the decoder returned fewer
-                    // samples near the end of the file.
-                    _endSample += (width - _waveWidth);
+                    // The end moves by the samples actually read, which are fewer than the growth
+                    // near the end of the file.
+                    _endSample += count;
                 }
                 _waveWidth = width;
                 _waveHeight = height;
@@ -471,12 +480,13 @@ namespace WpfLibrary.Models
                 }
                 else if (_waveWidth > width)
                 {
-                    _valuesLeft.RemoveRange(width, _waveWidth - width);
+                    int removeCount = Math.Max(_valuesLeft.Count - width, 0);
+                    _valuesLeft.RemoveRange(_valuesLeft.Count - removeCount, removeCount);
                     if (_info.ChannelCount == 2)
                     {
-                        _valuesRight.RemoveRange(width, _waveWidth - width);
+                        _valuesRight.RemoveRange(_valuesRight.Count - removeCount, removeCount);
                     }
-                    _endSample -= (_waveWidth - width);
+                    _endSample -= removeCount;
                 }
                 else if (_waveWidth < width)
                 {
@@ -511,9 +521,10 @@ namespace WpfLibrary.Models
         }
 
         /// <summary>
-        /// Moves the window to start at startSample. When the new start is past the held range or
-        /// nothing is loaded, the window is decoded again; when it moves forward inside the range,
-        /// the leading columns are dropped and only the new tail is decoded.
+        /// Moves the window to start at startSample. When the new start is past the held range,
+        /// before the current start, or nothing is loaded, the window is decoded again; when it
+        /// moves forward inside the range, the leading columns are dropped and only the new tail is
+        /// decoded.
         /// </summary>
         public void SetStartSample(long startSample)
         {
@@ -526,9 +537,9 @@ namespace WpfLibrary.Models
                 float[] tmpValuesLeft = new float[_waveWidth / 4];
                 float[] tmpValuesRight = new float[_waveWidth / 4];
 
-                // Any case not covered here or in the forward branch, such as a backward move,
-                // keeps the current values and only redraws.
-                if (_startSample == -1 || _endSample == -1 || startSample > _endSample || startSample + _waveWidth < _startSample)
+                // Any case not covered here or in the forward branch (the same start) keeps the
+                // current values and only redraws.
+                if (_startSample == -1 || _endSample == -1 || startSample > _endSample || startSample < _startSample)
                 {
                     // Restart reading
                     long count = ReadStream(startSample, _waveWidth, ref tmpValuesLeft, ref tmpValuesRight);
@@ -578,7 +589,7 @@ namespace WpfLibrary.Models
                         }
                     }
                     _startSample = startSample;
-                    _endSample += s;
+                    _endSample += count;
                 }
                 UpdateWaveBitmap();
                 System.Console.WriteLine("start:" + _startSample);
